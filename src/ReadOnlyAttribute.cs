@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker with no members. It only has an effect through a PropertyDrawer registered for it.
+/// </summary>
+public class ReadOnlyAttribute : PropertyAttribute { }

@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections.Generic;
+using DG.Tweening;
+public class RoomPropWithState : RoomPropBase {
+
+
+	protected override void OnPropClick(GameObject obj){
+
+		List<StoryReportData> contents;
+
+		if(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.ALERT){
+			// In the ALERT state the id is overwritten and stays overwritten afterwards, so a
+			// later click in another state still uses the "_Alert" id.
+			storyId = this.name + "_Alert";
+			contents = Singleton<GoogleDataManager>.Instance.storyReportDataView.GetDatas(storyId);
+		}else{
+			contents = Singleton<GoogleDataManager>.Instance.storyReportDataView.GetDatas(storyId);
+		}
+
+		if(contents == null || contents.Count == 0){ return; }
+
+		DoneRoomPropTutorial();
+		Singleton<AnalyticManager>.Instance.SendRoomProp(storyId);
+
+
+		TSRootBehaviour<GameController>.Instance.roomCtrl.canMoveCamera = false;
+		TSRootBehaviour<GameController>.Instance.CheckStoryProgress(storyId, () =>{
+			TSRootBehaviour<GameController>.Instance.roomCtrl.canMoveCamera = true;
+			Singleton<SocialController>.Instance.ReportPropInspect(storyId);
+		});
+	}
+
+}
