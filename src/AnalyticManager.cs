@@ -804,7 +804,7 @@ public class AnalyticManager : Singleton<AnalyticManager>
             , "Paywall"
             , select.ToString());
         UnityAnalyticController.Instance.SendEvent(eventId);
-        LogGaEvent("UI_Paywall", select == EnumPaywallSelect.Yes
+        LogGaEvent("UI_Paywall", select == EnumPaywallSelect.Purchase
                 ? "Purchase" : "No");
         analyticInfo.paywallSelect = true;
     }

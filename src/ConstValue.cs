@@ -1,5 +1,4 @@
 using UnityEngine;
-using HedgehogTeam.EasyTouch;
 
 //static readonly int<->const int
 //static readonly float<->const float
@@ -34,6 +33,7 @@ public static class ConstValue
     /// <summary>UI Setting </summary>
     public static readonly string SYSTEM_AVATAR_IMG = "Avatar_Ship_N";
 	public static readonly string SYSTEM_AVATAR_NAME_LOCKEY = "Avatar_Ship";
+	public static readonly string TEMASIGNAL = "TEMA SIGNAL";
 
     public static readonly string UNABLE_MISSION_AVATAR_IMG = "Avatar_Hero_Sad";
     public static readonly string TUTORIAL_SCANFAIL_STARID = "DeadStarSmallBlue";

@@ -17,7 +17,9 @@ public enum EnumLanguage{
 };
 public enum EnumPlatform{
 	MOBILE,
-	PC
+	PC,
+	LIBIO,
+	WEB
 };
 public enum EnumPlatformControl{
 	MOUSE_KEYBOARD,

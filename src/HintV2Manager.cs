@@ -233,8 +233,8 @@ public class HintV2Manager : Singleton<HintV2Manager>
                         return;
                     }
                     // A null starBase means the star is not instantiated in the scene, so the
-                    // filter hint is shown in its place once past STATE_0.
-                    if (targetStarBaseData.starBase == null && hintV2Info.nowState != EnumHintV2State.STATE_0)
+                    // filter hint is shown in its place once past STATE_1.
+                    if (targetStarBaseData.starBase == null && hintV2Info.nowState != EnumHintV2State.STATE_1)
                     {
                         if (onShowHintFilter != null)
                         {
@@ -463,8 +463,8 @@ public class HintV2Manager : Singleton<HintV2Manager>
     }
     public void ResetDirect(bool isEnable = true)
     {
-        // STATE_0 forces the arrow off whatever the argument says.
-        if(hintV2Info.nowState == EnumHintV2State.STATE_0)
+        // STATE_1 forces the arrow off whatever the argument says.
+        if(hintV2Info.nowState == EnumHintV2State.STATE_1)
         {
             enableDirect = false;
         }
@@ -475,7 +475,7 @@ public class HintV2Manager : Singleton<HintV2Manager>
     }
     public void ResetLock(bool isEnable = true)
     {
-        if (hintV2Info.nowState == EnumHintV2State.STATE_0)
+        if (hintV2Info.nowState == EnumHintV2State.STATE_1)
         {
             enableLock = false;
         }

@@ -323,7 +323,7 @@ public class MainController : TSRootBehaviour<MainController>
         modeSetting.NoteLocalKey = "UIMode_Reminder";
         
         // This platform offers three difficulties; every other platform gets the two PC modes.
-        if(PlatformManager.nowPlatform == EnumPlatformControl.LIBIO){
+        if(PlatformManager.nowPlatform == EnumPlatform.LIBIO){
             // Mode 0
             UIModeBtnBase.Setting btnSetting0 = new UIModeBtnBase.Setting();
             btnSetting0.Mode = (int)EnumDifficultyMode.VERY_EASY;
@@ -350,14 +350,14 @@ public class MainController : TSRootBehaviour<MainController>
         }
         else{
             UIModeBtnBase.Setting btnSetting = new UIModeBtnBase.Setting();
-            btnSetting.Mode = (int)EnumDifficultyMode.PC_EASY;
+            btnSetting.Mode = (int)EnumDifficultyMode.PC_2;
             btnSetting.TitleLocalKey = "UIMode_Pc2Title";
             btnSetting.DescriptionLocalKey = "UIMode_Pc2Text";
             btnSetting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconBook;
             modeSetting.ButtonSettings.Add(btnSetting);
             
             UIModeBtnBase.Setting btnSetting1 = new UIModeBtnBase.Setting();
-            btnSetting1.Mode = (int)EnumDifficultyMode.PC_HARD;
+            btnSetting1.Mode = (int)EnumDifficultyMode.PC_3;
             btnSetting1.TitleLocalKey = "UIMode_Pc3Title";
             btnSetting1.DescriptionLocalKey = "UIMode_Pc3Text";
             btnSetting1.UiTexture = SRResources.UIModeIcons.UI_Mode_IconStar;

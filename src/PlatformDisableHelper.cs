@@ -4,7 +4,7 @@ using UnityEngine;
 public class PlatformDisableHelper : MonoBehaviour {
 	void Start () {
         // Turns this object off when running in the editor platform.
-        if (PlatformManager.nowPlatform == EnumPlatform._EDITOR)
+        if (Application.isEditor)
             gameObject.SetActive(false);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A room prop that plays one story normally and another when the room voltage is LOW.
+/// A room prop that plays one story normally and another when the room voltage is WEAK.
 /// </summary>
 public class RoomBlackLightBase : MonoBehaviour {
     public string storyId;
@@ -13,7 +13,7 @@ public class RoomBlackLightBase : MonoBehaviour {
 
     void OnPropClick(GameObject obj) {
         var useStoryId = storyId;
-        if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == EnumVoltageState.LOW) {
+        if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.WEAK) {
             useStoryId = weekStoryId;
         }
 

@@ -331,14 +331,14 @@ public class RoomController : TSBaseBehaviour {
             {
                 //開啟該房間
                 ShowTargetRoomAniState(showRoomAnis[i]);
-                // Colliders stay on only for unlocked rooms in NORMAL state other than the last
+                // Colliders stay on only for unlocked rooms in STABLE state other than the last
                 // room, and for locked rooms.
                 showRoomAnis[i].roomCollider.enabled = false;
 
-                if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.NORMAL)
+                if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.STABLE)
                 {
                     showRoomAnis[i].roomCollider.enabled = true;
-                    // In NORMAL state only the last room plays its sound; in any other state every
+                    // In STABLE state only the last room plays its sound; in any other state every
                     // unlocked room plays.
                     if (showRoomAnis[i].name.Equals(ConstValue.LASTROOM_NAME))
                     {

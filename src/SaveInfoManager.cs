@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using TypeSafe;
-using AudioBGM;
+using static AudioBGM;
 using System;
 
 public class SaveInfoManager : Singleton<SaveInfoManager>

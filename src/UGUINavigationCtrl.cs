@@ -45,14 +45,14 @@ public class UGUINavigationCtrl : MonoBehaviour, IUpdateSelectedHandler, ISelect
 	{
 		// Only in mouse mode does hovering move selection, so joystick navigation is not taken
 		// over by a resting pointer.
-		if(Singleton<PlatformControllerManager>.Instance.nowControl == EnumPlatformControl.MOUSE) {
+		if(Singleton<PlatformControllerManager>.Instance.nowControl == EnumPlatformControl.MOUSE_KEYBOARD) {
 			EventSystem.current.SetSelectedGameObject (gameObject);
 		}
 	}
 
 	public void OnPointerExit (PointerEventData eventData)
 	{
-		if(Singleton<PlatformControllerManager>.Instance.nowControl == EnumPlatformControl.MOUSE) {
+		if(Singleton<PlatformControllerManager>.Instance.nowControl == EnumPlatformControl.MOUSE_KEYBOARD) {
 			EventSystem.current.SetSelectedGameObject (null);
 		}
 	}

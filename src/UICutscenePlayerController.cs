@@ -24,7 +24,7 @@ public class UICutscenePlayerController : MonoBehaviour {
 	{
 		onCtrlEnd = callback;
 
-		TSRootBehaviour<UIRootController>.Instance.FadeToColor(transInColor, isOut: false, transInTime, null, true);
+		TSRootBehaviour<UIRootController>.Instance.FadeToColor(transInColor, isFadeTo: false, transInTime, null, true);
 
 		StartCoroutine(PlayMovieCoroutine(movieObj, transOutColor, transOutTime, transOutPoint));
     }
@@ -93,7 +93,7 @@ public class UICutscenePlayerController : MonoBehaviour {
 
     private void TransitionOutStart(Color transOutColor, float transOutTime)
     {
-        TSRootBehaviour<UIRootController>.Instance.FadeToColor(transOutColor, isOut: true, transOutTime, null, true);
+        TSRootBehaviour<UIRootController>.Instance.FadeToColor(transOutColor, isFadeTo: true, transOutTime, null, true);
     }
 
     void End()

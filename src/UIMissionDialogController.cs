@@ -979,7 +979,7 @@ public class UIMissionDialogController : TSBaseBehaviour
     {
         Singleton<HintV2Manager>.Instance.AddNewHintV2(info.starId, data.missionGroup);
         TSRootBehaviour<GameController>.Instance.spaceCtrl.ResetDetector();
-        SpaceHUDController spaceHUDCtrl = TSRootBehaviour<UIRootController>.Instance.spaceHUDCtrl;
+        UIHUDController spaceHUDCtrl = TSRootBehaviour<UIRootController>.Instance.spaceHUDCtrl;
         spaceHUDCtrl.ResetHUDTarget();
         spaceHUDCtrl.targetCtrl.ShowLoading();
         Singleton<AnalyticManager>.Instance.SendGameMissionStart();

@@ -12,7 +12,7 @@ public class UIMissionImageBase : MonoBehaviour {
 	public Text coordinateX;
 	public Text coordinateY;
 
-	public void Init( string sectionStr, string coordiX, string coordiY, Sprite sprite ) {
+	public void Init( string sectionStr, string coordiX, string coordiY, Sprite sprite = null ) {
 		if ( null != section ) {
 			section.text = sectionStr;
 		}

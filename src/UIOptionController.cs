@@ -227,7 +227,7 @@ public class UIOptionController : MonoBehaviour
     /// </summary>
     private void ResetGameMode(EnumDifficultyMode mode)
     {
-        if (PlatformManager.nowPlatform == PlatformManager.EnumPlatform.Mobile)
+        if (PlatformManager.nowPlatform == EnumPlatform.MOBILE)
         {
             switch (mode)
             {
@@ -540,7 +540,7 @@ public class UIOptionController : MonoBehaviour
         TSRootBehaviour<AudioController>.Instance.PlayAudioDefault(
                 AudioDefault.AudioCallType.Option_MusicOn);
 
-        if (PlatformManager.nowPlatform == PlatformManager.EnumPlatform.Mobile)
+        if (PlatformManager.nowPlatform == EnumPlatform.MOBILE)
         {
             switch (lastSelectMode)
             {

@@ -198,7 +198,7 @@ public class UIRootController : TSRootBehaviour<UIRootController> {
             // On web the width is derived from the canvas once and cached; e.g. a 1006 wide canvas
             // gives (1006 - 274) / 28 = 26 characters. A canvas narrower than 274 yields zero or a
             // negative count.
-            if (PlatformManager.Platform.Web == PlatformManager.nowPlatform)
+            if (EnumPlatform.WEB == PlatformManager.nowPlatform)
             {
                 if (null == _rectTrans)
                 {
@@ -556,7 +556,7 @@ public class UIRootController : TSRootBehaviour<UIRootController> {
 	}
 
 	//story report
-	public void ShowStoryReportDialog(List<StoryReportData> datas, bool enableEntry, System.Action callback, EnumDialogTransferIcon transferIcon = EnumDialogTransferIcon.None)
+	public void ShowStoryReportDialog(List<StoryReportData> datas, bool enableEntry, System.Action callback, EnumDialogTransferIcon transferIcon = EnumDialogTransferIcon.disable)
 	{		
 		// The story dialog is raised for its duration and returned to its old sibling index on
 		// close, keeping the layering of other screens unchanged.

@@ -198,8 +198,8 @@ public class UIShopController : TSBaseBehaviour
                     break;
             }
 
-            // Only entries for the Default owner get an item in the shop.
-            if (shopDatas[i].version != EnumProductOwner.Default)
+            // Only entries of the General version get an item in the shop.
+            if (shopDatas[i].version != EnumIAPVersion.General)
             {
                 tempCategory = null;
             }

@@ -424,7 +424,7 @@ public class UIShopItemBaseCtrl : MonoBehaviour
 
         if (null != googleData && !googleData.product_0.Equals(string.Empty))
         {
-            EnumProduct useProduct = EnumProduct.NULL;
+            EnumProduct useProduct = EnumProduct.MAX;
 
             // When product_0 does not map to a product nothing is saved, but the buttons are still
             // refreshed and focus still moves.
@@ -454,7 +454,7 @@ public class UIShopItemBaseCtrl : MonoBehaviour
 
         if (null != googleData && !googleData.product_0.Equals(string.Empty))
         {
-            EnumProduct useProduct = EnumProduct.NULL;
+            EnumProduct useProduct = EnumProduct.MAX;
 
             if (ProductManager.GetEnumProductByString(googleData.product_0, out useProduct))
             {

@@ -5,20 +5,10 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using MEC;
 
-using SolvoVik.GameMaths;
-using SolvoVik.UiSystem;
-using SolvoVik.UiSystem.Forms;
-using SolvoVik.UiSystem.Menus;
-using SolvoVik.UiSystem.Widgets;
-using SolvoVik.Audio;
-using SolvoVik.Debugging.Logging;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using SolvoVik.Utilities;
-
-using UnityEngine.UI.Extensions;
 
 public class UIStarScanController : TSBaseBehaviour {
     #region public data
@@ -123,9 +113,6 @@ public class UIStarScanController : TSBaseBehaviour {
         cacheGameObj.SetActive(true);
         textCtrl.ResetText();
         switch (starData.starType) {
-            case EnumStarType.Normal:
-            case EnumStarType.Trans:
-            case EnumStarType.Giant:
             default:
                 if (!EffectInit(starData)) {
                     PlayBadEnd();

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SolvoVik.Debugging.Logging;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 
@@ -115,7 +114,7 @@ public class UIStoryDialogController : TSBaseBehaviour
 		
 		switch(transferIcon)
 		{
-		case EnumDialogTransferIcon.NONE:
+		case EnumDialogTransferIcon.disable:
 			ShowMsg(enableEntry);	
 			break;
 		default:

@@ -1,0 +1,81 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// The host's part: registers the builders of the two scenes, loads scene 0 and runs the player loop,
+/// each line of standard input being one input (see README).
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+        if (!string.IsNullOrEmpty(dataDir))
+            EngineHost.PrefsFolder = dataDir;
+
+        Scenes.Register();
+        Terminal.Attach();
+        Application.LoadLevel(0);
+        EngineHost.Frame();
+        Terminal.Run(Console.In);
+    }
+}
+
+/// <summary>
+/// The scenes' root objects, as the engine would load them from the scene files. Only the values a job
+/// needs are set; everything else is left to the blank serialized defaults.
+/// </summary>
+public static class Scenes
+{
+    public const string GameSceneName = "Game";
+
+    public static void Register()
+    {
+        EngineHost.RegisterScene(0, "Main", BuildMain);
+        EngineHost.RegisterScene(1, GameSceneName, BuildGame);
+    }
+
+    /// <summary>Scene 0: main controller, UI root, event system, cameras and the launch services.</summary>
+    public static void BuildMain()
+    {
+        Camera mainCam = new GameObject("Main Camera").AddComponent<Camera>();
+        mainCam.gameObject.tag = "MainCamera";
+        Camera uiCam = new GameObject("UICamera").AddComponent<Camera>();
+        uiCam.gameObject.tag = "UICamera";
+
+        GameObject eventSystemObj = new GameObject("EventSystem");
+        EventSystem eventSystem = eventSystemObj.AddComponent<EventSystem>();
+        eventSystemObj.AddComponent<StandaloneInputModule>();
+        eventSystemObj.AddComponent<TSJoystickInputModule>();
+
+        new GameObject("GoogleAnalyticsManager").AddComponent<GoogleAnalyticsManager>();
+        NotificationController notificationCtrl = new GameObject("NotificationController").AddComponent<NotificationController>();
+        CursorController cursorCtrl = new GameObject("CursorController").AddComponent<CursorController>();
+        FontCacheManager fontCache = new GameObject("FontCacheManager").AddComponent<FontCacheManager>();
+
+        new GameObject("UIRoot").AddComponent<UIRootController>();
+
+        MainController main = new GameObject("MainController").AddComponent<MainController>();
+        main.gameDataPrefab = Prefab<GameDataController>("GameData");
+        main.audioCtrlPrefab = Prefab<AudioController>("AudioController");
+        main.solarCtrlPrefab = Prefab<SolarInfoController>("SolarInfo");
+        main.notificationCtrl = notificationCtrl;
+        main.fontCacheDefaultCtrl = fontCache;
+        main.cursorCtrl = cursorCtrl;
+        main.eventSystem = eventSystem;
+    }
+
+    /// <summary>The "Game" scene, loaded additively: GameController and the roots it drives.</summary>
+    public static void BuildGame()
+    {
+        new GameObject("GameController").AddComponent<GameController>();
+    }
+
+    private static GameObject Prefab<T>(string name) where T : Component
+    {
+        GameObject prefab = EngineHost.NewPrefab(name);
+        prefab.AddComponent<T>();
+        return prefab;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Opus.Socializations
+{
+    /// <summary>
+    /// Initialize payload of the desktop platform's social helper: the ids of the leaderboards and
+    /// achievements to track.
+    /// </summary>
+    public class StarmInitializeDescription
+    {
+        public string[] LeaderboardIds { get; set; }
+        public string[] AchievementIds { get; set; }
+    }
+}

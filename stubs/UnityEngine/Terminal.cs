@@ -1,0 +1,403 @@
+// Stand-in host part (not a Unity API): the screen and the input of the console host. Each typed line is
+// one input: `click NAME`, `press BUTTON`, `type TEXT`, `wait SECONDS`, `look`, `quit`. Screens that
+// open print a line, so a run reads as a transcript. Everything prints through EngineHost.Output.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class Terminal
+    {
+        // Frames run after each input, so what it starts gets going before the next line.
+        private const int FramesAfterInput = 5;
+
+        // When each object was last opened (EngineHost.Opened), to pick the newest of several matches.
+        private static readonly ConditionalWeakTable<GameObject, StrongBox<long>> s_Opened = new ConditionalWeakTable<GameObject, StrongBox<long>>();
+        private static long s_OpenCount;
+
+        // The object the pointer is over since the last click.
+        private static GameObject s_Hovered;
+
+        // Listens for screens that open; Run and Execute do it too. Call it before loading the first scene
+        // to see the first screens.
+        public static void Attach()
+        {
+            EngineHost.Opened -= OnOpened;
+            EngineHost.Opened += OnOpened;
+        }
+
+        // Reads inputs until the end of input or quit; the end of input quits as well.
+        public static void Run(TextReader reader)
+        {
+            Attach();
+            string line;
+            while (!EngineHost.QuitRequested && (line = reader.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
+                    continue;
+                Print("> " + line);
+                Execute(line);
+            }
+            if (!EngineHost.QuitRequested)
+                Application.Quit();
+        }
+
+        public static void Execute(string line)
+        {
+            Attach();
+            line = (line ?? string.Empty).Trim();
+            int space = line.IndexOf(' ');
+            string command = (space < 0 ? line : line.Substring(0, space)).ToLowerInvariant();
+            string arg = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+
+            switch (command)
+            {
+                case "":
+                    return;
+                case "click":
+                    Click(arg);
+                    break;
+                case "press":
+                    Press(arg);
+                    break;
+                case "type":
+                    Type(arg);
+                    break;
+                case "wait":
+                    float seconds;
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
+                    {
+                        Print("[wait] not a number of seconds: " + arg);
+                        return;
+                    }
+                    EngineHost.RunFor(seconds);
+                    return;
+                case "look":
+                    Look();
+                    return;
+                case "quit":
+                    Application.Quit();
+                    return;
+                default:
+                    Print("[?] " + line + " -- inputs: click NAME, press BUTTON, type TEXT, wait SECONDS, look, quit");
+                    return;
+            }
+
+            for (int i = 0; i < FramesAfterInput && !EngineHost.QuitRequested; i++)
+                EngineHost.Frame();
+        }
+
+        private static void Print(string text)
+        {
+            EngineHost.Output(text);
+        }
+
+        private static void OnOpened(GameObject go)
+        {
+            if (go == null)
+                return;
+            s_Opened.AddOrUpdate(go, new StrongBox<long>(++s_OpenCount));
+            if (go.activeInHierarchy && LooksLikeScreen(go))
+                Print("[screen] " + DisplayName(go.name));
+        }
+
+        private static bool LooksLikeScreen(GameObject go)
+        {
+            if (go.name.StartsWith("UI", StringComparison.Ordinal))
+                return true;
+            foreach (var component in go.GetComponents<Component>())
+            {
+                if (component != null && component.GetType().Name.EndsWith("Controller", StringComparison.Ordinal))
+                    return true;
+            }
+            return false;
+        }
+
+        #region click
+
+        // A pointer moves onto the object and clicks it: enter/exit, down, up, click, as the engine's
+        // pointer input sends them.
+        private static void Click(string path)
+        {
+            var go = Pick(path);
+            if (go == null)
+            {
+                Print("[click] nothing active is named " + path);
+                return;
+            }
+
+            var eventData = new PointerEventData(EventSystem.current);
+            eventData.button = PointerEventData.InputButton.Left;
+            eventData.position = go.transform.position;
+            var raycast = new RaycastResult();
+            raycast.gameObject = go;
+            raycast.worldPosition = go.transform.position;
+            eventData.pointerCurrentRaycast = raycast;
+
+            Hover(go, eventData);
+
+            var pressed = ExecuteEvents.ExecuteHierarchy(go, eventData, ExecuteEvents.pointerDownHandler);
+            if (pressed == null)
+                pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            eventData.pointerPress = pressed;
+            if (pressed == null)
+            {
+                Print("[click] " + PathOf(go) + " takes no click");
+                return;
+            }
+
+            ExecuteEvents.Execute(pressed, eventData, ExecuteEvents.pointerUpHandler);
+            if (pressed == ExecuteEvents.GetEventHandler<IPointerClickHandler>(go))
+                ExecuteEvents.Execute(pressed, eventData, ExecuteEvents.pointerClickHandler);
+        }
+
+        private static void Hover(GameObject target, PointerEventData eventData)
+        {
+            GameObject old = s_Hovered;
+            eventData.pointerEnter = target;
+            if (old == target)
+                return;
+            s_Hovered = target;
+
+            // Objects above both keep the pointer; the old branch is left and the new one entered.
+            var newBranch = new HashSet<Transform>();
+            for (Transform t = target.transform; t != null; t = t.parent)
+                newBranch.Add(t);
+            var oldBranch = new HashSet<Transform>();
+            if (old != null)
+            {
+                for (Transform t = old.transform; t != null; t = t.parent)
+                    oldBranch.Add(t);
+                for (Transform t = old.transform; t != null && !newBranch.Contains(t); t = t.parent)
+                    ExecuteEvents.Execute(t.gameObject, eventData, ExecuteEvents.pointerExitHandler);
+            }
+            for (Transform t = target.transform; t != null && !oldBranch.Contains(t); t = t.parent)
+                ExecuteEvents.Execute(t.gameObject, eventData, ExecuteEvents.pointerEnterHandler);
+        }
+
+        #endregion
+
+        #region press, type
+
+        // The input module sends the button on to the selected object (Submit, Cancel) as the engine's does.
+        private static void Press(string button)
+        {
+            if (button.Length == 0)
+            {
+                Print("[press] which button?");
+                return;
+            }
+            Input.PressButton(button);
+        }
+
+        // Types into the selected input field, else the only active one, and ends the edit.
+        private static void Type(string text)
+        {
+            InputField field = null;
+            var eventSystem = EventSystem.current;
+            if (eventSystem != null && eventSystem.currentSelectedGameObject != null)
+            {
+                field = eventSystem.currentSelectedGameObject.GetComponent<InputField>();
+                if (field != null && !field.IsActive())
+                    field = null;
+            }
+            if (field == null)
+            {
+                var fields = new List<InputField>();
+                foreach (var go in ActiveObjects())
+                {
+                    var f = go.GetComponent<InputField>();
+                    if (f != null && f.IsActive())
+                        fields.Add(f);
+                }
+                if (fields.Count == 0)
+                {
+                    Print("[type] no input field is open");
+                    return;
+                }
+                if (fields.Count > 1)
+                {
+                    var paths = new List<string>();
+                    foreach (var f in fields)
+                        paths.Add(PathOf(f.gameObject));
+                    Print("[type] click one input field first: " + string.Join(", ", paths));
+                    return;
+                }
+                field = fields[0];
+            }
+            if (!field.IsInteractable())
+            {
+                Print("[type] " + PathOf(field.gameObject) + " does not take input");
+                return;
+            }
+
+            field.ActivateInputField();
+            field.text = text;
+            field.DeactivateInputField();
+        }
+
+        #endregion
+
+        #region look
+
+        // Prints the active texts, the clickable objects and the selection, by the shortest path that
+        // `click` finds.
+        private static void Look()
+        {
+            var active = ActiveObjects();
+            var texts = new List<string>();
+            var clickables = new List<string>();
+            foreach (var go in active)
+            {
+                var text = go.GetComponent<Text>();
+                if (text != null && text.IsActive() && text.text.Trim().Length > 0)
+                    texts.Add("  " + ShortPath(go, active) + ": \"" + text.text.Trim().Replace("\r", "").Replace("\n", "\\n") + "\"");
+
+                var button = go.GetComponent<Button>();
+                if ((button != null && button.IsActive())
+                    || ExecuteEvents.CanHandleEvent<IPointerClickHandler>(go)
+                    || ExecuteEvents.CanHandleEvent<IPointerDownHandler>(go)
+                    || ExecuteEvents.CanHandleEvent<ISubmitHandler>(go))
+                {
+                    string note = button != null && !button.IsInteractable() ? " (not interactable)" : "";
+                    clickables.Add("  " + ShortPath(go, active) + note);
+                }
+            }
+
+            Print("[look] texts:");
+            foreach (var line in texts)
+                Print(line);
+            Print("[look] clickable:");
+            foreach (var line in clickables)
+                Print(line);
+            var eventSystem = EventSystem.current;
+            if (eventSystem != null && eventSystem.currentSelectedGameObject != null && eventSystem.currentSelectedGameObject.activeInHierarchy)
+                Print("[look] selected: " + ShortPath(eventSystem.currentSelectedGameObject, active));
+        }
+
+        #endregion
+
+        #region finding objects by path
+
+        private static List<GameObject> ActiveObjects()
+        {
+            var list = new List<GameObject>();
+            foreach (var go in EngineHost.AllObjects)
+            {
+                if (go != null && go.activeInHierarchy)
+                    list.Add(go);
+            }
+            return list;
+        }
+
+        private static string DisplayName(string name)
+        {
+            return name.Replace("(Clone)", "").Trim();
+        }
+
+        private static string[] SplitPath(string path)
+        {
+            var parts = new List<string>();
+            foreach (var part in path.Split('/'))
+            {
+                if (part.Trim().Length > 0)
+                    parts.Add(DisplayName(part));
+            }
+            return parts.ToArray();
+        }
+
+        // The object's name is the last part of the path, its parent's the one before, and so on.
+        private static bool Matches(GameObject go, string[] parts)
+        {
+            if (parts.Length == 0)
+                return false;
+            Transform t = go.transform;
+            for (int i = parts.Length - 1; i >= 0; i--)
+            {
+                if (t == null || !string.Equals(DisplayName(t.gameObject.name), parts[i], StringComparison.OrdinalIgnoreCase))
+                    return false;
+                t = t.parent;
+            }
+            return true;
+        }
+
+        // Of several matches, the one opened last, then the deepest, then the one made last.
+        private static GameObject Pick(string path)
+        {
+            var parts = SplitPath(path);
+            GameObject best = null;
+            long bestOpened = -1;
+            int bestDepth = -1;
+            foreach (var go in ActiveObjects())
+            {
+                if (!Matches(go, parts))
+                    continue;
+                long opened = OpenedAt(go);
+                int depth = Depth(go);
+                if (opened > bestOpened || (opened == bestOpened && depth >= bestDepth))
+                {
+                    best = go;
+                    bestOpened = opened;
+                    bestDepth = depth;
+                }
+            }
+            return best;
+        }
+
+        private static long OpenedAt(GameObject go)
+        {
+            long opened = 0;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                StrongBox<long> box;
+                if (s_Opened.TryGetValue(t.gameObject, out box) && box.Value > opened)
+                    opened = box.Value;
+            }
+            return opened;
+        }
+
+        private static int Depth(GameObject go)
+        {
+            int depth = 0;
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                depth++;
+            return depth;
+        }
+
+        private static string PathOf(GameObject go)
+        {
+            var names = new List<string>();
+            for (Transform t = go.transform; t != null; t = t.parent)
+                names.Insert(0, DisplayName(t.gameObject.name));
+            return string.Join("/", names);
+        }
+
+        // The shortest end of the object's path that no other active object has; else the whole path.
+        private static string ShortPath(GameObject go, List<GameObject> active)
+        {
+            var names = new List<string>();
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                names.Insert(0, DisplayName(t.gameObject.name));
+                var parts = names.ToArray();
+                int count = 0;
+                foreach (var other in active)
+                {
+                    if (Matches(other, parts) && ++count > 1)
+                        break;
+                }
+                if (count == 1)
+                    return string.Join("/", parts);
+            }
+            return string.Join("/", names);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh engine with its own save folder for each test, the two scenes of the start registered and
+/// every printed line kept in Log.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> Log = new List<string>();
+    protected readonly string Folder;
+
+    protected GameTest()
+    {
+        Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Folder);
+        EngineHost.Output = Log.Add;
+        EngineHost.PrefsFolder = Folder;
+        EngineHost.Reset();
+        Scenes.Register();
+    }
+
+    /// <summary>A restart of the program: every object gone, the saves kept.</summary>
+    protected void Restart()
+    {
+        EngineHost.Reset();
+    }
+
+    /// <summary>Loads scene 0 as the start does and runs the loop for a while.</summary>
+    protected void Launch(float seconds = 3f)
+    {
+        Application.LoadLevel(0);
+        EngineHost.RunFor(seconds);
+    }
+
+    protected void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+            Terminal.Execute(line);
+    }
+
+    protected static GameObject Active(string name)
+    {
+        return EngineHost.AllObjects.LastOrDefault(o => o.name == name && o.activeInHierarchy);
+    }
+
+    protected bool Printed(string text)
+    {
+        return Log.Any(l => l.Contains(text));
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        EngineHost.Output = Console.WriteLine;
+        try { Directory.Delete(Folder, true); } catch (IOException) { }
+    }
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Saves, data views and localization as the launch sets them up.</summary>
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void NewSaveIsReadBackAfterARestart()
+    {
+        Launch();
+        PlayerInfo info = SaveInfoManager.Instance.playerInfo;
+        StarGoogleData star = Singleton<GoogleDataManager>.Instance.starGoogleDataView.GetData("M1_ArielPotato_Bright");
+        Assert.True(SaveInfoManager.Instance.AddCollectionInfo(star, "Ariel", "Potato"));
+        SaveInfoManager.Instance.AddProduct(EnumProduct.FULL_GAME, false);
+        SaveInfoManager.Instance.AddProgress(EnumGameProgress.FINAL_MISSION);
+        SaveInfoManager.Instance.SaveGame();
+        SaveInfoManager.Instance.optionInfo.language = EnumLanguage.CHT;
+        SaveInfoManager.Instance.SaveOptionInfo();
+        string deviceId = SaveInfoManager.Instance.DeviceId;
+
+        Restart();
+        Launch();
+
+        PlayerInfo loaded = SaveInfoManager.Instance.playerInfo;
+        Assert.NotSame(info, loaded);
+        Assert.Equal("Ariel", SaveInfoManager.Instance.GetCollectionInfo("M1_ArielPotato_Bright").planetName);
+        Assert.Equal(info.totalCollectionCount, loaded.totalCollectionCount);
+        Assert.True(SaveInfoManager.Instance.CheckProduct(EnumProduct.FULL_GAME, out bool isEquip));
+        Assert.False(isEquip);
+        Assert.True(SaveInfoManager.Instance.CheckProgress(EnumGameProgress.FINAL_MISSION));
+        Assert.Equal(info.rooms, loaded.rooms);
+        Assert.Equal(EnumLanguage.CHT, TSSingleton<LocalizationManager>.Instance.nowLanguage);
+        Assert.Equal(deviceId, SaveInfoManager.Instance.DeviceId);
+    }
+
+    [Fact]
+    public void CorruptSaveFallsBackToANewGame()
+    {
+        Launch();
+        PlayerPrefs.SetString(SaveInfoManager.playInfoKey, "not a save");
+        PlayerPrefs.SetString(SaveInfoManager.optionInfoKey, new Opus.Encodings.SaveEncoder().Encode("{broken"));
+
+        Restart();
+        Launch();
+
+        Assert.False(SaveInfoManager.Instance.LoadGame());
+        Assert.Equal("M1_ArielPotato_Bright", SaveInfoManager.Instance.playerInfo.lastStarId);
+        Assert.Equal(EnumDifficultyMode.NONE, SaveInfoManager.Instance.optionInfo.difficultyMode);
+    }
+
+    [Fact]
+    public void LocalizationFollowsTheLanguageAndMarksWhatIsMissing()
+    {
+        Launch();
+        LocalizationManager loc = TSSingleton<LocalizationManager>.Instance;
+        loc.nowLanguage = EnumLanguage.EN;
+        string en = loc.GetLocalizationString("UIMode_Title");
+        loc.nowLanguage = EnumLanguage.CHT;
+        string cht = loc.GetLocalizationString("UIMode_Title");
+        Assert.NotEqual(en, cht);
+        Assert.DoesNotContain("ERROR", en + cht);
+
+        Assert.Equal("ERROR Localization Key", loc.GetLocalizationString("No_Such_Key"));
+        loc.nowLanguage = EnumLanguage.JP;
+        Assert.Equal("ERROR Localization Key", loc.GetLocalizationString("UIMode_Title"));
+    }
+
+    [Fact]
+    public void DataViewsLookUpByIdAndGroupOnTheirSheets()
+    {
+        string data = Path.Combine(Folder, "data");
+        Directory.CreateDirectory(Path.Combine(data, "Resources"));
+        File.WriteAllText(Path.Combine(data, "Resources", "MissionData.json"),
+            "[{\"missionId\":\"A_1_1\",\"missionGroup\":\"A_1\",\"preMission\":\"\"}," +
+            "{\"missionId\":\"A_1_2\",\"missionGroup\":\"A_1\",\"preMission\":\"\"}," +
+            "{\"missionId\":\"B_1_1\",\"missionGroup\":\"B_1\",\"preMission\":\"A_1\"}]");
+        string old = EngineHost.DataFolder;
+        EngineHost.DataFolder = data;
+        try
+        {
+            GameObject go = new GameObject("GoogleData");
+            go.AddComponent<GoogleDataController>();
+            MissionDataView view = go.AddComponent<MissionDataView>();
+
+            Assert.Equal("B_1", view.GetMissionData("B_1_1").missionGroup);
+            Assert.Null(view.GetMissionData("C_1_1"));
+            Assert.Equal(new List<string> { "A_1_1", "A_1_2" }, view.GetMissionGroupDatas("A_1").ConvertAll(m => m.missionId));
+            Assert.Equal("A_1", view.GetMissionDataByGroup("B_1").preMission);
+        }
+        finally
+        {
+            EngineHost.DataFolder = old;
+        }
+    }
+}
