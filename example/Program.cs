@@ -64,6 +64,23 @@ public static class Scenes
         main.fontCacheDefaultCtrl = fontCache;
         main.cursorCtrl = cursorCtrl;
         main.eventSystem = eventSystem;
+
+        // Prefab data: the language picker's buttons, one per language of the string table.
+        GameObject languagePrefab = SRResources.Prefabs.UILangauge.Load();
+        if (languagePrefab.transform.childCount == 0)
+        {
+            UILanguageController picker = languagePrefab.GetComponent<UILanguageController>();
+            picker.btns = new[] { LanguageItem(languagePrefab, EnumLanguage.EN), LanguageItem(languagePrefab, EnumLanguage.CHT) };
+        }
+    }
+
+    private static UILanguageItemBase LanguageItem(GameObject picker, EnumLanguage language)
+    {
+        GameObject item = new GameObject(language.ToString());
+        item.transform.SetParent(picker.transform);
+        UILanguageItemBase itemBase = item.AddComponent<UILanguageItemBase>();
+        itemBase.language = language;
+        return itemBase;
     }
 
     /// <summary>The "Game" scene, loaded additively: GameController and the roots it drives.</summary>

@@ -4,11 +4,13 @@ using System;
 using SolvoVik;
 
 /// <summary>
-/// Store purchase front end. With a non-null callback, each request answers synchronously, even
-/// offline. Purchases always answer false with an empty string.
+/// Store purchase front end over Prime31's IAP. Offline, each request answers at once (purchases
+/// false with an empty string); online, the store answers on a later frame.
 /// </summary>
 public class IAPController : Singleton<IAPController>
 {
+    // Null until the store has answered a product request.
+    [NonSerialized]
     public List<Prime31.IAPProduct> products;
 
     private Action requireTimeUpCallback = null;
@@ -78,7 +80,7 @@ public class IAPController : Singleton<IAPController>
             }
         };
 
-        OnEndTask();
+        Prime31.IAP.requestProductData(iosProductIds, androidSkus, (List<Prime31.IAPProduct> list) => { products = list; OnEndTask(); });
     }
 
     public void RestoreCompletedTransactions(Action<string> callback = null)
@@ -92,15 +94,16 @@ public class IAPController : Singleton<IAPController>
             return;
         }
 
-        Action OnEndTask = () =>
+        // Called back once per restored product id.
+        Action<string> OnEndTask = (string productId) =>
         {
             if (callback != null)
             {
-                callback(string.Empty);
+                callback(productId);
             }
         };
 
-        OnEndTask();
+        Prime31.IAP.restoreCompletedTransactions(OnEndTask);
     }
 
     public void PurchaseConsumableProduct(string productId, Action<bool, string> callback = null)
@@ -114,10 +117,13 @@ public class IAPController : Singleton<IAPController>
             return;
         }
 
-        if (callback != null)
+        Prime31.IAP.purchaseConsumableProduct(productId, (bool didSucceed, string error) =>
         {
-            callback(false, string.Empty);
-        }
+            if (callback != null)
+            {
+                callback(didSucceed, error);
+            }
+        });
     }
 
     public void PurchaseNonConsumableProduct(string productId, Action<bool, string> callback = null)
@@ -131,14 +137,14 @@ public class IAPController : Singleton<IAPController>
             return;
         }
 
-        Action OnEndTask = () =>
+        Action<bool, string> OnEndTask = (bool didSucceed, string error) =>
         {
             if (callback != null)
             {
-                callback(false, string.Empty);
+                callback(didSucceed, error);
             }
         };
 
-        OnEndTask();
+        Prime31.IAP.purchaseNonconsumableProduct(productId, OnEndTask);
     }
 }

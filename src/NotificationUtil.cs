@@ -4,19 +4,22 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Every method body is empty, so calls have no effect.
+/// Hands reminders on to the device's local notifications; the ticker text is not shown there.
 /// </summary>
 public class NotificationUtil : Singleton<NotificationUtil>
 {
+    // The local notifications need no registration.
     public void RegisterNotification()
     {
     }
 
     public void NotificationMessage(int index, string ticker, string title, string content, double sec)
     {
+        LocalNotification.LocalNotifications.Schedule(index, title, content, sec);
     }
 
     public void CleanNotification(int index)
     {
+        LocalNotification.LocalNotifications.Cancel(index);
     }
 }

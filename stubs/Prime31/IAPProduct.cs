@@ -1,5 +1,4 @@
-// Stand-in for Prime31's IAP combo plugin: the product description the store hands back. The game's
-// IAPController answers every request itself (unpaid), so no store API is stood in for.
+// Stand-in for Prime31's IAP combo plugin: the product description the store (IAP.cs) hands back.
 namespace Prime31
 {
     public class IAPProduct
