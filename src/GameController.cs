@@ -852,21 +852,6 @@ public class GameController : TSRootBehaviour<GameController>
         if (null == targetStarId)
             targetStarId = string.Empty;
 
-        if (showDone)
-        {
-            MissionInfo doneMission = CompleteMission(targetStarId);
-            if (null != doneMission)
-            {
-                uiRoot.ShowMissionDone(new List<MissionInfo>() { doneMission }, () =>
-                {
-                    uiRoot.FadeToBlack(false, 0.3f, null);
-                    CheckMission(isAuto, callback, string.Empty, false);
-                });
-                return;
-            }
-            targetStarId = string.Empty;
-        }
-
         OpenMissionGroups();
         List<MissionInfo>[] newMissions = AddNewMissions();
 
@@ -874,26 +859,44 @@ public class GameController : TSRootBehaviour<GameController>
         for (int i = 0; i < newMissions.Length; i++)
             addMissions.AddRange(newMissions[i]);
 
-        if (isAuto && addMissions.Count == 0 && targetStarId.Equals(string.Empty))
+        string showStarId = showDone ? string.Empty : targetStarId;
+        Action showMission = () =>
         {
-            if (null != callback)
-                callback();
+            if (isAuto && addMissions.Count == 0 && showStarId.Equals(string.Empty))
+            {
+                if (null != callback)
+                    callback();
+                return;
+            }
+
+            uiRoot.ShowMission(newMissions, () =>
+            {
+                // New missions with no guidance running: the first new main mission is guided.
+                if (addMissions.Count > 0 && !Singleton<HintV2Manager>.Instance.hintV2Info.isProcess)
+                {
+                    Singleton<HintV2Manager>.Instance.FindNewStarId(addMissions);
+                    spaceCtrl.ResetDetector();
+                }
+                uiRoot.spaceHUDCtrl.ResetHUDTarget();
+
+                if (null != callback)
+                    callback();
+            }, showStarId);
+        };
+
+        MissionInfo doneMission = showDone ? CompleteMission(targetStarId) : null;
+        if (null == doneMission)
+        {
+            showMission();
             return;
         }
 
-        uiRoot.ShowMission(newMissions, () =>
+        // The completion ends on a black screen.
+        uiRoot.ShowMissionDone(new List<MissionInfo>() { doneMission }, () =>
         {
-            // New missions with no guidance running: the first new main mission is guided.
-            if (addMissions.Count > 0 && !Singleton<HintV2Manager>.Instance.hintV2Info.isProcess)
-            {
-                Singleton<HintV2Manager>.Instance.FindNewStarId(addMissions);
-                spaceCtrl.ResetDetector();
-            }
-            uiRoot.spaceHUDCtrl.ResetHUDTarget();
-
-            if (null != callback)
-                callback();
-        }, targetStarId);
+            uiRoot.FadeToBlack(false, 0.3f, null);
+            showMission();
+        });
     }
 
     /// <summary>
@@ -904,13 +907,6 @@ public class GameController : TSRootBehaviour<GameController>
         SaveInfoManager save = Singleton<SaveInfoManager>.Instance;
 
         MissionInfo info = save.GetMissionInfo(starId);
-        if (null == info)
-        {
-            // The star's group may have opened after the dialog was last shown.
-            OpenMissionGroups();
-            AddNewMissions();
-            info = save.GetMissionInfo(starId);
-        }
         if (null == info || info.isDone)
             return null;
 

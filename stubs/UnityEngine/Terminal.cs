@@ -203,7 +203,7 @@ namespace UnityEngine
             var eventSystem = EventSystem.current;
             if (eventSystem != null && eventSystem.currentSelectedGameObject != null)
             {
-                field = eventSystem.currentSelectedGameObject.GetComponent<InputField>();
+                field = Find<InputField>(eventSystem.currentSelectedGameObject);
                 if (field != null && !field.IsActive())
                     field = null;
             }
@@ -212,7 +212,7 @@ namespace UnityEngine
                 var fields = new List<InputField>();
                 foreach (var go in ActiveObjects())
                 {
-                    var f = go.GetComponent<InputField>();
+                    var f = Find<InputField>(go);
                     if (f != null && f.IsActive())
                         fields.Add(f);
                 }
@@ -255,11 +255,11 @@ namespace UnityEngine
             var clickables = new List<string>();
             foreach (var go in active)
             {
-                var text = go.GetComponent<Text>();
+                var text = Find<Text>(go);
                 if (text != null && text.IsActive() && text.text.Trim().Length > 0)
                     texts.Add("  " + ShortPath(go, active) + ": \"" + text.text.Trim().Replace("\r", "").Replace("\n", "\\n") + "\"");
 
-                var button = go.GetComponent<Button>();
+                var button = Find<Button>(go);
                 if ((button != null && button.IsActive())
                     || ExecuteEvents.CanHandleEvent<IPointerClickHandler>(go)
                     || ExecuteEvents.CanHandleEvent<IPointerDownHandler>(go)
@@ -296,6 +296,13 @@ namespace UnityEngine
             return list;
         }
 
+        // The component the object has; unlike GetComponent, it adds none to a placeholder.
+        private static T Find<T>(GameObject go) where T : Component
+        {
+            var found = go.GetComponents<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
         private static string DisplayName(string name)
         {
             return name.Replace("(Clone)", "").Trim();
@@ -327,17 +334,29 @@ namespace UnityEngine
             return true;
         }
 
-        // Of several matches, the one opened last, then the deepest, then the one made last.
+        // Of several matches, the one opened last, then the deepest, then the one made last; `path#N` is
+        // the N-th match in scene order (as `look` names objects whose paths are the same).
         private static GameObject Pick(string path)
         {
+            int number = 0;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out number))
+                path = path.Substring(0, hash);
             var parts = SplitPath(path);
             GameObject best = null;
             long bestOpened = -1;
             int bestDepth = -1;
+            int count = 0;
             foreach (var go in ActiveObjects())
             {
                 if (!Matches(go, parts))
                     continue;
+                if (number > 0)
+                {
+                    if (++count == number)
+                        return go;
+                    continue;
+                }
                 long opened = OpenedAt(go);
                 int depth = Depth(go);
                 if (opened > bestOpened || (opened == bestOpened && depth >= bestDepth))
@@ -378,24 +397,31 @@ namespace UnityEngine
             return string.Join("/", names);
         }
 
-        // The shortest end of the object's path that no other active object has; else the whole path.
+        // The shortest end of the object's path that no other active object has; when others have the
+        // whole path too, the shortest end that only they have, with `#N` for the object's place among them.
         private static string ShortPath(GameObject go, List<GameObject> active)
         {
             var names = new List<string>();
+            var suffixes = new List<string[]>();
+            var matches = new List<List<GameObject>>();
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 names.Insert(0, DisplayName(t.gameObject.name));
                 var parts = names.ToArray();
-                int count = 0;
+                var found = new List<GameObject>();
                 foreach (var other in active)
                 {
-                    if (Matches(other, parts) && ++count > 1)
-                        break;
+                    if (Matches(other, parts))
+                        found.Add(other);
                 }
-                if (count == 1)
+                if (found.Count == 1)
                     return string.Join("/", parts);
+                suffixes.Add(parts);
+                matches.Add(found);
             }
-            return string.Join("/", names);
+            int whole = matches[matches.Count - 1].Count;
+            int k = matches.FindIndex(m => m.Count == whole);
+            return string.Join("/", suffixes[k]) + "#" + (matches[k].IndexOf(go) + 1);
         }
 
         #endregion
