@@ -26,7 +26,7 @@ public static class Program
 /// The scenes' root objects, as the engine would load them from the scene files. Only the values a job
 /// needs are set; everything else is left to the blank serialized defaults.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     public const string GameSceneName = "Game";
 
@@ -86,7 +86,9 @@ public static class Scenes
     /// <summary>The "Game" scene, loaded additively: GameController and the roots it drives.</summary>
     public static void BuildGame()
     {
-        new GameObject("GameController").AddComponent<GameController>();
+        GameController game = new GameObject("GameController").AddComponent<GameController>();
+        BuildRoom(game);
+        BuildSpace(game);
     }
 
     private static GameObject Prefab<T>(string name) where T : Component

@@ -1731,11 +1731,11 @@ public class GameController : TSRootBehaviour<GameController>
         save.AddProgress(EnumGameProgress.PAYWALL);
         save.SaveGame();
 
-        // A closed paywall destroys itself at the end of the frame, so it opens again a frame
+        // A closed paywall destroys itself at the end of the frame, so it opens again a moment
         // later.
         TSRootBehaviour<UIRootController>.Instance.paywallCtrl.Show(() =>
         {
-            StartCoroutine(TSUtil.WaitForNextFrame(() =>
+            StartCoroutine(TSUtil.WaitForSeconds(0.1f, () =>
             {
                 ShowPaywall(callback);
             }));

@@ -334,9 +334,10 @@ namespace UnityEngine
             return true;
         }
 
+        // The active object that `click PATH` reaches, or null (hosts and tests look objects up the same way).
         // Of several matches, the one opened last, then the deepest, then the one made last; `path#N` is
         // the N-th match in scene order (as `look` names objects whose paths are the same).
-        private static GameObject Pick(string path)
+        public static GameObject Pick(string path)
         {
             int number = 0;
             int hash = path.LastIndexOf('#');

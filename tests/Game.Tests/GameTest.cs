@@ -46,9 +46,10 @@ public abstract class GameTest : IDisposable
             Terminal.Execute(line);
     }
 
-    protected static GameObject Active(string name)
+    /// <summary>The active object that `click PATH` would reach, or null.</summary>
+    protected static GameObject Active(string path)
     {
-        return EngineHost.AllObjects.LastOrDefault(o => o.name == name && o.activeInHierarchy);
+        return Terminal.Pick(path);
     }
 
     protected bool Printed(string text)
