@@ -41,8 +41,20 @@ public static partial class Scenes
     {
         Camera mainCam = new GameObject("Main Camera").AddComponent<Camera>();
         mainCam.gameObject.tag = "MainCamera";
+        // The image effects the camera group drives.
+        GameObject camObj = mainCam.gameObject;
+        camObj.AddComponent<Colorful.ChannelMixer>();
+        camObj.AddComponent<Colorful.RadialBlur>();
+        camObj.AddComponent<Colorful.DoubleVision>();
+        camObj.AddComponent<Colorful.HueSaturationValue>();
+        camObj.AddComponent<Colorful.DirectionalBlur>();
+        camObj.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+        camObj.AddComponent<GlitchEffect>();
+        camObj.AddComponent<GlobalCameraShaker>();
+        camObj.AddComponent<GlobalCameraDrift>();
         Camera uiCam = new GameObject("UICamera").AddComponent<Camera>();
         uiCam.gameObject.tag = "UICamera";
+        uiCam.gameObject.AddComponent<GlitchEffect>();
 
         GameObject eventSystemObj = new GameObject("EventSystem");
         EventSystem eventSystem = eventSystemObj.AddComponent<EventSystem>();
@@ -86,6 +98,8 @@ public static partial class Scenes
     /// <summary>The "Game" scene, loaded additively: GameController and the roots it drives.</summary>
     public static void BuildGame()
     {
+        CameraGroupController cameras = new GameObject("CameraGroup").AddComponent<CameraGroupController>();
+        cameras.cacheUICam = GameObject.FindGameObjectWithTag("UICamera").GetComponent<Camera>();
         GameController game = new GameObject("GameController").AddComponent<GameController>();
         BuildRoom(game);
         BuildSpace(game);
