@@ -9,8 +9,6 @@ using SolvoVik;
 /// </summary>
 public class IAPController : Singleton<IAPController>
 {
-    // Null until the store has answered a product request.
-    [NonSerialized]
     public List<Prime31.IAPProduct> products;
 
     private Action requireTimeUpCallback = null;

@@ -126,8 +126,9 @@ namespace UnityEngine
         private static object Blank(Type t, string name, GameObject owner, int componentDepth, int nesting)
         {
             if (t == typeof(string)) return string.Empty;
-            if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+            // A list or array of a type the serializer can't keep stays null, as in the engine.
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsCopyable(t.GetElementType()) ? Array.CreateInstance(t.GetElementType(), 0) : null;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsCopyable(t.GetGenericArguments()[0]) ? Activator.CreateInstance(t) : null;
             if (t == typeof(GameObject)) return Placeholder(name, owner);
             if (typeof(Component).IsAssignableFrom(t))
             {
