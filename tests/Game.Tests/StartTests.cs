@@ -138,4 +138,21 @@ public class StartTests : GameTest
         Assert.True(EventSystem.current.GetComponent<StandaloneInputModule>().enabled);
         Assert.False(EventSystem.current.GetComponent<TSJoystickInputModule>().enabled);
     }
+
+    [Fact]
+    public void SurveyIsAskedOnceAfterEarthIsFound()
+    {
+        PrepareSave(EnumDifficultyMode.PC_2, foundEarth: true);
+        GameSettingController.Instance.surveyShowPercent = 100;
+        Launch();
+        Assert.NotNull(Active("notificationFullPrefab"));
+        Do("click btnNo");
+        Assert.Null(Active("notificationFullPrefab"));
+        Assert.True(SaveInfoManager.Instance.optionInfo.isAskSurvey);
+
+        Restart();
+        GameSettingController.Instance.surveyShowPercent = 100;
+        Launch();
+        Assert.Null(Active("notificationFullPrefab"));
+    }
 }
