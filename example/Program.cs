@@ -67,6 +67,7 @@ public static partial class Scenes
         FontCacheManager fontCache = new GameObject("FontCacheManager").AddComponent<FontCacheManager>();
 
         new GameObject("UIRoot").AddComponent<UIRootController>();
+        PrepareMenuPrefabs();
 
         MainController main = new GameObject("MainController").AddComponent<MainController>();
         main.gameDataPrefab = Prefab<GameDataController>("GameData");

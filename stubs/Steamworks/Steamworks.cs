@@ -1,8 +1,8 @@
 // Stand-in for Steamworks.NET (namespace Steamworks): the desktop platform client is not running
 // here, so this is a plain in-memory client for the session. It keeps achievements and leaderboard
-// scores and the remote-storage files in memory and answers calls and stat requests on a later
-// frame of the player loop. It has no ownership or licence API at all: nothing is checked or
-// passed.
+// scores and the remote-storage files in memory (a new session, EngineHost.Reset, starts empty) and
+// answers calls and stat requests on a later frame of the player loop. It has no ownership or
+// licence API at all: nothing is checked or passed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -194,6 +194,11 @@ namespace Steamworks
         static readonly List<string> leaderboardNames = new List<string>();
         static readonly Dictionary<ulong, int> bestScores = new Dictionary<ulong, int>();
 
+        static SteamUserStats()
+        {
+            EngineHost.Resetting += () => { achieved.Clear(); leaderboardNames.Clear(); bestScores.Clear(); };
+        }
+
         public static bool RequestCurrentStats()
         {
             SteamClient.Post(() => Callback<UserStatsReceived_t>.Dispatch(new UserStatsReceived_t
@@ -270,6 +275,11 @@ namespace Steamworks
     public static class SteamRemoteStorage
     {
         static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+
+        static SteamRemoteStorage()
+        {
+            EngineHost.Resetting += files.Clear;
+        }
 
         public static bool FileWrite(string pchFile, byte[] pvData, int cubData)
         {

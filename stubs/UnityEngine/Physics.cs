@@ -43,6 +43,8 @@ namespace UnityEngine
     {
         [NonSerialized] private bool m_Stepping;
         [NonSerialized] private Vector2 m_Velocity;
+        // Added forces wait for the next step, as in the engine, so setting the velocity does not drop them.
+        [NonSerialized] private Vector2 m_Pending;
 
         public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; Step(); } }
         public float drag { get; set; }
@@ -51,7 +53,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            m_Velocity += mode == ForceMode2D.Force ? force * Time.fixedDeltaTime : force;
+            m_Pending += mode == ForceMode2D.Force ? force * Time.fixedDeltaTime : force;
             Step();
         }
 
@@ -61,8 +63,10 @@ namespace UnityEngine
             m_Stepping = true;
             StandInTick.Add(dt =>
             {
-                if (this == null || m_Velocity == Vector2.zero) { m_Stepping = false; return false; }
+                if (this == null || (m_Velocity == Vector2.zero && m_Pending == Vector2.zero)) { m_Stepping = false; return false; }
                 if (!gameObject.activeInHierarchy) return true;
+                m_Velocity += m_Pending;
+                m_Pending = Vector2.zero;
                 m_Velocity *= 1f / (1f + dt * drag);
                 transform.position += (Vector3)(m_Velocity * dt);
                 return true;

@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
     {
         Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Folder);
+        // Web requests go to a closed port on this machine unless a test serves them itself.
+        Environment.SetEnvironmentVariable("GAME_HTTP_PROXY", "http://127.0.0.1:9");
         EngineHost.Output = Log.Add;
         EngineHost.PrefsFolder = Folder;
         EngineHost.Reset();

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>
+    /// Scene 0 prefab data of the room HUD's screens (database, shop, options, about us): the values their
+    /// code needs that blank data can't give, and the prop wall.
+    /// </summary>
+    public static void PrepareMenuPrefabs()
+    {
+        UIRootController root = UIRootController.Instance;
+
+        // Database: the tabs in the inspector's order (the code skips Iap), and a zone with its two columns.
+        GameObject zonePrefab = EngineHost.NewPrefab("DatabaseZone");
+        UIDatabaseZoneBase zone = zonePrefab.AddComponent<UIDatabaseZoneBase>();
+        zone.gridColumns = new[] { MenuObject(zonePrefab, "column0").transform, MenuObject(zonePrefab, "column1").transform };
+
+        root.databasePrefab = EngineHost.NewPrefab("UIDatabase");
+        UIDatabaseController database = root.databasePrefab.AddComponent<UIDatabaseController>();
+        database.startTab = EnumStarGroup.Main;
+        database.tabOrders = new[] { EnumStarGroup.Main, EnumStarGroup.Sub, EnumStarGroup.Iap, EnumStarGroup.Memory };
+        database.zonePrefab = zonePrefab;
+
+        // Shop: an item's buttons, one per slot of UIShopItemBaseCtrl.btns (buy, equip, unequip, link, free).
+        GameObject itemPrefab = EngineHost.NewPrefab("ShopItem");
+        UIShopItemBaseCtrl item = itemPrefab.AddComponent<UIShopItemBaseCtrl>();
+        string[] btnNames = { "buyBtn", "equipBtn", "unequipBtn", "linkBtn", "freeBtn" };
+        item.btns = new Button[btnNames.Length];
+        for (int i = 0; i < btnNames.Length; i++)
+            item.btns[i] = MenuObject(itemPrefab, btnNames[i]).AddComponent<Button>();
+        item.btnBuyPrice = MenuObject(item.btns[0].gameObject, "btnBuyPrice").AddComponent<Text>();
+
+        root.shopPrefab = EngineHost.NewPrefab("UIShop");
+        root.shopPrefab.AddComponent<UIShopController>().shopItemPrefab = itemPrefab;
+
+        // Options: one language button per language of the string table.
+        root.optionPrefab = EngineHost.NewPrefab("UIOption");
+        UIOptionController option = root.optionPrefab.AddComponent<UIOptionController>();
+        option.languageBtns = new[] { OptionLanguage(root.optionPrefab, EnumLanguage.EN), OptionLanguage(root.optionPrefab, EnumLanguage.CHT) };
+
+        // About us: the link buttons inside the links group, with the carousel of the studio's three games.
+        root.aboutUsPrefab = EngineHost.NewPrefab("UIAboutUs");
+        UIAboutUsController aboutUs = root.aboutUsPrefab.AddComponent<UIAboutUsController>();
+        aboutUs.linksObj = MenuObject(root.aboutUsPrefab, "linksObj");
+        aboutUs.twitterBtn = MenuObject(aboutUs.linksObj, "twitterBtn");
+        aboutUs.fbBtn = MenuObject(aboutUs.linksObj, "fbBtn");
+        aboutUs.weiboBtn = MenuObject(aboutUs.linksObj, "weiboBtn");
+        aboutUs.linkBtn = MenuObject(aboutUs.linksObj, "linkBtn");
+        aboutUs.gridTrans = MenuObject(aboutUs.linksObj, "gridTrans").transform;
+        aboutUs.ourgameBtns = new GameObject[3];
+        aboutUs.ourgameLinks = new string[3];
+        for (int i = 0; i < aboutUs.ourgameBtns.Length; i++)
+        {
+            aboutUs.ourgameBtns[i] = MenuObject(aboutUs.gridTrans.gameObject, "ourgameBtn" + i);
+            aboutUs.ourgameLinks[i] = "http://redirect.studio.example/OurGamesRedirect.html?game=OurGame" + i;
+        }
+
+        // The prop wall opens from blank data; named so it shows as a screen.
+        root.uiUnlockPrefab = EngineHost.NewPrefab("UIUnlockItem");
+    }
+
+    private static GameObject OptionLanguage(GameObject option, EnumLanguage language)
+    {
+        GameObject btn = MenuObject(option, language.ToString());
+        btn.AddComponent<UIOptionLanguageBase>().language = language;
+        return btn;
+    }
+
+    private static GameObject MenuObject(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+}

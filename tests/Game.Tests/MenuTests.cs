@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop.</summary>
+public class MenuTests : GameTest
+{
+    /// <summary>A new game from the start, on the free path, through the first story until the room HUD shows.</summary>
+    private void EnterRoom()
+    {
+        Launch();
+        Do("click playBtn", "click EN", "click btnPrefab#2", "wait 10", "click freeBtn", "wait 40");
+        for (int i = 0; i < 20 && Active("databaseBtn") == null; i++)
+            Do("click nextBtn", "wait 2");
+        Assert.NotNull(Active("databaseBtn"));
+    }
+
+    private static void AddStar(string starId, string planetName, bool isNew)
+    {
+        StarGoogleData star = Singleton<GoogleDataManager>.Instance.starGoogleDataView.GetData(starId);
+        SaveInfoManager.Instance.AddCollectionInfo(star, planetName, planetName + " System");
+        SaveInfoManager.Instance.GetCollectionInfo(starId).isNew = isNew;
+    }
+
+    private static string Text(string path)
+    {
+        return Active(path).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void DatabaseShowsUnknownFoundAndNewEntriesAndSavesTheNewFlagCleared()
+    {
+        EnterRoom();
+        AddStar("M1_ArielPotato_Bright", "Ariel", true);
+        AddStar("M1_FernShell_Dim", "Fern", false);
+        SaveInfoManager.Instance.SaveGame();
+
+        Do("click databaseBtn");
+        UIDatabaseItemBase[] items = Active("UIDatabase").GetComponentsInChildren<UIDatabaseItemBase>();
+        Assert.Equal(16, items.Length);
+        UIDatabaseItemBase ariel = items.Single(i => i.nameText.text == "Ariel");
+        UIDatabaseItemBase fern = items.Single(i => i.nameText.text == "Fern");
+        Assert.Equal(2, ariel.nowState);
+        Assert.Equal(1, fern.nowState);
+        Assert.True(ariel.nameText.gameObject.activeSelf);
+        Assert.All(items.Except(new[] { ariel, fern }), i => Assert.Equal(0, i.nowState));
+        Assert.Equal(14, items.Count(i => i.unknownText.gameObject.activeSelf));
+        // One unknown entry has no lock text and keeps its blank one.
+        Assert.Equal(13, items.Count(i => i.unknownText.text == "Not found yet"));
+        Assert.Equal("2/16", Text("titleScoreText"));
+
+        Restart();
+        Launch();
+        Assert.True(SaveInfoManager.Instance.LoadGame());
+        Assert.False(SaveInfoManager.Instance.GetCollectionInfo("M1_ArielPotato_Bright").isNew);
+        Assert.DoesNotContain(SaveInfoManager.Instance.playerInfo.memoryInfos.Values.SelectMany(l => l), m => m.isNew);
+    }
+
+    [Fact]
+    public void AFoundStarOpensItsReportAndAMemoryReplaysItsSlideThenTheDatabaseComesBack()
+    {
+        EnterRoom();
+        AddStar("M1_ArielPotato_Bright", "Ariel", false);
+        Do("click databaseBtn", "click clickBtn#1");
+        Assert.Null(Active("UIDatabase"));
+        Assert.Equal("Ariel System", Text("systemNameText"));
+        Do("wait 1", "click closeBtn", "wait 1");
+        Assert.NotNull(Active("UIDatabase"));
+
+        Do("press NextTab", "press NextTab", "press NextTab");
+        Assert.Equal("Memories", Text("UIDatabase/titleText"));
+        Log.Clear();
+        Do("click clickBtn#1");
+        Assert.Null(Active("UIDatabase"));
+        Assert.True(Printed("[analytics] GameAnalytics design:Database:Slide_History"));
+        Do("wait 30");
+        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.NotNull(Active("UIDatabase"));
+
+        Do("press LastTab", "click closeBtn");
+        Assert.Null(Active("UIDatabase"));
+        Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
+    }
+
+    [Fact]
+    public void OptionsApplyAtOnceSaveOnCloseAndOnlyAChangedDifficultyResetsTheHints()
+    {
+        EnterRoom();
+        HintV2Info hint = HintV2Manager.Instance.hintV2Info;
+        hint.nowStarId = "M1_ArielPotato_Bright";
+        hint.isProcess = true;
+
+        Do("press Setting");
+        Assert.NotNull(Active("UIOption"));
+        Do("click gameModeBtn", "click gameModeBtn", "click closeBtn");
+        Assert.True(hint.isProcess);
+
+        Do("click optionsBtn", "click musicBtn", "click CHT", "click gameModeBtn");
+        float volume;
+        Assert.True(AudioController.Instance.masterMixer.GetFloat("BGMMasterVolume", out volume));
+        Assert.Equal(-80f, volume);
+        Assert.Equal(EnumLanguage.CHT, LocalizationManager.Instance.nowLanguage);
+        Assert.Equal(EnumDifficultyMode.PC_3, SaveInfoManager.Instance.optionInfo.difficultyMode);
+        Do("click closeBtn");
+        Assert.Equal(EnumDifficultyMode.PC_2, SaveInfoManager.Instance.optionInfo.difficultyMode);
+        Assert.False(HintV2Manager.Instance.hintV2Info.isProcess);
+        Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
+
+        Restart();
+        Launch();
+        OptionInfo saved = SaveInfoManager.Instance.optionInfo;
+        Assert.False(saved.enableMusic);
+        Assert.Equal(EnumLanguage.CHT, saved.language);
+        Assert.Equal(EnumDifficultyMode.PC_2, saved.difficultyMode);
+        Assert.Equal(string.Empty, HintV2Manager.Instance.hintV2Info.nowStarId);
+    }
+
+    [Fact]
+    public void AboutUsShowsItsButtonsInTurnTogglesTheCreditsAndOpensItsLinks()
+    {
+        EnterRoom();
+        Do("press AboutUs");
+        Assert.Null(Active("creditBtn"));
+        Do("wait 1");
+        Assert.NotNull(Active("UIAboutUs/closeBtn"));
+
+        Do("click creditBtn");
+        Assert.Null(Active("twitterBtn"));
+        Assert.Null(Active("UIAboutUs/closeBtn"));
+        Assert.Equal("Back", Text("creditBtnText"));
+        Do("click creditBtn", "click twitterBtn", "click ourgameBtn0");
+        Assert.True(Printed("[url] " + ConstValue.TWITTER_LINK));
+        Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=OurGame1"));
+
+        Do("click closeBtn");
+        Assert.Null(Active("UIAboutUs"));
+        Assert.NotNull(Active("databaseBtn"));
+    }
+
+    /// <summary>A locked prop: its story, then its wall.</summary>
+    private void OpenPropWall()
+    {
+        Do("click Prop_DogHouse", "click nextBtn", "click nextBtn");
+        Assert.Equal("Adopt the dog to bring it aboard.", Text("UIUnlockItem/contentText"));
+        Assert.False(GameController.Instance.roomCtrl.canMoveCamera);
+    }
+
+    [Fact]
+    public void ALockedPropOpensThePropWallWhoseShopButtonOpensTheShop()
+    {
+        EnterRoom();
+        OpenPropWall();
+        Do("click closeBtn");
+        Assert.Null(Active("UIUnlockItem"));
+        Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
+
+        OpenPropWall();
+        Do("click shopBtn");
+        Assert.Null(Active("UIUnlockItem"));
+        Assert.NotNull(Active("UIShop"));
+        Do("click closeBtn");
+        Assert.Null(Active("UIShop"));
+        Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
+    }
+
+    [Fact]
+    public void TheSocialGiftIsGrantedOnceAndSavedAndEquipsAndUnequips()
+    {
+        EnterRoom();
+        OpenPropWall();
+        Do("click shopBtn", "click tabPrefab#2", "click linkBtn#1");
+        Assert.Equal("More", Text("UIShop/titleText"));
+        Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=Soundtrack"));
+
+        Do("click freeBtn#1", "click nextBtn", "click nextBtn");
+        Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=Social_Facebook"));
+        Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+        Assert.Null(Active("freeBtn#3"));
+        Do("click unequipBtn");
+        Assert.False(SavedProducts()[EnumProduct.FB_GIFT]);
+        Do("click equipBtn");
+        Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+    }
+
+    /// <summary>The products of the save on disk, each with its equipped flag.</summary>
+    private static IDictionary<EnumProduct, bool> SavedProducts()
+    {
+        return Singleton<TSSaveUtil>.Instance.LoadFile<PlayerInfo>(SaveInfoManager.playInfoKey).products;
+    }
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The story: rows and their triggers, progression, slides, the paywall, the ending and free mode.</summary>
+public class StoryTests : GameTest
+{
+    const string FullGameId = "com.solvovik.opus01.unlockcomplete";
+
+    private static SaveInfoManager Save { get { return SaveInfoManager.Instance; } }
+
+    public StoryTests()
+    {
+        EngineHost.RegisterScene(0, "Main", () => { Scenes.BuildMain(); Scenes.PrepareMenuPrefabs(); Scenes.PrepareStoryPrefabs(); });
+    }
+
+    /// <summary>
+    /// A save on disk as a player leaves it who has played the progression rows before storyId: their
+    /// groups open and their stories played, storyId's group open with the stars its row asks for.
+    /// </summary>
+    private void PrepareSave(string storyId, Action<SaveInfoManager> edit = null)
+    {
+        Launch();
+        GoogleDataManager data = GoogleDataManager.Instance;
+        Save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
+        foreach (ProgressionEditor row in data.progressionEditorView.GetProgressDatas())
+        {
+            OpenGroup(row.missionGroup, row.storyReportId == storyId ? row.numOfStars : 0);
+            if (row.storyReportId == storyId)
+                break;
+            Save.playerInfo.storyReportIds.Add(row.storyReportId);
+            Save.playerInfo.lastStoryId = row.storyReportId;
+            if (!string.IsNullOrEmpty(row.spaceStoryId))
+                Save.playerInfo.storyReportIds.Add(row.spaceStoryId);
+        }
+        if (null != edit)
+            edit(Save);
+        Save.SaveGame();
+        Save.optionInfo.difficultyMode = EnumDifficultyMode.PC_2;
+        Save.SaveOptionInfo();
+        Restart();
+    }
+
+    /// <summary>Opens a mission group holding at least the given number of its stars.</summary>
+    private static void OpenGroup(string missionGroup, int stars)
+    {
+        GoogleDataManager data = GoogleDataManager.Instance;
+        MissionData mission = data.missionDataView.GetMissionDataByGroup(missionGroup);
+        Save.AddMissionGroup((int)Save.SeriesConvertToMissionLevel(mission.series), missionGroup);
+        List<StarGoogleData> groupStars = data.starGoogleDataView.datas.FindAll(s => null != s.missionData && s.missionData.missionGroup == missionGroup);
+        for (int i = Save.GetMissionGroupColleInfos(missionGroup).Count; i < stars; i++)
+            Save.AddCollectionInfo(groupStars[i], groupStars[i].starName, "EMETH-10" + i);
+    }
+
+    /// <summary>Continues the saved game into the room.</summary>
+    private void Continue()
+    {
+        Launch();
+        Do("click playBtn", "wait 10");
+    }
+
+    /// <summary>Clicks through every dialog line, yes on every question and the missions dialog until done (by default: the room HUD shows).</summary>
+    private void ClickThrough(Func<bool> done = null)
+    {
+        done = done ?? (() => null != Active("goToSpaceBtn"));
+        for (int i = 0; i < 120 && !done(); i++)
+        {
+            string name = new[] { "nextBtn", "confirmBtnYes", "missionDialogPrefab/closeBtn" }.FirstOrDefault(n => null != Active(n));
+            Do(null == name ? "wait 1" : "click " + name, "wait 0.5");
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void StoryRowsChangeWhatTheirTriggersName()
+    {
+        // Arriving with M4_1 holding a star and M5_1 open plays Four_2 then Five_1.
+        PrepareSave("Four_2", save => OpenGroup("M5_1", 0));
+        Continue();
+        ClickThrough();
+
+        PlayerInfo player = Save.playerInfo;
+        Assert.Equal(new[] { "Four_2", "Five_1" }, player.storyReportIds.Skip(player.storyReportIds.Count - 2));
+        // Four_2 flashed black then white: the panel is white and clear again.
+        Color panel = UIRootController.Instance.changePanel.color;
+        Assert.Equal(new Color(1f, 1f, 1f, 0f), panel);
+        // Five_1: alert voltage, the last music in the room now and in space later, the final
+        // mission and the exit room.
+        Assert.Equal(VoltageState.ALERT, player.roomVoltageState);
+        Assert.Equal(AudioBGM.AudioCallType.BGM_LAST, AudioController.Instance.currentBgm);
+        Assert.Equal(AudioBGM.AudioCallType.BGM_LAST, player.currentSpaceBGM);
+        Assert.True(Save.CheckProgress(EnumGameProgress.FINAL_MISSION));
+        Assert.True(Save.CheckRoom("Tile07_ExitRoom"));
+        Assert.NotNull(Active("goToSpaceBtn"));
+    }
+
+    [Fact]
+    public void RateUsAsksLikeThenRateAndOpensTheLinkOnlyOnYes()
+    {
+        PrepareSave("One_5");
+        Continue();
+        ClickThrough();
+        Assert.True(Printed("[url] " + ConstValue.RATEUS_LINK));
+        Assert.True(Save.playerInfo.isRateUsYes);
+        Assert.True(Save.CheckProgress(EnumGameProgress.UI_TARGET_ZONE));
+
+        // Once rated it is not asked again; a no to "like" ends the asking too.
+        Save.playerInfo.isRateUsYes = false;
+        Save.playerInfo.likeGame = EnumAsk.NoAsk;
+        Log.Clear();
+        bool done = false;
+        GameController.Instance.CheckStoryProgress("One_5", () => done = true);
+        for (int i = 0; i < 10 && null == Active("confirmBtnNo"); i++)
+            Do("click nextBtn", "wait 0.5");
+        Do("click confirmBtnNo", "wait 0.5");
+        ClickThrough(() => done);
+        Assert.Equal(EnumAsk.No, Save.playerInfo.likeGame);
+        Assert.False(Printed("[url]"));
+    }
+
+    [Fact]
+    public void ProgressionOpensTheNextGroupWhoseStoryPlaysNext()
+    {
+        PrepareSave("One_2");
+        Continue();
+        Assert.False(Save.CheckMissionGroup("M1_2"));
+        ClickThrough();
+
+        // One_2's MissionGroup row opened M1_2, whose first row (One_3) played on the same arrival;
+        // One_3's CheckMission row opened Sub_1, whose story came last. One_4 waits for three stars
+        // of M1_2.
+        Assert.True(Save.CheckMissionGroup("M1_2"));
+        Assert.True(Save.CheckMissionGroup("Sub_1"));
+        Assert.Equal(new[] { "One_2", "One_3", "Side_1" }, Save.playerInfo.storyReportIds.Skip(2));
+        Assert.Equal("Side_1", Save.playerInfo.lastStoryId);
+        Assert.True(Save.CheckDirectorTalk("One_3"));
+        Assert.Equal("HeroTalkB_1", Save.playerInfo.currentHeroTalk);
+        Assert.Equal("LisaTalkA_1", Save.playerInfo.currentHeroineTalk);
+        Assert.Equal("Tile02_PlanetsRoom", Save.playerInfo.currentRoom);
+        Assert.True(Save.CheckProgress(EnumGameProgress.HEROINE_SHOW));
+    }
+
+    [Fact]
+    public void SlideUnlocksItsMemoryCallsBackAndReplaysFromTheDatabase()
+    {
+        // A new game without the full game: version select, then the intro slide.
+        Launch();
+        Do("click playBtn", "click EN", "click btnPrefab#2", "wait 10");
+        Assert.NotNull(Active("unlockBtn"));
+        Assert.Null(Save.GetMemoryInfo("Slide_Intro"));
+        Do("click freeBtn", "wait 1");
+        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.NotNull(Save.GetMemoryInfo("Slide_Intro"));
+        Do("wait 10");
+        Assert.False(Save.CheckProgress(EnumGameProgress.INTRO_CUTSCENE));
+        ClickThrough();
+
+        // The database's memory tab (the fourth) lists it second, in the second column.
+        Do("click databaseBtn", "wait 1", "press NextTab", "press NextTab", "press NextTab", "wait 1");
+        Log.Clear();
+        Do("click column1/itemPrefab/clickBtn#1", "wait 0.5");
+        Assert.True(Printed("Database:Slide_Intro"));
+        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Do("wait 5");
+        Assert.NotNull(Active("UIDatabase"));
+    }
+
+    [Fact]
+    public void PaywallStaysUntilTheFullGameIsOwned()
+    {
+        PrepareSave("One_4");
+        Continue();
+        ClickThrough(() => null != Active("UIPaywall"));
+        Assert.True(Save.CheckProgress(EnumGameProgress.PAYWALL));
+
+        // Its shop button opens the shop; a closed shop brings the paywall back, an unpaid buy keeps it.
+        Do("click shopBtn", "wait 0.5");
+        Assert.NotNull(Active("UIShop"));
+        Assert.Null(Active("UIPaywall"));
+        Do("click UIShop/closeBtn", "wait 1");
+        Assert.NotNull(Active("UIPaywall"));
+        Do("click buyBtn", "wait 1");
+        Assert.NotNull(Active("UIPaywall"));
+
+        // A restart meets it on arrival; the test's own purchase ends it, and One_4 goes on.
+        Restart();
+        Continue();
+        Assert.NotNull(Active("UIPaywall"));
+        Prime31.IAP.GrantPurchase(FullGameId);
+        Do("click buyBtn", "wait 1");
+        if (!TSUtil.CheckInternet())
+        {
+            // Offline the store's own guard answers unpaid before asking the store.
+            Assert.NotNull(Active("UIPaywall"));
+            return;
+        }
+        ClickThrough();
+        Assert.Null(Active("UIPaywall"));
+        Assert.True(Save.CheckRoom("Tile03_ResearchRoom"));
+        Assert.False(Save.CheckProgress(EnumGameProgress.PAYWALL));
+    }
+
+    [Fact]
+    public void FreeModeChosenAfterTheEndingCalmsTheShipAndOpensItsGroup()
+    {
+        PrepareSave("FreeMode_1", save =>
+        {
+            save.playerInfo.collectionInfos[(int)EnumMissionLevel.M5].Remove("M5_3");
+            save.playerInfo.isFoundEarth = true;
+            save.playerInfo.canPlayFreeMode = true;
+            save.playerInfo.roomVoltageState = VoltageState.ALERT;
+            save.AddProgress(EnumGameProgress.FINAL_MISSION);
+        });
+        Launch();
+        Do("click playBtn");
+        Assert.Equal("Free Mode", Active("btnPrefab/title#2").GetComponent<UnityEngine.UI.Text>().text);
+        Do("click btnPrefab#2", "wait 10");
+        ClickThrough();
+
+        PlayerInfo player = Save.playerInfo;
+        Assert.Equal(EnumPostMode.FREE, player.postMode);
+        Assert.True(Save.CheckProgress(EnumGameProgress.FREE_MODE));
+        Assert.False(Save.CheckProgress(EnumGameProgress.FINAL_MISSION));
+        Assert.Equal(VoltageState.STABLE, player.roomVoltageState);
+        Assert.Equal(AudioBGM.AudioCallType.BGM_STAGE_ONE, AudioController.Instance.currentBgm);
+        Assert.Equal(AudioBGM.AudioCallType.BGM_MUTE, player.currentSpaceBGM);
+        // The free-mode story played once, with the avatars' free-mode talks, and opened M5_3.
+        Assert.False(player.isFirstFreeMode);
+        Assert.Contains(ConstValue.FREEMODE_STORYID, player.storyReportIds);
+        Assert.Equal(ConstValue.FREEMODE_HEROTALK, player.currentHeroTalk);
+        Assert.True(Save.CheckMissionGroup("M5_3"));
+    }
+}
