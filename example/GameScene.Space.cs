@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,94 +8,203 @@ public static partial class Scenes
     private const float SpaceCell = 10f;
 
     /// <summary>
-    /// Stars of the first mission groups, by id, at the cell their mission names (X/Y of section A1); stars
-    /// whose coordinates the sheet hides get a cell of their own.
+    /// Stars of the first mission groups, by id, at the cell (X, Y of section A1) their mission names, offset
+    /// from the cell's centre; a star whose coordinates the sheet hides gets a cell of its own. A background
+    /// star lies by Fog Bell, the detector's target, as a decoy.
     /// </summary>
     private static readonly object[][] SpaceStars =
     {
-        new object[] { "M1_ArielPotato_Bright", 7, 1 },
-        new object[] { "M1_FernShell_Dim", 8, 4 },
-        new object[] { "M1_MossLantern_Far", 3, 3 },
-        new object[] { "M1_AshCoal_Dead", 1, 1 },
-        new object[] { "M1_CinderRing_Dead", 2, 4 },
-        new object[] { "M1_GlassOrchid_Warm", 3, 7 },
-        new object[] { "M1_FogBell_Far", 5, 5 },
+        new object[] { "M1_ArielPotato_Bright", 7, 1, 0f, 0f },
+        new object[] { "M1_FernShell_Dim", 8, 4, 0f, 0f },
+        new object[] { "M1_MossLantern_Far", 3, 3, 0f, 0f },
+        new object[] { "M1_AshCoal_Dead", 1, 1, 0f, 0f },
+        new object[] { "M1_CinderRing_Dead", 2, 4, 0f, 0f },
+        new object[] { "M1_FogBell_Far", 5, 4, 3f, 3f },
+        new object[] { "BG_Nebula_Veil", 5, 4, 4f, -3f },
     };
 
-    /// <summary>The Game scene's space side: a space tile with a few stars of the first mission groups.</summary>
-    private static void BuildSpace(GameController game)
+    /// <summary>Stars seen only through the filter.</summary>
+    private static readonly object[][] FilterStars =
     {
-        PrepareSpacePrefabs();
-
-        SpaceController space = new GameObject("Space").AddComponent<SpaceController>();
-        game.spaceCtrl = space;
-
-        // One star layer of one tile; the coordinates are asked of the areas below the space object.
-        SpaceLayerBase layer = Child<SpaceLayerBase>(space.gameObject, "SpaceLayer");
-        layer.layerStarsType = EnumSpaceLayerStarsType.STARS;
-        layer.widthOfTile = 9 * SpaceCell;
-        layer.heightOfTile = 7 * SpaceCell;
-        space.spaceLayerBases.Add(layer);
-        space.coordiateCtrl = space.gameObject.AddComponent<CoordinateController>();
-
-        SpaceTileBase tile = Child<SpaceTileBase>(layer.gameObject, "SpaceTile");
-        layer.tiles = new[] { new SpaceTileBaseGroup { verticals = new[] { tile } } };
-
-        // The section: 9 by 7 cells, X/Y counted from its lower left corner.
-        CoordinateBase section = Child<CoordinateBase>(tile.gameObject, "CoordiateBase_A1");
-        section.gameObject.AddComponent<BoundariesCreater>();
-        section.type = EnumCoordinateType.SECTION;
-        section.icon = "A1";
-        section.areaLocKey = "CoordiateBase_A1";
-        section.tileXCnt = 9;
-        section.tileYCnt = 7;
-        section.minPoint = Child<Transform>(section.gameObject, "minPoint");
-        section.minPoint.localPosition = new Vector3(-4.5f * SpaceCell, -3.5f * SpaceCell, 0f);
-        section.maxPoint = Child<Transform>(section.gameObject, "maxPoint");
-        section.maxPoint.localPosition = new Vector3(4.5f * SpaceCell, 3.5f * SpaceCell, 0f);
-
-        // One group per star, centred on it; the tile sits at the origin, so a star's world position (scene data)
-        // is its place on the tile.
-        tile.starBaseDataGroups = new StarBaseDataGroup[SpaceStars.Length];
-        for (int i = 0; i < SpaceStars.Length; i++)
-        {
-            Vector3 pos = new Vector3(((int)SpaceStars[i][1] - 5) * SpaceCell, ((int)SpaceStars[i][2] - 4) * SpaceCell, 0f);
-            StarBaseData star = new StarBaseData { starId = (string)SpaceStars[i][0], starKey = i + 1, localPos = pos, worldPos = pos, picScale = Vector3.one };
-            tile.starBaseDataGroups[i] = new StarBaseDataGroup { starBaseDatas = new[] { star }, center = pos };
-        }
-    }
+        new object[] { "M1_GlassOrchid_Warm", 3, 7, 0f, 0f },
+    };
 
     /// <summary>Planet slots of the star scan: as many as the data's stars have planets.</summary>
     private const int ScanPlanetSlots = 4;
 
     /// <summary>
-    /// Scene 0 prefab data of the space side: the pooled star with its name label and lock, the star's name
-    /// label, the lock marker of the HUD, and the planet slots of the star scan (UIRoot made its scan screen
-    /// in scene 0 already, so that copy gets them). Made once per launch, as scene 0 lives that long.
+    /// The Game scene's space side: a layer with a space tile holding a few stars of the first mission groups
+    /// and the section they lie in, and a layer of stars the filter shows.
     /// </summary>
-    private static void PrepareSpacePrefabs()
+    private static void BuildSpace(GameController game)
+    {
+        PrepareSpacePools();
+
+        SpaceController space = new GameObject("Space").AddComponent<SpaceController>();
+        game.spaceCtrl = space;
+        space.coordiateCtrl = space.gameObject.AddComponent<CoordinateController>();
+        SpaceTileBase tile = SpaceLayer(space, "SpaceLayer", EnumSpaceLayerFilter.ALWAYS, SpaceStars, 1);
+        SpaceLayer(space, "FilterLayer", EnumSpaceLayerFilter.FILTER_ON, FilterStars, SpaceStars.Length + 1);
+
+        // The section: 9 by 7 cells, X/Y counted from its lower left corner; its lower and upper halves are
+        // two landmarks.
+        SpaceArea(tile, "CoordiateBase_A1", EnumCoordinateType.SECTION, -3.5f, 3.5f).gameObject.AddComponent<BoundariesCreater>();
+        SpaceArea(tile, "CoordiateBase_L1", EnumCoordinateType.LANDMARK, -3.5f, 0f);
+        SpaceArea(tile, "CoordiateBase_L2", EnumCoordinateType.LANDMARK, 0f, 3.5f);
+    }
+
+    /// <summary>
+    /// A star layer of one tile, the stars of the table each in a group of its own. The tile sits at the
+    /// origin, so a star's world position (scene data) is its place on the tile.
+    /// </summary>
+    private static SpaceTileBase SpaceLayer(SpaceController space, string name, EnumSpaceLayerFilter filterType, object[][] stars, int firstKey)
+    {
+        SpaceLayerBase layer = SpaceObject<SpaceLayerBase>(space.gameObject, name);
+        layer.filterType = filterType;
+        layer.layerStarsType = EnumSpaceLayerStarsType.STARS;
+        layer.widthOfTile = 9 * SpaceCell;
+        layer.heightOfTile = 7 * SpaceCell;
+        space.spaceLayerBases.Add(layer);
+
+        SpaceTileBase tile = SpaceObject<SpaceTileBase>(layer.gameObject, "SpaceTile");
+        layer.tiles = new[] { new SpaceTileBaseGroup { verticals = new[] { tile } } };
+        tile.starBaseDataGroups = new StarBaseDataGroup[stars.Length];
+        for (int i = 0; i < stars.Length; i++)
+        {
+            Vector3 pos = new Vector3(((int)stars[i][1] - 5) * SpaceCell + (float)stars[i][3], ((int)stars[i][2] - 4) * SpaceCell + (float)stars[i][4], 0f);
+            StarBaseData star = new StarBaseData { starId = (string)stars[i][0], starKey = firstKey + i, localPos = pos, worldPos = pos, picScale = Vector3.one };
+            tile.starBaseDataGroups[i] = new StarBaseDataGroup { starBaseDatas = new[] { star }, center = pos };
+        }
+        return tile;
+    }
+
+    /// <summary>A coordinate area across the width of section A1, between two heights given in cells.</summary>
+    private static CoordinateBase SpaceArea(SpaceTileBase tile, string areaLocKey, EnumCoordinateType type, float bottom, float top)
+    {
+        CoordinateBase area = SpaceObject<CoordinateBase>(tile.gameObject, areaLocKey);
+        area.type = type;
+        area.icon = areaLocKey.Substring(areaLocKey.Length - 2);
+        area.areaLocKey = areaLocKey;
+        area.tileXCnt = 9;
+        area.tileYCnt = (int)(top - bottom);
+        area.minPoint = SpaceObject<Transform>(area.gameObject, "minPoint");
+        area.minPoint.localPosition = new Vector3(-4.5f * SpaceCell, bottom * SpaceCell, 0f);
+        area.maxPoint = SpaceObject<Transform>(area.gameObject, "maxPoint");
+        area.maxPoint.localPosition = new Vector3(4.5f * SpaceCell, top * SpaceCell, 0f);
+        return area;
+    }
+
+    /// <summary>
+    /// Prefab data of the pools scene 0 keeps for space, which make their first clones in space: a star with
+    /// its name label and lock, the star's name label, and the HUD's lock marker. Each is filled once.
+    /// </summary>
+    private static void PrepareSpacePools()
     {
         GameObject star = GameDataController.Instance.starPool.prefab;
-        if (null != star.transform.Find("starPic"))
-            return;
-        star.name = "Star";
-        SpriteRenderer starPic = Child<SpriteRenderer>(star, "starPic");
-        star.AddComponent<StarNameController>();
-        star.AddComponent<StarLockController>();
-        star.AddComponent<StarBase>().starPic = starPic;
+        if (0 == star.GetComponents<StarBase>().Length)
+        {
+            star.name = "Star";
+            SpriteRenderer starPic = SpaceObject<SpriteRenderer>(star, "starPic");
+            star.AddComponent<StarNameController>();
+            star.AddComponent<StarLockController>();
+            star.AddComponent<StarBase>().starPic = starPic;
+        }
 
         GameObject starName = GameDataController.Instance.starNamePool.prefab;
-        starName.AddComponent<TextMesh>();
-        starName.AddComponent<SortingGroup>();
+        if (0 == starName.GetComponents<TextMesh>().Length)
+        {
+            starName.AddComponent<TextMesh>();
+            starName.AddComponent<SortingGroup>();
+        }
 
-        GameObject lockMarker = UIRootController.Instance.uiLockPool.prefab;
-        lockMarker.name = "UILockOn";
-        lockMarker.AddComponent<Image>();
-        lockMarker.AddComponent<Animator>();
-        lockMarker.AddComponent<UILockBase>();
+        GameObject lockOn = UIRootController.Instance.uiLockPool.prefab;
+        if (0 == lockOn.GetComponents<UILockBase>().Length)
+        {
+            lockOn.name = "UILockOn";
+            lockOn.AddComponent<Image>();
+            lockOn.AddComponent<Animator>();
+            lockOn.AddComponent<UILockBase>();
+        }
+    }
 
-        UIStarScanController starScan = UIRootController.Instance.GetComponentInChildren<UIStarScanController>(true);
+    /// <summary>
+    /// Scene 0 prefab data of the space side that blank data can't give: the hint timings of the PC
+    /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones and items, and the space
+    /// HUD's detector, filter toggle and guide button. Called from BuildMain once MainController and UIRoot
+    /// exist, before they wake.
+    /// </summary>
+    public static void PrepareSpacePrefabs()
+    {
+        GameDataController gameData = Object.FindObjectOfType<MainController>().gameDataPrefab.GetComponent<GameDataController>();
+        UIRootController root = Object.FindObjectOfType<UIRootController>();
+
+        // Guided gives hints sooner than Explorer.
+        gameData.pc2Setting = HintTimings(60f, 120f, 30f, 3f, 6f);
+        gameData.pc3Setting = HintTimings(180f, 300f, 60f, 6f, 12f);
+
+        root.starScanPrefab = EngineHost.NewPrefab("starScanPrefab");
+        UIStarScanController starScan = root.starScanPrefab.AddComponent<UIStarScanController>();
+        starScan.exos = new List<ExoBase>();
         for (int i = 1; i <= ScanPlanetSlots; i++)
-            starScan.exos.Add(Child<ExoBase>(starScan.gameObject, "planet" + i));
+            starScan.exos.Add(SpaceObject<ExoBase>(root.starScanPrefab, "planet" + i));
+
+        // Missions: a tab per group (the code skips Iap), the new missions added in the same order.
+        root.missionDialogPrefab = EngineHost.NewPrefab("missionDialogPrefab");
+        UIMissionDialogController missions = root.missionDialogPrefab.AddComponent<UIMissionDialogController>();
+        missions.setMissionTabs = new[] { EnumStarGroup.Main, EnumStarGroup.Sub, EnumStarGroup.Iap };
+        missions.addMissionOrder = missions.setMissionTabs;
+        missions.missionTabPrefab = EngineHost.NewPrefab("missionTab");
+        missions.missionTabPrefab.AddComponent<UIMissionTabBase>();
+        GameObject zone = EngineHost.NewPrefab("missionZone");
+        zone.AddComponent<UIMissionZoneBase>();
+        missions.zonePool = SpacePool(root.missionDialogPrefab, "zonePool", zone);
+        GameObject item = EngineHost.NewPrefab("missionItem");
+        item.AddComponent<UIMissionItemBase>();
+        missions.itemPool = SpacePool(root.missionDialogPrefab, "itemPool", item);
+
+        // The space HUD: its entry brings in the detector and the filter toggle once unlocked, and its guide
+        // button is the hint's.
+        root.spaceHUDPrefab = EngineHost.NewPrefab("spaceHUDPrefab");
+        UIHUDController hud = root.spaceHUDPrefab.AddComponent<UIHUDController>();
+        hud.detectorCtrl = SpaceObject<Animator>(root.spaceHUDPrefab, "detectorCtrl").gameObject.AddComponent<UIDetectorCtrl>();
+        hud.filterCtrl = SpaceObject<UIFilterController>(root.spaceHUDPrefab, "filterCtrl");
+        UISpaceHUDEntry entry = root.spaceHUDPrefab.AddComponent<UISpaceHUDEntry>();
+        entry.detectorPart = hud.detectorCtrl.gameObject;
+        entry.filterPart = hud.filterCtrl.gameObject;
+        hud.guideBtn = SpaceObject<Transform>(root.spaceHUDPrefab, "guideBtn").gameObject;
+        root.spaceHUDPrefab.AddComponent<UIHintV2Controller>().guideBtn = hud.guideBtn;
+    }
+
+    private static ModeSetting HintTimings(float state1, float state2, float guideCooldown, float directMin, float directMax)
+    {
+        ModeSetting setting = new ModeSetting();
+        setting.hintV2Setting = new[]
+        {
+            new HintV2Setting { type = EnumHintV2State.STATE_1, item = state1 },
+            new HintV2Setting { type = EnumHintV2State.STATE_2, item = state2 },
+            new HintV2Setting { type = EnumHintV2State.STATE_FOR_LAUNCH, item = state1 / 2f },
+        };
+        setting.directMinTime = directMin;
+        setting.directMaxTime = directMax;
+        setting.lockState2MinTime = directMin;
+        setting.lockState2MaxTime = directMax;
+        setting.lockState3MinTime = directMin / 2f;
+        setting.lockState3MaxTime = directMax / 2f;
+        setting.guideBtnCooldown = guideCooldown;
+        return setting;
+    }
+
+    private static ObjectPool SpacePool(GameObject parent, string name, GameObject prefab)
+    {
+        ObjectPool pool = SpaceObject<ObjectPool>(parent, name);
+        pool.prefab = prefab;
+        return pool;
+    }
+
+    private static T SpaceObject<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.SetParent(parent.transform, false);
+        return typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
     }
 }

@@ -77,6 +77,7 @@ public static partial class Scenes
         main.fontCacheDefaultCtrl = fontCache;
         main.cursorCtrl = cursorCtrl;
         main.eventSystem = eventSystem;
+        PrepareSpacePrefabs();
 
         // Prefab data: the language picker's buttons, one per language of the string table.
         GameObject languagePrefab = SRResources.Prefabs.UILangauge.Load();

@@ -501,8 +501,8 @@ public class SpaceController:TSBaseBehaviour {
         return null;
     }
     public CoordinateInfo GetCoordinateInfoForMissionHint(Vector3 checkPos) {
-        // Adds this controller's local offset, so checkPos is given relative to it.
-        Vector3 finalPos = checkPos + cacheTrans.localPosition;
+        // checkPos is a star's place in its layer; the areas move with the main layer, so its offset is added.
+        Vector3 finalPos = checkPos + spaceLayerBases[0].cacheTrans.position;
         return coordiateCtrl.GetCoordinateInfoForMissionHint(finalPos);
     }
     public SpaceTileBase GetSpaceTileBase(StarBaseData starBaseData) {

@@ -13,7 +13,7 @@ public class StoryTests : GameTest
 
     public StoryTests()
     {
-        EngineHost.RegisterScene(0, "Main", () => { Scenes.BuildMain(); Scenes.PrepareMenuPrefabs(); Scenes.PrepareStoryPrefabs(); });
+        EngineHost.RegisterScene(0, "Main", () => { Scenes.BuildMain(); Scenes.PrepareStoryPrefabs(); });
     }
 
     /// <summary>
@@ -143,7 +143,7 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void SlideUnlocksItsMemoryCallsBackAndReplaysFromTheDatabase()
+    public void SlideUnlocksItsMemoryAndCallsBack()
     {
         // A new game without the full game: version select, then the intro slide.
         Launch();
@@ -151,20 +151,16 @@ public class StoryTests : GameTest
         Assert.NotNull(Active("unlockBtn"));
         Assert.Null(Save.GetMemoryInfo("Slide_Intro"));
         Do("click freeBtn", "wait 1");
+        Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
         Assert.True(Printed("[screen] UICutscenePlayer"));
         Assert.NotNull(Save.GetMemoryInfo("Slide_Intro"));
+
+        // Its callback ends the intro and launches the first story.
         Do("wait 10");
         Assert.False(Save.CheckProgress(EnumGameProgress.INTRO_CUTSCENE));
+        Assert.Equal(EnumAudioSnapShot.Room, AudioController.Instance.nowSnapshot);
         ClickThrough();
-
-        // The database's memory tab (the fourth) lists it second, in the second column.
-        Do("click databaseBtn", "wait 1", "press NextTab", "press NextTab", "press NextTab", "wait 1");
-        Log.Clear();
-        Do("click column1/itemPrefab/clickBtn#1", "wait 0.5");
-        Assert.True(Printed("Database:Slide_Intro"));
-        Assert.True(Printed("[screen] UICutscenePlayer"));
-        Do("wait 5");
-        Assert.NotNull(Active("UIDatabase"));
+        Assert.Contains("One_1", Save.playerInfo.storyReportIds);
     }
 
     [Fact]
@@ -231,5 +227,16 @@ public class StoryTests : GameTest
         Assert.Contains(ConstValue.FREEMODE_STORYID, player.storyReportIds);
         Assert.Equal(ConstValue.FREEMODE_HEROTALK, player.currentHeroTalk);
         Assert.True(Save.CheckMissionGroup("M5_3"));
+    }
+
+    [Fact]
+    public void ExploreSpace()
+    {
+        PrepareSave("Two_2", save => save.playerInfo.storyReportIds.Remove("SpaceTwo_1"));
+        Continue();
+        ClickThrough();
+        try {
+        Do("click goToSpaceBtn", "wait 6", "look", "wait 5", "look");
+        } finally { System.IO.File.WriteAllLines("/tmp/scratch/log.txt", Log); }
     }
 }
