@@ -29,12 +29,18 @@ public static partial class Scenes
         new object[] { "M1_GlassOrchid_Warm", 3, 7, 0f, 0f },
     };
 
+    /// <summary>Earth, seen only in the final mission, at the start where that mission recentres the view.</summary>
+    private static readonly object[][] FinalStars =
+    {
+        new object[] { "M5_EarthMoon", 5, 4, 0f, 0f },
+    };
+
     /// <summary>Planet slots of the star scan: as many as the data's stars have planets.</summary>
     private const int ScanPlanetSlots = 4;
 
     /// <summary>
     /// The Game scene's space side: a layer with a space tile holding a few stars of the first mission groups
-    /// and the section they lie in, and a layer of stars the filter shows.
+    /// and the section they lie in, a layer of stars the filter shows and Earth's layer.
     /// </summary>
     private static void BuildSpace(GameController game)
     {
@@ -45,6 +51,8 @@ public static partial class Scenes
         space.coordiateCtrl = space.gameObject.AddComponent<CoordinateController>();
         SpaceTileBase tile = SpaceLayer(space, "SpaceLayer", EnumSpaceLayerFilter.ALWAYS, SpaceStars, 1);
         SpaceLayer(space, "FilterLayer", EnumSpaceLayerFilter.FILTER_ON, FilterStars, SpaceStars.Length + 1);
+        SpaceTileBase finalTile = SpaceLayer(space, "FinalLayer", EnumSpaceLayerFilter.ALWAYS, FinalStars, SpaceStars.Length + FilterStars.Length + 1);
+        finalTile.transform.parent.GetComponent<SpaceLayerBase>().missionState = EnumSpaceLayerMissionState.FINAL_ON;
 
         // The section: 9 by 7 cells, X/Y counted from its lower left corner; its lower and upper halves are
         // two landmarks.

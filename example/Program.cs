@@ -78,6 +78,7 @@ public static partial class Scenes
         main.cursorCtrl = cursorCtrl;
         main.eventSystem = eventSystem;
         PrepareSpacePrefabs();
+        PrepareStoryPrefabs();
 
         // Prefab data: the language picker's buttons, one per language of the string table.
         GameObject languagePrefab = SRResources.Prefabs.UILangauge.Load();

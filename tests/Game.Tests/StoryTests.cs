@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The story: rows and their triggers, progression, slides, the paywall, the ending and free mode.</summary>
@@ -10,11 +11,6 @@ public class StoryTests : GameTest
     const string FullGameId = "com.solvovik.opus01.unlockcomplete";
 
     private static SaveInfoManager Save { get { return SaveInfoManager.Instance; } }
-
-    public StoryTests()
-    {
-        EngineHost.RegisterScene(0, "Main", () => { Scenes.BuildMain(); Scenes.PrepareStoryPrefabs(); });
-    }
 
     /// <summary>
     /// A save on disk as a player leaves it who has played the progression rows before storyId: their
@@ -61,13 +57,13 @@ public class StoryTests : GameTest
         Do("click playBtn", "wait 10");
     }
 
-    /// <summary>Clicks through every dialog line, yes on every question and the missions dialog until done (by default: the room HUD shows).</summary>
+    /// <summary>Clicks through every dialog line, yes on every question, the missions dialog and the star report until done (by default: the room HUD shows).</summary>
     private void ClickThrough(Func<bool> done = null)
     {
         done = done ?? (() => null != Active("goToSpaceBtn"));
         for (int i = 0; i < 120 && !done(); i++)
         {
-            string name = new[] { "nextBtn", "confirmBtnYes", "missionDialogPrefab/closeBtn" }.FirstOrDefault(n => null != Active(n));
+            string name = new[] { "nextBtn", "confirmBtnYes", "missionDialogPrefab/closeBtn", "starReportPrefab/closeBtn", "confirmNameBtnYes" }.FirstOrDefault(n => null != Active(n));
             Do(null == name ? "wait 1" : "click " + name, "wait 0.5");
         }
         Assert.True(done());
@@ -106,7 +102,7 @@ public class StoryTests : GameTest
         Assert.True(Save.playerInfo.isRateUsYes);
         Assert.True(Save.CheckProgress(EnumGameProgress.UI_TARGET_ZONE));
 
-        // Once rated it is not asked again; a no to "like" ends the asking too.
+        // A no to "like" ends the asking: no rating asked, no link.
         Save.playerInfo.isRateUsYes = false;
         Save.playerInfo.likeGame = EnumAsk.NoAsk;
         Log.Clear();
@@ -211,7 +207,7 @@ public class StoryTests : GameTest
         });
         Launch();
         Do("click playBtn");
-        Assert.Equal("Free Mode", Active("btnPrefab/title#2").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("Free Mode", TextOf("btnPrefab/title#2"));
         Do("click btnPrefab#2", "wait 10");
         ClickThrough();
 
@@ -230,13 +226,74 @@ public class StoryTests : GameTest
     }
 
     [Fact]
-    public void ExploreSpace()
+    public void TheRoomStoryTutorialAndTheGroupSpaceStoryWaitForSpace()
     {
+        // Two_2's Filter row asks for the filter tutorial; Two_1's space story is still to be told.
         PrepareSave("Two_2", save => save.playerInfo.storyReportIds.Remove("SpaceTwo_1"));
         Continue();
         ClickThrough();
-        try {
-        Do("click goToSpaceBtn", "wait 6", "look", "wait 5", "look");
-        } finally { System.IO.File.WriteAllLines("/tmp/scratch/log.txt", Log); }
+        Assert.True(Save.CheckProgress(EnumGameProgress.TUTORIAL_FILTER));
+        Assert.DoesNotContain("SpaceTwo_1", Save.playerInfo.storyReportIds);
+
+        Do("click goToSpaceBtn", "wait 6");
+        Assert.Equal(LocalizationManager.Instance.GetLocalizationString("SpaceTwo_1_1"), TextOf("spaceDialoguePrefab/msgText"));
+        Assert.NotNull(Active("filterCtrl/toggleBtn"));
+        for (int i = 0; i < 5 && null != Active("spaceDialoguePrefab/closeBtn"); i++)
+            Do("click spaceDialoguePrefab/closeBtn", "wait 1");
+        Assert.Contains("SpaceTwo_1", Save.playerInfo.storyReportIds);
+
+        // The tutorial's own step ends it.
+        Do("click filterCtrl/toggleBtn", "wait 1");
+        Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_FILTER));
+        Assert.True(Save.CheckProgress(EnumGameProgress.ENABLE_FILTER));
+    }
+
+    [Fact]
+    public void EarthFoundShowsTheResultsThenTheCreditsAndThePostStoryChoice()
+    {
+        // Near the end: Five_1 played, the final mission on, Earth's group open; three stars of the first
+        // group, the cat's star and the cat found, 89 minutes played (the run adds one).
+        PrepareSave(ConstValue.EARTH_STORYID, save =>
+        {
+            OpenGroup("M1_1", 3);
+            StarGoogleData cat = GoogleDataManager.Instance.starGoogleDataView.GetData(ConstValue.CAT_STARID);
+            save.AddCollectionInfo(cat, cat.starName, "EMETH-103");
+            save.AddProduct(EnumProduct.CAT);
+            save.AddProgress(EnumGameProgress.FINAL_MISSION);
+            AnalyticManager.Instance.analyticInfo.playSec = 89 * 60f;
+            AnalyticManager.Instance.SaveAnalyticInfo();
+        });
+        Continue();
+        Do("click goToSpaceBtn", "wait 6");
+        // The final mission recentres the view on Earth, which takes the lock.
+        Assert.Equal(ConstValue.EARTH_STARID, GameController.Instance.lockTarget.starGoogleData.starId);
+        Do("press Scan", "wait 6");
+        ClickThrough(() => null != Active("earthText"));
+
+        Assert.True(Save.playerInfo.isFoundEarth);
+        Assert.NotNull(Save.GetMemoryInfo("Slide_Ending"));
+        Assert.Equal("EMETH-105 = Earth", TextOf("earthText"));
+        Assert.Equal("90 minutes", TextOf("totalTime"));
+        Assert.Equal("5", TextOf("totalColle"));
+        // Four of the 18 completion missions.
+        Assert.Equal("22%", TextOf("completePercent"));
+        UIResultsController results = Active("earthText").GetComponentInParent<UIResultsController>();
+        Assert.True(results.entryLink.bonusCat);
+        Assert.False(results.entryLink.bonusDog);
+        Assert.True(results.finalImgCat.activeSelf);
+        Assert.False(results.finalImgDog.activeSelf);
+
+        Log.Clear();
+        Do("click " + results.name + "/closeBtn", "wait 10");
+        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.NotNull(Save.GetMemoryInfo(ConstValue.SLIDE_CREDIT));
+        Assert.True(Save.playerInfo.canPlayFreeMode);
+        Do("click playBtn");
+        Assert.Equal(LocalizationManager.Instance.GetLocalizationString("UIPostStoryMode_Title"), TextOf("UIMode/title"));
+    }
+
+    private static string TextOf(string path)
+    {
+        return Active(path).GetComponent<Text>().text;
     }
 }
