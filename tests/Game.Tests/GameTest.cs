@@ -42,6 +42,39 @@ public abstract class GameTest : IDisposable
         EngineHost.RunFor(seconds);
     }
 
+    /// <summary>Clicks Next until the dialogs end and the room HUD shows.</summary>
+    protected void PlayUntilRoomHUD()
+    {
+        for (int i = 0; i < 60 && Active("goToSpaceBtn") == null; i++)
+        {
+            if (Active("nextBtn") != null)
+                Do("click nextBtn");
+            Do("wait 1");
+        }
+        Assert.NotNull(Active("goToSpaceBtn"));
+    }
+
+    /// <summary>A continued game (Explorer mode) whose intro and first room story are behind, in the
+    /// room; prepare changes the save first.</summary>
+    protected void ContinueInRoom(Action<SaveInfoManager> prepare = null)
+    {
+        Launch();
+        SaveInfoManager save = SaveInfoManager.Instance;
+        save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
+        save.playerInfo.storyReportIds.Add("One_1");
+        save.playerInfo.lastStoryId = "One_1";
+        save.playerInfo.roomVoltageState = VoltageState.WEAK;
+        if (null != prepare)
+            prepare(save);
+        save.SaveGame();
+        save.optionInfo.difficultyMode = EnumDifficultyMode.PC_3;
+        save.SaveOptionInfo();
+        Restart();
+        Launch();
+        Do("click playBtn", "wait 10");
+        PlayUntilRoomHUD();
+    }
+
     protected void Do(params string[] lines)
     {
         foreach (string line in lines)

@@ -8,37 +8,6 @@ public class RoomTests : GameTest
     private static SaveInfoManager Save { get { return SaveInfoManager.Instance; } }
     private static RoomController Room { get { return GameController.Instance.roomCtrl; } }
 
-    /// <summary>Clicks Next until the dialogs end and the room HUD shows.</summary>
-    private void PlayUntilRoomHUD()
-    {
-        for (int i = 0; i < 60 && Active("goToSpaceBtn") == null; i++)
-        {
-            if (Active("nextBtn") != null)
-                Do("click nextBtn");
-            Do("wait 1");
-        }
-        Assert.NotNull(Active("goToSpaceBtn"));
-    }
-
-    /// <summary>A continued game in the room: the intro and the first story behind, then what prepare sets.</summary>
-    private void ContinueInRoom(Action<SaveInfoManager> prepare = null)
-    {
-        Launch();
-        Save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
-        Save.playerInfo.storyReportIds.Add("One_1");
-        Save.playerInfo.lastStoryId = "One_1";
-        Save.playerInfo.roomVoltageState = VoltageState.WEAK;
-        if (null != prepare)
-            prepare(Save);
-        Save.SaveGame();
-        Save.optionInfo.difficultyMode = EnumDifficultyMode.PC_3;
-        Save.SaveOptionInfo();
-        Restart();
-        Launch();
-        Do("click playBtn", "wait 10");
-        PlayUntilRoomHUD();
-    }
-
     /// <summary>Closes the dialog a click opened and runs its callback's frames.</summary>
     private void NextUntilClosed()
     {

@@ -14,21 +14,7 @@ public class SpaceTests : GameTest
     /// <summary>A continued game (Explorer mode) whose first room story is behind, in space; prepare changes the save first.</summary>
     private void ContinueInSpace(Action<SaveInfoManager> prepare = null)
     {
-        Launch();
-        Save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
-        Save.playerInfo.storyReportIds.Add("One_1");
-        Save.playerInfo.lastStoryId = "One_1";
-        Save.playerInfo.roomVoltageState = VoltageState.WEAK;
-        if (null != prepare)
-            prepare(Save);
-        Save.SaveGame();
-        Save.optionInfo.difficultyMode = EnumDifficultyMode.PC_3;
-        Save.SaveOptionInfo();
-        Restart();
-        Launch();
-        Do("click playBtn", "wait 10");
-        for (int i = 0; i < 60 && Active("goToSpaceBtn") == null; i++)
-            Do(Active("nextBtn") != null ? "click nextBtn" : "wait 1");
+        ContinueInRoom(prepare);
         Do("click goToSpaceBtn", "wait 6");
         WaitForControl();
     }
