@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -32,6 +33,8 @@ public static partial class Scenes
 
     public static void Register()
     {
+        // Only these slides have a movie; the others play their cutscene prefab.
+        Resources.DeclareFolder("CutsceneMovies", SRResources.CutsceneMovies.GetContents().Select(r => r.Name));
         EngineHost.RegisterScene(0, "Main", BuildMain);
         EngineHost.RegisterScene(1, GameSceneName, BuildGame);
     }

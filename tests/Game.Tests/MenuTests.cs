@@ -76,7 +76,7 @@ public class MenuTests : GameTest
         Assert.Null(Active("UIDatabase"));
         Assert.True(Printed("[analytics] GameAnalytics design:Database:Slide_History"));
         Do("wait 30");
-        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
         Assert.NotNull(Active("UIDatabase"));
 
         Do("press LastTab", "click closeBtn");

@@ -159,7 +159,7 @@ public class RoomTests : GameTest
         // A story row's Cutscene trigger plays its slide before the story goes on.
         Do("click Prop_Bookshelf");
         NextUntilClosed();
-        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
         Do("wait 10");
         Assert.True(Room.canMoveCamera);
     }

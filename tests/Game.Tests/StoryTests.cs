@@ -148,7 +148,6 @@ public class StoryTests : GameTest
         Assert.Null(Save.GetMemoryInfo("Slide_Intro"));
         Do("click freeBtn", "wait 1");
         Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
-        Assert.True(Printed("[screen] UICutscenePlayer"));
         Assert.NotNull(Save.GetMemoryInfo("Slide_Intro"));
 
         // Its callback ends the intro and launches the first story.
@@ -285,7 +284,7 @@ public class StoryTests : GameTest
 
         Log.Clear();
         Do("click " + results.name + "/closeBtn", "wait 10");
-        Assert.True(Printed("[screen] UICutscenePlayer"));
+        Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
         Assert.NotNull(Save.GetMemoryInfo(ConstValue.SLIDE_CREDIT));
         Assert.True(Save.playerInfo.canPlayFreeMode);
         Do("click playBtn");

@@ -18,6 +18,15 @@ namespace UnityEngine
     {
         private static readonly string[] s_Extensions = { ".json", ".txt", ".csv" };
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, HashSet<string>> s_Folders = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Stand-in host API, not the engine's: the names of the assets a Resources folder holds,
+        /// as the project's asset database would know them. A name that folder does not hold then loads
+        /// as null, as a missing asset does in the engine, instead of a blank placeholder.</summary>
+        public static void DeclareFolder(string folder, IEnumerable<string> names)
+        {
+            s_Folders[folder.TrimEnd('/')] = new HashSet<string>(names, StringComparer.OrdinalIgnoreCase);
+        }
 
         public static T Load<T>(string path) where T : Object
         {
@@ -69,6 +78,9 @@ namespace UnityEngine
             Object result;
             string file = Resolve(path, false);
             string name = path.Substring(path.LastIndexOf('/') + 1);
+            HashSet<string> declared;
+            if (file == null && path.LastIndexOf('/') > 0 && s_Folders.TryGetValue(path.Substring(0, path.LastIndexOf('/')), out declared) && !declared.Contains(name))
+                return null;
             if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
             {
                 var asset = new TextAsset();
