@@ -58,12 +58,37 @@ public static partial class Scenes
 
         // The prop wall opens from blank data; named so it shows as a screen.
         root.uiUnlockPrefab = EngineHost.NewPrefab("UIUnlockItem");
+
+        // The buttons of the main menu, the mode picker and the version choice are Buttons, which a joystick
+        // moves between (the menu and the choice lock their own through them).
+        root.uiSelectPrefab = EngineHost.NewPrefab("uiSelectPrefab");
+        UISelectController select = root.uiSelectPrefab.AddComponent<UISelectController>();
+        select.freeBtn = MenuButton(root.uiSelectPrefab, "freeBtn");
+        select.unlockBtn = MenuButton(root.uiSelectPrefab, "unlockBtn");
+        GameObject menuPrefab = SRResources.Prefabs.UIMainMenu.Load();
+        if (menuPrefab.transform.childCount == 0)
+        {
+            MainMenuController menu = menuPrefab.GetComponent<MainMenuController>();
+            menu.playBtn = MenuButton(menuPrefab, "playBtn");
+            menu.restartBtn = MenuButton(menuPrefab, "restartBtn");
+            menu.talkBtn = MenuButton(menuPrefab, "talkBtn");
+            UIModeController modePicker = SRResources.Prefabs.UIMode.Load().GetComponent<UIModeController>();
+            modePicker.btnPrefab = EngineHost.NewPrefab("btnPrefab");
+            modePicker.btnPrefab.AddComponent<Button>();
+        }
     }
 
     private static GameObject OptionLanguage(GameObject option, EnumLanguage language)
     {
         GameObject btn = MenuObject(option, language.ToString());
         btn.AddComponent<UIOptionLanguageBase>().language = language;
+        return btn;
+    }
+
+    private static GameObject MenuButton(GameObject parent, string name)
+    {
+        GameObject btn = MenuObject(parent, name);
+        btn.AddComponent<Button>();
         return btn;
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: registers the builders of the two scenes, loads scene 0 and runs the player loop,
@@ -96,6 +97,7 @@ public static partial class Scenes
     {
         GameObject item = new GameObject(language.ToString());
         item.transform.SetParent(picker.transform);
+        item.AddComponent<Button>();
         UILanguageItemBase itemBase = item.AddComponent<UILanguageItemBase>();
         itemBase.language = language;
         return itemBase;

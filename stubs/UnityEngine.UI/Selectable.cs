@@ -1,12 +1,15 @@
 // Stand-in for UnityEngine.UI Selectable, Button, Toggle, Slider and Scrollbar: they hold their values,
-// and a Button or Toggle answers a pointer click or a submit sent through the EventSystem.
+// a Button or Toggle answers a pointer click or a submit sent through the EventSystem, and a Selectable
+// answers a move by selecting the next active, interactable selectable in scene order (the one before
+// for Left and Up): a plain order, as the layout that the engine navigates by is not here.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour
+    public class Selectable : UIBehaviour, IMoveHandler
     {
         private bool m_Interactable = true;
 
@@ -26,6 +29,23 @@ namespace UnityEngine.UI
             if (EventSystem.current == null || EventSystem.current.alreadySelecting)
                 return;
             EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            var selectables = new List<Selectable>();
+            foreach (var go in EngineHost.AllObjects)
+            {
+                foreach (var selectable in go.GetComponents<Selectable>())
+                {
+                    if (selectable == this || (selectable.IsActive() && selectable.IsInteractable()))
+                        selectables.Add(selectable);
+                }
+            }
+            bool back = eventData.moveDir == MoveDirection.Left || eventData.moveDir == MoveDirection.Up;
+            int next = selectables.IndexOf(this) + (back ? -1 : 1);
+            if (next >= 0 && next < selectables.Count)
+                selectables[next].Select();
         }
     }
 

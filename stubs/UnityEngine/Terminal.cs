@@ -1,6 +1,7 @@
 // Stand-in host part (not a Unity API): the screen and the input of the console host. Each typed line is
-// one input: `click NAME`, `press BUTTON`, `type TEXT`, `wait SECONDS`, `look`, `quit`. Screens that
-// open print a line, so a run reads as a transcript. Everything prints through EngineHost.Output.
+// one input: `click NAME`, `press BUTTON`, `axis NAME VALUE`, `drag X1 Y1 X2 Y2`, `type TEXT`, `pause`,
+// `resume`, `wait SECONDS`, `look`, `quit`. Screens that open print a line, so a run reads as a
+// transcript. Everything prints through EngineHost.Output.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +16,9 @@ namespace UnityEngine
     {
         // Frames run after each input, so what it starts gets going before the next line.
         private const int FramesAfterInput = 5;
+
+        // Frames a drag takes from its first point to its last: a second at the game's 30 frames a second.
+        private const int DragFrames = 30;
 
         // When each object was last opened (EngineHost.Opened), to pick the newest of several matches.
         private static readonly ConditionalWeakTable<GameObject, StrongBox<long>> s_Opened = new ConditionalWeakTable<GameObject, StrongBox<long>>();
@@ -66,6 +70,23 @@ namespace UnityEngine
                 case "press":
                     Press(arg);
                     break;
+                case "axis":
+                    if (!Axis(arg))
+                        return;
+                    break;
+                case "drag":
+                    if (!Drag(arg))
+                        return;
+                    break;
+                case "pause":
+                    // The window loses focus, then the application is paused.
+                    EngineHost.SendApplicationFocus(false);
+                    EngineHost.SendApplicationPause(true);
+                    break;
+                case "resume":
+                    EngineHost.SendApplicationPause(false);
+                    EngineHost.SendApplicationFocus(true);
+                    break;
                 case "type":
                     Type(arg);
                     break;
@@ -85,7 +106,7 @@ namespace UnityEngine
                     Application.Quit();
                     return;
                 default:
-                    Print("[?] " + line + " -- inputs: click NAME, press BUTTON, type TEXT, wait SECONDS, look, quit");
+                    Print("[?] " + line + " -- inputs: click NAME, press BUTTON, axis NAME VALUE, drag X1 Y1 X2 Y2, type TEXT, pause, resume, wait SECONDS, look, quit");
                     return;
             }
 
@@ -183,7 +204,7 @@ namespace UnityEngine
 
         #endregion
 
-        #region press, type
+        #region press, axis, drag, type
 
         // The input module sends the button on to the selected object (Submit, Cancel) as the engine's does.
         private static void Press(string button)
@@ -194,6 +215,54 @@ namespace UnityEngine
                 return;
             }
             Input.PressButton(button);
+        }
+
+        // Holds an Input Manager axis at a value until it is set again.
+        private static bool Axis(string arg)
+        {
+            string[] parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            float[] value = Numbers(parts, 1, 1);
+            if (value == null)
+            {
+                Print("[axis] give an axis name and a value: axis Horizontal 1");
+                return false;
+            }
+            Input.SetAxis(parts[0], value[0]);
+            return true;
+        }
+
+        // The left button goes down on the first screen point, the pointer moves to the second over a
+        // few frames and the button is let go there.
+        private static bool Drag(string arg)
+        {
+            float[] p = Numbers(arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), 0, 4);
+            if (p == null)
+            {
+                Print("[drag] give two screen points: drag X1 Y1 X2 Y2");
+                return false;
+            }
+            for (int i = 0; i <= DragFrames && !EngineHost.QuitRequested; i++)
+            {
+                float t = (float)i / DragFrames;
+                Input.SetMouse(new Vector3(p[0] + (p[2] - p[0]) * t, p[1] + (p[3] - p[1]) * t, 0f), true);
+                EngineHost.Frame();
+            }
+            Input.SetMouse(new Vector3(p[2], p[3], 0f), false);
+            return true;
+        }
+
+        // The count numbers from parts[first] on, or null when they are not all there.
+        private static float[] Numbers(string[] parts, int first, int count)
+        {
+            if (parts.Length != first + count)
+                return null;
+            var numbers = new float[count];
+            for (int i = 0; i < count; i++)
+            {
+                if (!float.TryParse(parts[first + i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]))
+                    return null;
+            }
+            return numbers;
         }
 
         // Types into the selected input field, else the only active one, and ends the edit.

@@ -71,26 +71,17 @@ public class RoomTests : GameTest
         Transform layer = Room.roomLayers[0].transform;
         float bottom = -Room.roomLayers[0].bottomEdgePos.y;
 
-        Input.SetAxis("MouseScroll", 1f);
-        Do("wait 3");
+        Do("axis MouseScroll 1", "wait 3");
         Assert.True(layer.position.y > 1f);
-        Do("wait 30");
-        Input.SetAxis("MouseScroll", 0f);
-        Do("wait 3");
+        Do("wait 30", "axis MouseScroll 0", "wait 3");
         Assert.Equal(bottom, layer.position.y, 0);
 
-        Input.SetAxis("MouseScroll", -1f);
-        Do("wait 30");
-        Input.SetAxis("MouseScroll", 0f);
-        Do("wait 3");
+        Do("axis MouseScroll -1", "wait 30", "axis MouseScroll 0", "wait 3");
         Assert.Equal(0f, layer.position.y, 0);
 
         // Keys: the move tutorial ends once the rooms moved a step, and the save keeps that.
         Assert.NotNull(Active("tutorialMoveKeyboard"));
-        Input.SetAxis("RoomVertical", -1f);
-        Do("wait 1");
-        Input.SetAxis("RoomVertical", 0f);
-        Do("wait 1");
+        Do("axis RoomVertical -1", "wait 1", "axis RoomVertical 0", "wait 1");
         Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_ROOMMOVE_KEYBOARD));
         Assert.Null(Active("tutorialMoveKeyboard"));
 
@@ -104,29 +95,17 @@ public class RoomTests : GameTest
         Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_ROOMPROP));
     }
 
-    /// <summary>A mouse drag upwards over the screen, one step a frame.</summary>
-    private static void Drag(float fromY, float toY)
-    {
-        for (float y = fromY; y <= toY; y += 10f)
-        {
-            Input.SetMouse(new Vector3(600f, y, 0f), true);
-            EngineHost.Frame();
-        }
-        Input.SetMouse(new Vector3(600f, toY, 0f), false);
-        EngineHost.RunFor(2f);
-    }
-
     [Fact]
     public void DragMovesTheRoomsOnlyWhileTheCameraIsFree()
     {
         ContinueInRoom();
         Transform layer = Room.roomLayers[0].transform;
-        Drag(100f, 400f);
+        Do("drag 600 100 600 400", "wait 2");
         float moved = layer.position.y;
         Assert.True(moved > 1f);
 
         Do("click Prop_Telescope");
-        Drag(400f, 700f);
+        Do("drag 600 400 600 700", "wait 2");
         Assert.Equal(moved, layer.position.y, 0);
     }
 

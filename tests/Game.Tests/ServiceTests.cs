@@ -99,8 +99,8 @@ public class ServiceTests : GameTest, IDisposable
         Assert.Equal(1, Count(firstLaunch));
         Assert.Equal(1, Count(propSelect));
         SaveInfoManager.Instance.SaveGame();
-        // The analytics info is saved when the window loses focus.
-        EngineHost.SendApplicationFocus(false);
+        // The analytics info is saved when the window loses focus, as on a pause.
+        Do("pause");
 
         Restart();
         Launch();

@@ -101,21 +101,13 @@ public class SpaceTests : GameTest
         Assert.Null(Star("M1_FogBell_Far"));
         Assert.Null(Star("M1_ArielPotato_Bright"));
 
-        Input.SetAxis("Vertical", -1f);
-        Do("wait 2");
-        Input.SetAxis("Vertical", 0f);
-        Do("wait 2");
+        Do("axis Vertical -1", "wait 2", "axis Vertical 0", "wait 2");
         Assert.Equal(new[] { "Old Beacon", "05", "03" }, TextsOf("subAreaName", "axisX", "axisY"));
         Assert.NotNull(Star("M1_ArielPotato_Bright"));
 
         // A drag to the left takes the view to the left.
         float layerX = Space.spaceLayerBases[0].transform.position.x;
-        Input.SetMouse(new Vector3(640f, 360f, 0f), true);
-        Do("wait 0.1");
-        Input.SetMouse(new Vector3(440f, 360f, 0f), true);
-        Do("wait 1");
-        Input.SetMouse(new Vector3(440f, 360f, 0f), false);
-        Do("wait 1");
+        Do("drag 640 360 440 360", "wait 1");
         Assert.True(Space.spaceLayerBases[0].transform.position.x > layerX + 1f);
 
         Do("press Quit");
