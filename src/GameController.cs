@@ -1047,16 +1047,8 @@ public class GameController : TSRootBehaviour<GameController>
     private int CountDoneMissions(EnumStarGroup group)
     {
         int count = 0;
-        List<MissionInfo>[] missions = Singleton<SaveInfoManager>.Instance.playerInfo.missions;
-        for (int i = 0; i < missions.Length; i++)
-        {
-            for (int k = 0; k < missions[i].Count; k++)
-            {
-                MissionData missionData = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(missions[i][k].missionId);
-                if (missions[i][k].isDone && null != missionData && missionData.group == group)
-                    count++;
-            }
-        }
+        foreach (List<MissionInfo> series in Singleton<SaveInfoManager>.Instance.GetMissionInfos(group).Values)
+            count += series.FindAll(t => t.isDone).Count;
         return count;
     }
 

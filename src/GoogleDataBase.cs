@@ -12,7 +12,7 @@ public class GoogleDataBase<T> : MonoBehaviour, IGoogleDataBase
 {
     public List<T> datas = new List<T>();
 
-    public string sheetName
+    public virtual string sheetName
     {
         get { return typeof(T).Name; }
     }

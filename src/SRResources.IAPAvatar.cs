@@ -9,7 +9,6 @@ public sealed partial class SRResources
     public sealed class IAPAvatar
     {
         private static IList<IResource> __ts_internal_resources;
-        private static IList<IResource> __ts_internal_recursiveLookupCache;
 
         private IAPAvatar()
         {
@@ -39,45 +38,5 @@ public sealed partial class SRResources
         public static PrefabResource IAP_Projector => (PrefabResource)__ts_internal_resources[4];
 
         public static PrefabResource IAP_Stars => (PrefabResource)__ts_internal_resources[5];
-
-        public static IList<IResource> GetContents()
-        {
-            return __ts_internal_resources;
-        }
-
-        public static IList<IResource> GetContentsRecursive()
-        {
-            if (__ts_internal_recursiveLookupCache != null)
-            {
-                return __ts_internal_recursiveLookupCache;
-            }
-
-            var resources = new List<IResource>();
-
-            resources.AddRange(GetContents());
-
-            __ts_internal_recursiveLookupCache = resources;
-            return __ts_internal_recursiveLookupCache;
-        }
-
-        public static List<Resource<TResource>> GetContents<TResource>() where TResource : UnityEngine.Object
-        {
-            return TypeSafeUtil.GetResourcesOfType<TResource>(GetContents());
-        }
-
-        public static List<Resource<TResource>> GetContentsRecursive<TResource>() where TResource : UnityEngine.Object
-        {
-            return TypeSafeUtil.GetResourcesOfType<TResource>(GetContentsRecursive());
-        }
-
-        public static void UnloadAll()
-        {
-            TypeSafeUtil.UnloadAll(GetContents());
-        }
-
-        private void UnloadAllRecursive()
-        {
-            TypeSafeUtil.UnloadAll(GetContentsRecursive());
-        }
     }
 }

@@ -11,38 +11,21 @@ public class ScrollRectEnsureVisible : MonoBehaviour
 {
     public float duration = 0.2f;
 
-    private ScrollRect _ScrollRect;
-    /// <summary>
-    /// Looked up on first use, so the methods also work before this object was first active.
-    /// </summary>
     private ScrollRect scrollRect
     {
-        get
-        {
-            if (null == _ScrollRect)
-            {
-                _ScrollRect = GetComponent<ScrollRect>();
-            }
-            return _ScrollRect;
-        }
+        get { return GetComponent<ScrollRect>(); }
     }
     private Tweener scrollTw;
 
     public void CenterOnItem(RectTransform target)
     {
-        // Like the ScrollRect itself: with no content nothing scrolls, and with no viewport its own
-        // rect is the view.
+        // Like the ScrollRect itself: with no content nothing scrolls.
         RectTransform content = scrollRect.content;
         if (null == content)
         {
             return;
         }
-        RectTransform viewport = scrollRect.viewport;
-        if (null == viewport)
-        {
-            viewport = scrollRect.transform as RectTransform;
-        }
-        float viewHeight = viewport.rect.height;
+        float viewHeight = UGUIDynamicScrollbar.ViewOf(scrollRect).rect.height;
         float scrollHeight = content.rect.height - viewHeight;
         if (scrollHeight <= 0)
         {

@@ -177,23 +177,17 @@ public class SocialController : Singleton<SocialController>
     {
         MissionDataView missionDataView = Singleton<GoogleDataManager>.Instance.missionDataView;
         HashSet<string> doneMissionIds = new HashSet<string>();
-        int subMissionCount = 0;
         for (int i = 0; i < playerInfo.missions.Length; i++)
         {
-            for (int j = 0; j < playerInfo.missions[i].Count; j++)
+            foreach (MissionInfo missionInfo in playerInfo.missions[i].FindAll(t => t.isDone))
             {
-                MissionInfo missionInfo = playerInfo.missions[i][j];
-                if (!missionInfo.isDone)
-                {
-                    continue;
-                }
                 doneMissionIds.Add(missionInfo.missionId);
-                MissionData missionData = missionDataView.GetMissionData(missionInfo.missionId);
-                if (null != missionData && missionData.group == EnumStarGroup.Sub)
-                {
-                    subMissionCount++;
-                }
             }
+        }
+        int subMissionCount = 0;
+        foreach (List<MissionInfo> series in Singleton<SaveInfoManager>.Instance.GetMissionInfos(EnumStarGroup.Sub).Values)
+        {
+            subMissionCount += series.FindAll(t => t.isDone).Count;
         }
         CheckSteps(subMissionCount, subMissionSteps,
             EnumGameCenterAchievemnetId.Achievement_Sub_Mission1,

@@ -9,20 +9,9 @@ public class UGUIDynamicScrollbar : MonoBehaviour
 {
     public Scrollbar scrollbar;
 
-    private ScrollRect _ScrollRect;
-    /// <summary>
-    /// Looked up on first use, so the methods also work before this object was first active.
-    /// </summary>
     private ScrollRect scrollRect
     {
-        get
-        {
-            if (null == _ScrollRect)
-            {
-                _ScrollRect = GetComponent<ScrollRect>();
-            }
-            return _ScrollRect;
-        }
+        get { return GetComponent<ScrollRect>(); }
     }
 
     /// <summary>
@@ -40,20 +29,18 @@ public class UGUIDynamicScrollbar : MonoBehaviour
         scrollbar.gameObject.SetActive(CanScroll());
     }
 
+    /// <summary>
+    /// The rect a ScrollRect shows its content in: its viewport, or with none its own rect, as the
+    /// ScrollRect itself takes it.
+    /// </summary>
+    public static RectTransform ViewOf(ScrollRect scrollRect)
+    {
+        return null != scrollRect.viewport ? scrollRect.viewport : scrollRect.transform as RectTransform;
+    }
+
     private bool CanScroll()
     {
-        // Like the ScrollRect itself: with no content nothing scrolls, and with no viewport its own
-        // rect is the view.
-        RectTransform content = scrollRect.content;
-        if (null == content)
-        {
-            return false;
-        }
-        RectTransform viewport = scrollRect.viewport;
-        if (null == viewport)
-        {
-            viewport = scrollRect.transform as RectTransform;
-        }
-        return content.rect.height > viewport.rect.height;
+        // With no content nothing scrolls.
+        return null != scrollRect.content && scrollRect.content.rect.height > ViewOf(scrollRect).rect.height;
     }
 }

@@ -13,20 +13,9 @@ public class UGUIScrollMouseWheel : MonoBehaviour
 
     private float targetPos;
     private bool isScrolling;
-    private ScrollRect _ScrollRect;
-    /// <summary>
-    /// Looked up on first use, so the methods also work before this object was first active.
-    /// </summary>
     private ScrollRect scrollRect
     {
-        get
-        {
-            if (null == _ScrollRect)
-            {
-                _ScrollRect = GetComponent<ScrollRect>();
-            }
-            return _ScrollRect;
-        }
+        get { return GetComponent<ScrollRect>(); }
     }
 
     void Awake()

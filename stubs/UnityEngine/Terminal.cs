@@ -217,25 +217,25 @@ namespace UnityEngine
             Input.PressButton(button);
         }
 
-        // Holds an Input Manager axis at a value until it is set again.
+        // Holds an Input Manager axis at a value until it is set again; the name may hold spaces.
         private static bool Axis(string arg)
         {
-            string[] parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            float[] value = Numbers(parts, 1, 1);
+            int space = arg.LastIndexOf(' ');
+            float[] value = space > 0 ? Numbers(arg.Substring(space + 1), 1) : null;
             if (value == null)
             {
                 Print("[axis] give an axis name and a value: axis Horizontal 1");
                 return false;
             }
-            Input.SetAxis(parts[0], value[0]);
+            Input.SetAxis(arg.Substring(0, space).Trim(), value[0]);
             return true;
         }
 
-        // The left button goes down on the first screen point, the pointer moves to the second over a
-        // few frames and the button is let go there.
+        // The left button goes down on the first screen point, the pointer moves to the second over
+        // DragFrames and the button is let go there.
         private static bool Drag(string arg)
         {
-            float[] p = Numbers(arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), 0, 4);
+            float[] p = Numbers(arg, 4);
             if (p == null)
             {
                 Print("[drag] give two screen points: drag X1 Y1 X2 Y2");
@@ -251,15 +251,16 @@ namespace UnityEngine
             return true;
         }
 
-        // The count numbers from parts[first] on, or null when they are not all there.
-        private static float[] Numbers(string[] parts, int first, int count)
+        // The count numbers of the text, or null when it does not hold just these.
+        private static float[] Numbers(string text, int count)
         {
-            if (parts.Length != first + count)
+            string[] parts = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length != count)
                 return null;
             var numbers = new float[count];
             for (int i = 0; i < count; i++)
             {
-                if (!float.TryParse(parts[first + i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]))
+                if (!float.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out numbers[i]))
                     return null;
             }
             return numbers;
