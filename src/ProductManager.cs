@@ -45,7 +45,15 @@ public class ProductManager
         return false;
     }
 
+    /// <summary>
+    /// Asks the store for the completed purchases and adds the products of each one it hands back,
+    /// on a later frame; offline the store hands back an empty id, which adds nothing.
+    /// </summary>
     public static void CheckRestoreIAP() {
+        Singleton<IAPController>.Instance.RestoreCompletedTransactions((string productId) => {
+            if (!productId.Equals(string.Empty))
+                AddProductByGoogleData(productId);
+        });
     }
 
     /// <summary>

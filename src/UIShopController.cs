@@ -630,6 +630,8 @@ public class UIShopController : TSBaseBehaviour
         TSRootBehaviour<AudioController>.Instance.PlayAudioRoomHUD(AudioRoomHUD.AudioCallType.BtnIAP);
 
         Singleton<AnalyticManager>.Instance.SendShopRestoreBtn();
+
+        ProductManager.CheckRestoreIAP();
     }
     void OnRedeemBtnClick()
     {

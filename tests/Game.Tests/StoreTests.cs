@@ -60,6 +60,19 @@ public class StoreTests : GameTest
     }
 
     [Fact]
+    public void TheShopsRestoreAddsOnlyWhatTheStoreHandsBack()
+    {
+        ContinueInRoom();
+        Do("click Prop_DogHouse", "click nextBtn", "click nextBtn", "click shopBtn", "click restoreBtn", "wait 1");
+        Assert.False(OwnsFullGame());
+
+        Prime31.IAP.GrantPurchase(FullGameId);
+        Do("click restoreBtn", "wait 1");
+        Assert.True(SaveInfoManager.Instance.LoadGame());
+        Assert.Equal(TSUtil.CheckInternet(), OwnsFullGame());
+    }
+
+    [Fact]
     public void RemindersAreScheduledOnPauseAndClearedOnResume()
     {
         LocalNotifications.CancelAll();
