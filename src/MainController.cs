@@ -75,9 +75,11 @@ public class MainController : TSRootBehaviour<MainController>
 
         TSGetSystemLanguage.Instance.PreGetSystemLanguage();
         
-        // Language comes from the saved options, so option info must already be loaded by the
-        // calls above.
+        // Language, music and sound come from the saved options, so option info must already be
+        // loaded by the calls above.
         TSSingleton<LocalizationManager>.Instance.nowLanguage = SaveInfoManager.Instance.optionInfo.language;
+        TSRootBehaviour<AudioController>.Instance.EnableMusic(SaveInfoManager.Instance.optionInfo.enableMusic);
+        TSRootBehaviour<AudioController>.Instance.EnableSound(SaveInfoManager.Instance.optionInfo.enableSound);
         
         SaveInfoManager.Instance.SaveOptionInfo();
 

@@ -202,7 +202,7 @@ namespace DG.Tweening
                 float value;
                 target.GetFloat(floatName, out value);
                 return value;
-            }, x => target.SetFloat(floatName, x), endValue, duration, TweenValues.Lerp, TweenValues.Add);
+            }, x => target.SetFloatQuiet(floatName, x), endValue, duration, TweenValues.Lerp, TweenValues.Add);
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-ins for UnityEngine.Audio.AudioMixer and AudioMixerSnapshot (engine mixer assets). The
-// mixer keeps the exposed values set on it; a snapshot transition is recorded and printed.
+// mixer keeps the exposed values set on it and prints each one set (not a tween's steps); a
+// snapshot transition is recorded and printed.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -16,7 +17,14 @@ namespace UnityEngine.Audio
         public bool SetFloat(string name, float value)
         {
             m_Floats[name] = value;
+            EngineHost.Output(string.Format(CultureInfo.InvariantCulture, "[audio] mixer {0} = {1}", name, value));
             return true;
+        }
+
+        // A tween's step (DOSetFloat) sets the value without a line for each frame.
+        internal void SetFloatQuiet(string name, float value)
+        {
+            m_Floats[name] = value;
         }
 
         public bool GetFloat(string name, out float value)

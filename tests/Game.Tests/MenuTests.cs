@@ -97,7 +97,7 @@ public class MenuTests : GameTest
         Do("click gameModeBtn", "click gameModeBtn", "click closeBtn");
         Assert.True(hint.isProcess);
 
-        Do("click optionsBtn", "click musicBtn", "click CHT", "click gameModeBtn");
+        Do("click optionsBtn", "click musicBtn", "click soundBtn", "click CHT", "click gameModeBtn");
         float volume;
         Assert.True(AudioController.Instance.masterMixer.GetFloat("BGMMasterVolume", out volume));
         Assert.Equal(-80f, volume);
@@ -112,6 +112,9 @@ public class MenuTests : GameTest
         Launch();
         OptionInfo saved = SaveInfoManager.Instance.optionInfo;
         Assert.False(saved.enableMusic);
+        // Music and sound off are applied at launch, with the language.
+        Assert.True(AudioController.Instance.masterMixer.GetFloat("BGMMasterVolume", out volume) && volume == -80f);
+        Assert.True(AudioController.Instance.masterMixer.GetFloat("SFXMasterVolume", out volume) && volume == -80f);
         Assert.Equal(EnumLanguage.CHT, saved.language);
         Assert.Equal(EnumDifficultyMode.PC_2, saved.difficultyMode);
         Assert.Equal(string.Empty, HintV2Manager.Instance.hintV2Info.nowStarId);
