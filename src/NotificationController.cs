@@ -35,6 +35,9 @@ public class NotificationController : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// The progress reminders' times are set in hours; NotificationMessage takes seconds.
+    /// </summary>
     void SetNotification(){
 
         ProgressionEditor nowProgress = TSRootBehaviour<GameController>.Instance.GetNowProgress();
@@ -53,7 +56,7 @@ public class NotificationController : MonoBehaviour {
                 TSSingleton<LocalizationManager>.Instance.GetLocalizationString(nowProgress.notification1),
                 "OPUS",
                 TSSingleton<LocalizationManager>.Instance.GetLocalizationString(nowProgress.notification1),
-                TSRootBehaviour<GameDataController>.Instance.notificationTimeState1);
+                TSRootBehaviour<GameDataController>.Instance.notificationTimeState1 * 3600);
         }
 
         if(!string.IsNullOrEmpty(nowProgress.notification2)){
@@ -62,7 +65,7 @@ public class NotificationController : MonoBehaviour {
                 TSSingleton<LocalizationManager>.Instance.GetLocalizationString(nowProgress.notification2),
                 "OPUS",
                 TSSingleton<LocalizationManager>.Instance.GetLocalizationString(nowProgress.notification2),
-                TSRootBehaviour<GameDataController>.Instance.notificationTimeState2);
+                TSRootBehaviour<GameDataController>.Instance.notificationTimeState2 * 3600);
         }
     }
 

@@ -84,7 +84,9 @@ public class StoreTests : GameTest
 
         EngineHost.SendApplicationPause(true);
         Assert.Equal(new[] { 0, 1 }, LocalNotifications.Scheduled.Select(n => n.id).OrderBy(id => id));
-        Assert.Equal(5, LocalNotifications.Scheduled.Single(n => n.id == 0).delaySeconds);
+        // The game data's 5 and 15 hours.
+        Assert.Equal(5 * 3600, LocalNotifications.Scheduled.Single(n => n.id == 0).delaySeconds);
+        Assert.Equal(15 * 3600, LocalNotifications.Scheduled.Single(n => n.id == 1).delaySeconds);
 
         EngineHost.SendApplicationPause(false);
         Assert.Empty(LocalNotifications.Scheduled);
