@@ -132,7 +132,7 @@ public class GameController : TSRootBehaviour<GameController>
 
     void OnApplicationQuit()
     {
-        if (Singleton<AnalyticManager>.applicationIsInstance)
+        if (null != FindObjectOfType<AnalyticManager>())
             Singleton<AnalyticManager>.Instance.SendGameQuit();
     }
 
