@@ -958,6 +958,9 @@ public class GameController : TSRootBehaviour<GameController>
     private void OpenMissionGroup(MissionData missionData)
     {
         SaveInfoManager save = Singleton<SaveInfoManager>.Instance;
+        // A story's MissionGroup row may name a group that is open already.
+        if (save.CheckMissionGroup(missionData.missionGroup))
+            return;
         EnumMissionLevel missionLevel = save.SeriesConvertToMissionLevel(missionData.series);
 
         save.AddMissionGroup((int)missionLevel, missionData.missionGroup, true);

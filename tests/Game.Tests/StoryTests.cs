@@ -129,6 +129,8 @@ public class StoryTests : GameTest
         // of M1_2.
         Assert.True(Save.CheckMissionGroup("M1_2"));
         Assert.True(Save.CheckMissionGroup("Sub_1"));
+        // Side_1's MissionGroup row names Sub_1, open already: its start is sent once.
+        Assert.Single(Log, l => l.Contains("SubMission:MissionStart:Sub_1"));
         Assert.Equal(new[] { "One_2", "One_3", "Side_1" }, Save.playerInfo.storyReportIds.Skip(2));
         Assert.Equal("Side_1", Save.playerInfo.lastStoryId);
         Assert.True(Save.CheckDirectorTalk("One_3"));
