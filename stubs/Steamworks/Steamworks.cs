@@ -1,10 +1,12 @@
 // Stand-in for Steamworks.NET (namespace Steamworks): the desktop platform client is not running
-// here, so this is a plain in-memory client for the session. It keeps achievements and leaderboard
-// scores and the remote-storage files in memory (a new session, EngineHost.Reset, starts empty) and
-// answers calls and stat requests on a later frame of the player loop. It has no ownership or
+// here, so this is a plain client on this machine. It keeps achievements and leaderboard scores in
+// memory for the session (a new session, EngineHost.Reset, starts empty), keeps the remote-storage
+// files in the save folder (EngineHost.PrefsFolder, as PlayerPrefs), so a later session finds them,
+// and answers calls and stat requests on a later frame of the player loop. It has no ownership or
 // licence API at all: nothing is checked or passed.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Steamworks
@@ -271,40 +273,38 @@ namespace Steamworks
         }
     }
 
-    // The cloud files, kept for the session.
+    // The cloud files, kept in the save folder's SteamRemoteStorage folder.
     public static class SteamRemoteStorage
     {
-        static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-
-        static SteamRemoteStorage()
+        static string FilePath(string pchFile)
         {
-            EngineHost.Resetting += files.Clear;
+            return Path.Combine(EngineHost.PrefsFolder, "SteamRemoteStorage", pchFile);
         }
 
         public static bool FileWrite(string pchFile, byte[] pvData, int cubData)
         {
             var copy = new byte[cubData];
             Array.Copy(pvData, copy, cubData);
-            files[pchFile] = copy;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath(pchFile)));
+            File.WriteAllBytes(FilePath(pchFile), copy);
             EngineHost.Output(string.Format("[steam] cloud file {0} written ({1} bytes)", pchFile, cubData));
             return true;
         }
 
         public static bool FileExists(string pchFile)
         {
-            return files.ContainsKey(pchFile);
+            return File.Exists(FilePath(pchFile));
         }
 
         public static int GetFileSize(string pchFile)
         {
-            byte[] data;
-            return files.TryGetValue(pchFile, out data) ? data.Length : 0;
+            return FileExists(pchFile) ? (int)new FileInfo(FilePath(pchFile)).Length : 0;
         }
 
         public static int FileRead(string pchFile, byte[] pvData, int cubDataToRead)
         {
-            byte[] data;
-            if (!files.TryGetValue(pchFile, out data)) return 0;
+            if (!FileExists(pchFile)) return 0;
+            byte[] data = File.ReadAllBytes(FilePath(pchFile));
             int n = Math.Min(cubDataToRead, data.Length);
             Array.Copy(data, pvData, n);
             return n;

@@ -86,6 +86,10 @@ public class ServiceTests : GameTest, IDisposable
         Restart();
         Launch();
         Assert.Equal(3, SaveInfoManager.Instance.playerInfo.renameStarCount);
+        // The cloud copy is still there in a later launch.
+        loaded = null;
+        SavedGamesController.Instance.LoadFromCloud(ok => loaded = ok);
+        Assert.True(loaded);
     }
 
     [Fact]
