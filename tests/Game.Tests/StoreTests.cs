@@ -82,13 +82,13 @@ public class StoreTests : GameTest
         EngineHost.RunFor(1f);
         Assert.NotNull(TSRootBehaviour<GameController>.Instance);
 
-        EngineHost.SendApplicationPause(true);
+        Do("pause");
         Assert.Equal(new[] { 0, 1 }, LocalNotifications.Scheduled.Select(n => n.id).OrderBy(id => id));
         // The game data's 5 and 15 hours.
         Assert.Equal(5 * 3600, LocalNotifications.Scheduled.Single(n => n.id == 0).delaySeconds);
         Assert.Equal(15 * 3600, LocalNotifications.Scheduled.Single(n => n.id == 1).delaySeconds);
 
-        EngineHost.SendApplicationPause(false);
+        Do("resume");
         Assert.Empty(LocalNotifications.Scheduled);
     }
 }
