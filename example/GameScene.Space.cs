@@ -4,43 +4,81 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Width and height of a cell of the section CoordiateBase_A1 (9 by 7 cells, centred on the start).</summary>
+    /// <summary>Width and height of a cell of a section (9 by 7 cells; A1 centred on the start).</summary>
     private const float SpaceCell = 10f;
 
     /// <summary>
-    /// Stars of the first mission groups, by id, at the cell (X, Y of section A1) their mission names, offset
-    /// from the cell's centre; a star whose coordinates the sheet hides gets a cell of its own. A background
-    /// star lies by Fog Bell, the detector's target, as a decoy.
+    /// The sections, by the row (A, B, upwards) and column (1, 2, rightwards) their name gives, each with
+    /// its lower and upper half as two landmarks: L1 and L2 in A1, L3 and L4 in A2, and so on.
+    /// </summary>
+    private static readonly string[] SpaceSections = { "A1", "A2", "B1", "B2" };
+
+    /// <summary>
+    /// Stars by id, at the section and cell (X, Y) their mission names, offset from the cell's centre; a
+    /// star whose section the sheet hides lies in a section of its group, one whose coordinates it hides in
+    /// a cell of its own. A background star lies by Fog Bell, the detector's target, as a decoy; Lisa's star
+    /// has no mission.
     /// </summary>
     private static readonly object[][] SpaceStars =
     {
-        new object[] { "M1_ArielPotato_Bright", 7, 1, 0f, 0f },
-        new object[] { "M1_FernShell_Dim", 8, 4, 0f, 0f },
-        new object[] { "M1_MossLantern_Far", 3, 3, 0f, 0f },
-        new object[] { "M1_AshCoal_Dead", 1, 1, 0f, 0f },
-        new object[] { "M1_CinderRing_Dead", 2, 4, 0f, 0f },
-        new object[] { "M1_FogBell_Far", 5, 4, 3f, 3f },
-        new object[] { "BG_Nebula_Veil", 5, 4, 4f, -3f },
+        new object[] { "M1_ArielPotato_Bright", "A1", 7, 1, 0f, 0f },
+        new object[] { "M1_FernShell_Dim", "A1", 8, 4, 0f, 0f },
+        new object[] { "M1_MossLantern_Far", "A1", 3, 3, 0f, 0f },
+        new object[] { "M1_AshCoal_Dead", "A1", 1, 1, 0f, 0f },
+        new object[] { "M1_CinderRing_Dead", "A1", 2, 4, 0f, 0f },
+        new object[] { "M1_FogBell_Far", "A1", 5, 4, 3f, 3f },
+        new object[] { "BG_Nebula_Veil", "A1", 5, 4, 4f, -3f },
+        new object[] { "M1_GlassOrchid_Warm", "A1", 3, 7, 0f, 0f },
+        new object[] { "M1_PaleReed_Cold", "A1", 4, 1, 0f, 0f },
+        new object[] { "M1_SilentEmber_Dead", "A1", 6, 7, 0f, 0f },
+        new object[] { "M1_BrokenHalo_Dead", "A1", 7, 1, 3f, -3f },
+        new object[] { "M1_TideMirror_Blue", "A2", 8, 4, 0f, 0f },
+        new object[] { "M1_DriftSeed_Pale", "A2", 9, 7, 0f, 0f },
+        new object[] { "Sub_WhiteFeather_Cold", "A2", 2, 4, 0f, 0f },
+        new object[] { "Sub_LostKite_Far", "A2", 3, 7, 0f, 0f },
+        new object[] { "S_Special_CatsEye", "A2", 5, 4, 0f, 0f },
+        new object[] { "S_Special_CanisMajor", "A2", 6, 7, 0f, 0f },
+        new object[] { "L_Beacon_Gold", "A2", 1, 1, 0f, 0f },
+        new object[] { "M2_CopperVale_Warm", "B1", 1, 1, 0f, 0f },
+        new object[] { "M2_StillWater_Dead", "B1", 2, 4, 0f, 0f },
+        new object[] { "M3_AmberGate_Bright", "B1", 3, 7, 0f, 0f },
+        new object[] { "Sub_RedLantern_Warm", "B1", 4, 1, 0f, 0f },
+        new object[] { "M4_IronBloom_Dim", "B2", 5, 4, 0f, 0f },
+        new object[] { "M4_EchoShard_Dead", "B2", 6, 7, 0f, 0f },
+        new object[] { "M4_SkyHarbor_Blue", "B2", 7, 1, 0f, 0f },
+        new object[] { "M5_LastLight_Warm", "B2", 8, 4, 0f, 0f },
+        new object[] { "M5_QuietHarbor_Far", "B2", 1, 1, 0f, 0f },
     };
 
-    /// <summary>Stars seen only through the filter.</summary>
+    /// <summary>Stars seen only through the filter, which opens in M2_1.</summary>
     private static readonly object[][] FilterStars =
     {
-        new object[] { "M1_GlassOrchid_Warm", 3, 7, 0f, 0f },
+        new object[] { "M3_NightVeil_Far", "B1", 6, 1, 0f, 0f },
     };
 
-    /// <summary>Earth, seen only in the final mission, at the start where that mission recentres the view.</summary>
+    /// <summary>
+    /// Earth and Mars, seen only in the final mission, at the start where that mission recentres the view.
+    /// </summary>
     private static readonly object[][] FinalStars =
     {
-        new object[] { "M5_EarthMoon", 5, 4, 0f, 0f },
+        new object[] { "M5_EarthMoon", "A1", 5, 4, 0f, 0f },
+        new object[] { "Sol_Mars_Red", "A1", 5, 4, -4f, 3f },
+    };
+
+    /// <summary>The scan tutorial's stars round the start: two dead ones, and the one whose scan ends it.</summary>
+    private static readonly object[][] TutorialStars =
+    {
+        new object[] { "DeadStarSmallBlue", "A1", 5, 4, -3f, 3f },
+        new object[] { "DeadStarPlanetGrey", "A1", 5, 4, -3f, -3f },
+        new object[] { "T_AtlasDebris_Dark", "A1", 5, 4, 0f, 4f },
     };
 
     /// <summary>Planet slots of the star scan: as many as the data's stars have planets.</summary>
     private const int ScanPlanetSlots = 4;
 
     /// <summary>
-    /// The Game scene's space side: a layer with a space tile holding a few stars of the first mission groups
-    /// and the section they lie in, a layer of stars the filter shows and Earth's layer.
+    /// The Game scene's space side: a layer with a space tile holding the stars of the missions and the
+    /// sections they lie in, a layer of stars the filter shows, Earth's layer and the scan tutorial's.
     /// </summary>
     private static void BuildSpace(GameController game)
     {
@@ -49,26 +87,37 @@ public static partial class Scenes
         SpaceController space = new GameObject("Space").AddComponent<SpaceController>();
         game.spaceCtrl = space;
         space.coordiateCtrl = space.gameObject.AddComponent<CoordinateController>();
-        SpaceTileBase tile = SpaceLayer(space, "SpaceLayer", EnumSpaceLayerFilter.ALWAYS, SpaceStars, 1);
-        SpaceLayer(space, "FilterLayer", EnumSpaceLayerFilter.FILTER_ON, FilterStars, SpaceStars.Length + 1);
-        SpaceTileBase finalTile = SpaceLayer(space, "FinalLayer", EnumSpaceLayerFilter.ALWAYS, FinalStars, SpaceStars.Length + FilterStars.Length + 1);
-        finalTile.transform.parent.GetComponent<SpaceLayerBase>().missionState = EnumSpaceLayerMissionState.FINAL_ON;
+        int key = 1;
+        SpaceTileBase tile = SpaceLayer(space, "SpaceLayer", EnumSpaceLayerFilter.ALWAYS, EnumSpaceLayerMissionState.ALWAYS, SpaceStars, ref key);
+        SpaceLayer(space, "FilterLayer", EnumSpaceLayerFilter.FILTER_ON, EnumSpaceLayerMissionState.ALWAYS, FilterStars, ref key);
+        SpaceLayer(space, "FinalLayer", EnumSpaceLayerFilter.ALWAYS, EnumSpaceLayerMissionState.FINAL_ON, FinalStars, ref key);
+        SpaceLayer(space, "TutorialLayer", EnumSpaceLayerFilter.ALWAYS, EnumSpaceLayerMissionState.TUTORIAL, TutorialStars, ref key);
 
-        // The section: 9 by 7 cells, X/Y counted from its lower left corner; its lower and upper halves are
-        // two landmarks.
-        SpaceArea(tile, "CoordiateBase_A1", EnumCoordinateType.SECTION, -3.5f, 3.5f).gameObject.AddComponent<BoundariesCreater>();
-        SpaceArea(tile, "CoordiateBase_L1", EnumCoordinateType.LANDMARK, -3.5f, 0f);
-        SpaceArea(tile, "CoordiateBase_L2", EnumCoordinateType.LANDMARK, 0f, 3.5f);
+        // Each section: X/Y counted from its lower left corner; its lower and upper halves are two landmarks.
+        for (int i = 0; i < SpaceSections.Length; i++)
+        {
+            Vector3 centre = SpaceCellPos(SpaceSections[i], 5, 4);
+            SpaceArea(tile, "CoordiateBase_" + SpaceSections[i], EnumCoordinateType.SECTION, centre, -3.5f, 3.5f).gameObject.AddComponent<BoundariesCreater>();
+            SpaceArea(tile, "CoordiateBase_L" + (2 * i + 1), EnumCoordinateType.LANDMARK, centre, -3.5f, 0f);
+            SpaceArea(tile, "CoordiateBase_L" + (2 * i + 2), EnumCoordinateType.LANDMARK, centre, 0f, 3.5f);
+        }
+    }
+
+    /// <summary>The centre of a section's cell, A1's 05-04 being the start.</summary>
+    private static Vector3 SpaceCellPos(string section, int x, int y)
+    {
+        return new Vector3(((section[1] - '1') * 9 + x - 5) * SpaceCell, ((section[0] - 'A') * 7 + y - 4) * SpaceCell, 0f);
     }
 
     /// <summary>
     /// A star layer of one tile, the stars of the table each in a group of its own. The tile sits at the
     /// origin, so a star's world position (scene data) is its place on the tile.
     /// </summary>
-    private static SpaceTileBase SpaceLayer(SpaceController space, string name, EnumSpaceLayerFilter filterType, object[][] stars, int firstKey)
+    private static SpaceTileBase SpaceLayer(SpaceController space, string name, EnumSpaceLayerFilter filterType, EnumSpaceLayerMissionState missionState, object[][] stars, ref int key)
     {
         SpaceLayerBase layer = SpaceObject<SpaceLayerBase>(space.gameObject, name);
         layer.filterType = filterType;
+        layer.missionState = missionState;
         layer.layerStarsType = EnumSpaceLayerStarsType.STARS;
         layer.widthOfTile = 9 * SpaceCell;
         layer.heightOfTile = 7 * SpaceCell;
@@ -79,15 +128,15 @@ public static partial class Scenes
         tile.starBaseDataGroups = new StarBaseDataGroup[stars.Length];
         for (int i = 0; i < stars.Length; i++)
         {
-            Vector3 pos = new Vector3(((int)stars[i][1] - 5) * SpaceCell + (float)stars[i][3], ((int)stars[i][2] - 4) * SpaceCell + (float)stars[i][4], 0f);
-            StarBaseData star = new StarBaseData { starId = (string)stars[i][0], starKey = firstKey + i, localPos = pos, worldPos = pos, picScale = Vector3.one };
+            Vector3 pos = SpaceCellPos((string)stars[i][1], (int)stars[i][2], (int)stars[i][3]) + new Vector3((float)stars[i][4], (float)stars[i][5], 0f);
+            StarBaseData star = new StarBaseData { starId = (string)stars[i][0], starKey = key++, localPos = pos, worldPos = pos, picScale = Vector3.one };
             tile.starBaseDataGroups[i] = new StarBaseDataGroup { starBaseDatas = new[] { star }, center = pos };
         }
         return tile;
     }
 
-    /// <summary>A coordinate area across the width of section A1, between two heights given in cells.</summary>
-    private static CoordinateBase SpaceArea(SpaceTileBase tile, string areaLocKey, EnumCoordinateType type, float bottom, float top)
+    /// <summary>A coordinate area across the width of a section, between two heights given in cells from its centre.</summary>
+    private static CoordinateBase SpaceArea(SpaceTileBase tile, string areaLocKey, EnumCoordinateType type, Vector3 centre, float bottom, float top)
     {
         CoordinateBase area = SpaceObject<CoordinateBase>(tile.gameObject, areaLocKey);
         area.type = type;
@@ -96,9 +145,9 @@ public static partial class Scenes
         area.tileXCnt = 9;
         area.tileYCnt = (int)(top - bottom);
         area.minPoint = SpaceObject<Transform>(area.gameObject, "minPoint");
-        area.minPoint.localPosition = new Vector3(-4.5f * SpaceCell, bottom * SpaceCell, 0f);
+        area.minPoint.localPosition = centre + new Vector3(-4.5f * SpaceCell, bottom * SpaceCell, 0f);
         area.maxPoint = SpaceObject<Transform>(area.gameObject, "maxPoint");
-        area.maxPoint.localPosition = new Vector3(4.5f * SpaceCell, top * SpaceCell, 0f);
+        area.maxPoint.localPosition = centre + new Vector3(4.5f * SpaceCell, top * SpaceCell, 0f);
         return area;
     }
 

@@ -135,4 +135,30 @@ public class DataTests : GameTest
         }
         Assert.Empty(missing);
     }
+
+    [Fact]
+    public void EveryStarOfTheSheetLiesInTheSpaceSceneWhereItsMissionSaysInALandmark()
+    {
+        ContinueInRoom();
+        Do("click goToSpaceBtn", "wait 6");
+        SpaceController space = GameController.Instance.spaceCtrl;
+        List<string> misplaced = new List<string>();
+        foreach (StarGoogleData star in Singleton<GoogleDataManager>.Instance.starGoogleDataView.datas)
+        {
+            StarBaseData placed = space.GetStarBaseData(star.starId);
+            MissionData mission = star.missionData;
+            CoordinateInfo info = null == placed ? null : space.GetCoordinateInfoForMissionHint(placed.worldPos);
+            if (null == placed || (null != mission && (null == info || info.subAreaLocKey == string.Empty)))
+                misplaced.Add(star.starId);
+            if (null == mission || null == info)
+                continue;
+            // "??" hides a part from the player; the star still has a place.
+            string[] given = { mission.missionSection, mission.missionCoordinateX, mission.missionCoordinateY };
+            string[] found = { info.areaLocKey, info.areaX.ToString("00"), info.areaY.ToString("00") };
+            for (int i = 0; i < given.Length; i++)
+                if (given[i] != "??" && given[i] != found[i])
+                    misplaced.Add(star.starId + " " + given[i] + " " + found[i]);
+        }
+        Assert.Empty(misplaced);
+    }
 }

@@ -307,23 +307,25 @@ public class SpaceTests : GameTest
     [Fact]
     public void TheFilterTurnsOnInItsTutorialAndShowsTheStarsOnlyItReveals()
     {
+        // Night Veil's group open, its story played.
         ContinueInSpace(save =>
         {
-            OpenSecondGroup(save);
+            save.AddMissionGroup(2, "M3_1");
+            save.playerInfo.storyReportIds.Add("Three_1");
             save.AddProgress(EnumGameProgress.TUTORIAL_FILTER);
         });
-        GoTo("M1_GlassOrchid_Warm");
-        Assert.Null(Star("M1_GlassOrchid_Warm"));
+        GoTo("M3_NightVeil_Far");
+        Assert.Null(Star("M3_NightVeil_Far"));
 
         Do("press Filter", "wait 1");
         Assert.True(GameController.Instance.enableFilter);
         Assert.True(Save.CheckProgress(EnumGameProgress.ENABLE_FILTER));
         Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_FILTER));
-        Assert.Same(Star("M1_GlassOrchid_Warm"), GameController.Instance.lockTarget);
+        Assert.Same(Star("M3_NightVeil_Far"), GameController.Instance.lockTarget);
 
         Do("press Filter", "wait 1");
         Assert.False(GameController.Instance.enableFilter);
-        Assert.Null(Star("M1_GlassOrchid_Warm"));
+        Assert.Null(Star("M3_NightVeil_Far"));
     }
 
     [Fact]
