@@ -186,9 +186,9 @@ public static partial class Scenes
 
     /// <summary>
     /// Scene 0 prefab data of the space side that blank data can't give: the hint timings of the PC
-    /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones and items, and the space
-    /// HUD's detector, filter toggle and guide button. Called from BuildMain once MainController and UIRoot
-    /// exist, before they wake.
+    /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones, items and tutorial
+    /// steps, and the space HUD's detector, filter toggle and guide button. Called from BuildMain once
+    /// MainController and UIRoot exist, before they wake.
     /// </summary>
     public static void PrepareSpacePrefabs()
     {
@@ -218,9 +218,14 @@ public static partial class Scenes
         GameObject item = EngineHost.NewPrefab("missionItem");
         item.AddComponent<UIMissionItemBase>();
         missions.itemPool = SpacePool(root.missionDialogPrefab, "itemPool", item);
+        // The tutorial's description and map steps stay hidden until the tutorial shows them.
+        missions.missionDescriptionTutorial = SpaceObject<Transform>(root.missionDialogPrefab, "missionDescriptionTutorial").gameObject;
+        missions.missionDescriptionTutorial.SetActive(false);
+        missions.missionMapTutorial = SpaceObject<Transform>(root.missionDialogPrefab, "missionMapTutorial").gameObject;
+        missions.missionMapTutorial.SetActive(false);
 
-        // The space HUD: its entry brings in the detector and the filter toggle once unlocked, and its guide
-        // button is the hint's.
+        // The space HUD: its entry brings in the detector and the filter toggle once unlocked, its guide
+        // button is the hint's, and its mission button shows and hides with the mission info.
         root.spaceHUDPrefab = EngineHost.NewPrefab("spaceHUDPrefab");
         UIHUDController hud = root.spaceHUDPrefab.AddComponent<UIHUDController>();
         hud.detectorCtrl = SpaceObject<Animator>(root.spaceHUDPrefab, "detectorCtrl").gameObject.AddComponent<UIDetectorCtrl>();
@@ -229,6 +234,8 @@ public static partial class Scenes
         entry.detectorPart = hud.detectorCtrl.gameObject;
         entry.filterPart = hud.filterCtrl.gameObject;
         hud.guideBtn = SpaceObject<Transform>(root.spaceHUDPrefab, "guideBtn").gameObject;
+        hud.missionInfoObj = SpaceObject<Transform>(root.spaceHUDPrefab, "missionInfoObj").gameObject;
+        hud.missionInfoCollider = SpaceObject<Transform>(hud.missionInfoObj, "missionInfoCollider").gameObject;
         root.spaceHUDPrefab.AddComponent<UIHintV2Controller>().guideBtn = hud.guideBtn;
     }
 

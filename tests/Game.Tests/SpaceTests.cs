@@ -46,6 +46,18 @@ public class SpaceTests : GameTest
         Do("click repositionBtn", "click confirmBtnYes", "wait 2");
     }
 
+    /// <summary>Holds the axes towards the star, easing off as it nears the centre, until it holds the lock.</summary>
+    private void FlyTo(string starId)
+    {
+        for (int i = 0; i < 600 && (null == Star(starId) || GameController.Instance.lockTarget != Star(starId)); i++)
+        {
+            Vector3 offset = Space.spaceLayerBases[0].transform.position + Space.GetStarBaseData(starId).worldPos;
+            Do(FormattableString.Invariant($"axis Horizontal {offset.x * 0.07f}"), FormattableString.Invariant($"axis Vertical {offset.y * 0.07f}"), "wait 0.1");
+        }
+        Do("axis Horizontal 0", "axis Vertical 0", "wait 0.5");
+        Assert.Same(Star(starId), GameController.Instance.lockTarget);
+    }
+
     /// <summary>Scans the locked star, keeps the name the report offers and waits for the scan to end.</summary>
     private void ScanAndName()
     {
@@ -250,23 +262,58 @@ public class SpaceTests : GameTest
     }
 
     [Fact]
-    public void TheNextGroupsOpenOnceTheirPreMissionHoldsEnoughStars()
+    public void ANewGameRunsTheScanTutorialOpensTheSecondGroupAndStopsAtThePaywall()
     {
-        ContinueInSpace(save => save.AddCollectionInfo(GoogleDataManager.Instance.starGoogleDataView.GetData("M1_FernShell_Dim"), "Fern", "EMETH-100"));
-        OpenMissions();
-        Do("click missionDialogPrefab/closeBtn", "wait 1");
-        // One star of M1_1 opens the side and special groups; M1_2 waits for a second one.
-        Assert.True(Save.CheckMissionGroup("Sub_1"));
-        Assert.True(Save.CheckMissionGroup("S_Special"));
-        Assert.False(Save.CheckMissionGroup("M1_2"));
-        Assert.Null(Star("M1_FogBell_Far"));
+        Launch();
+        Do("click playBtn", "click EN", "click btnPrefab#2", "wait 10", "click freeBtn", "wait 35");
+        PlayUntilRoomHUD();
+        Do("click goToSpaceBtn", "wait 6");
+        WaitForControl();
 
-        GoTo("M1_ArielPotato_Bright");
+        // The scan tutorial: a dead star doesn't end it, the debris does and the whole HUD comes in.
+        Assert.Null(Active("missionInfoCollider"));
+        FlyTo("DeadStarSmallBlue");
         ScanAndName();
-        Assert.True(Save.CheckMissionGroup("M1_2"));
-        Assert.Contains(Save.playerInfo.missions[0], m => m.missionId == "M1_2_3");
-        GoTo("M1_FogBell_Far");
-        Assert.NotNull(Star("M1_FogBell_Far"));
+        Assert.True(Save.CheckProgress(EnumGameProgress.TUTORIAL_SCAN_AGAIN));
+        FlyTo("T_AtlasDebris_Dark");
+        ScanAndName();
+        Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_SCAN_AGAIN));
+        Assert.Null(Star("T_AtlasDebris_Dark"));
+
+        // The mission tutorial goes through an item's description and map to its accept.
+        OpenMissions();
+        Assert.Null(Active("missionDescriptionTutorial"));
+        Do("click " + MissionItem("M1_ArielPotato_Bright"), "wait 1.5", "click missionDescriptionTutorial", "wait 1.5",
+            "click missionMapTutorial", "wait 1.5", "click btnYes", "wait 3");
+        WaitForControl();
+        Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_MISSION));
+
+        // A new save's reposition goes to the guided star; its find opens the side and special groups, M1_2
+        // waits for a second, and the guidance moves on to a star of A2.
+        Do("click repositionBtn", "click confirmBtnYes", "wait 2");
+        ScanAndName();
+        Assert.False(Save.CheckMissionGroup("M1_2"));
+        Assert.Equal("S_Special_CatsEye", Hint.nowStarId);
+        Assert.Equal(new[] { "Section A2", "05", "04" }, TextsOf("sectionText", "targetCtrl/coordinateX", "targetCtrl/coordinateY"));
+        FlyTo("M1_FernShell_Dim");
+        ScanAndName();
+
+        // Back in the room M1_2 opens; its three finds bring One_4, whose paywall the unpaid store keeps.
+        Do("click backBtn", "wait 12");
+        PlayUntilRoomHUD();
+        Do("click goToSpaceBtn", "wait 6");
+        WaitForControl();
+        foreach (string starId in new[] { "M1_PaleReed_Cold", "M1_FogBell_Far", "M1_GlassOrchid_Warm" })
+        {
+            FlyTo(starId);
+            ScanAndName();
+        }
+        Do("click backBtn", "wait 12");
+        for (int i = 0; i < 60 && null == Active("UIPaywall"); i++)
+            Do(null != Active("nextBtn") ? "click nextBtn" : "wait 1");
+        Do("click buyBtn", "wait 1");
+        Assert.NotNull(Active("UIPaywall"));
+        Assert.True(Save.CheckProgress(EnumGameProgress.PAYWALL));
     }
 
     [Fact]
