@@ -55,6 +55,13 @@ public static partial class Scenes
         lamp.weekStoryId = "Prop_Lamp_Weak";
         IAPProp(central, "Prop_DogHouse", "IAP_Pet_Dog");
         IAPProp(central, "Prop_CatTower", "IAP_Pet_Cat");
+        // The social gifts, shown once taken in the shop (no sheet row gives the Instagram one), and
+        // the studio's About Us.
+        room.facebookObj = IAPProp(central, "Prop_Facebook", "IAP_Social_Facebook");
+        room.twitterObj = IAPProp(central, "Prop_Twitter", "IAP_Social_Twitter");
+        room.youtubeObj = IAPProp(central, "Prop_Youtube", "IAP_Social_Youtube");
+        room.weiboObj = IAPProp(central, "Prop_Weibo", "IAP_Social_Weibo");
+        Child<RoomPropAboutUs>(central, "Prop_AboutUs");
 
         // The space terminal: its sequences speak the up and down lines and play its launch sound.
         RoomSpaceTerminalController terminal = Child<RoomSpaceTerminalController>(room.gameObject, "SpaceTerminal");
@@ -85,11 +92,12 @@ public static partial class Scenes
         return typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
     }
 
-    private static void IAPProp(GameObject parent, string name, string iapId)
+    private static RoomPropIAPBase IAPProp(GameObject parent, string name, string iapId)
     {
         RoomPropIAPBase prop = Child<RoomPropIAPBase>(parent, name);
         prop.iapId = iapId;
         prop.lockStoryId = name + "_Lock";
+        return prop;
     }
 
     private static RoomAvatarController Avatar(GameObject parent, string name, EnumRoomAvatar type, params EnumAvatarAnchor[] anchors)

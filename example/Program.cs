@@ -78,6 +78,9 @@ public static partial class Scenes
         main.solarCtrlPrefab = Prefab<SolarInfoController>("SolarInfo");
         main.notificationCtrl = notificationCtrl;
         main.fontCacheDefaultCtrl = fontCache;
+        // Where the room parks the avatars it doesn't show.
+        main.hideRoomObj = MenuObject(main.gameObject, "hideRoomObj");
+        main.hideRoomObj.SetActive(false);
         main.cursorCtrl = cursorCtrl;
         main.eventSystem = eventSystem;
         PrepareSpacePrefabs();

@@ -137,6 +137,8 @@ public class MenuTests : GameTest
         Do("click closeBtn");
         Assert.Null(Active("UIAboutUs"));
         Assert.NotNull(Active("databaseBtn"));
+        Do("click Prop_AboutUs", "wait 1");
+        Assert.NotNull(Active("UIAboutUs/closeBtn"));
     }
 
     /// <summary>A locked prop: its story, then its wall.</summary>
@@ -177,9 +179,11 @@ public class MenuTests : GameTest
         Do("click freeBtn#1", "click nextBtn", "click nextBtn");
         Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=Social_Facebook"));
         Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+        Assert.NotNull(Active("Prop_Facebook"));
         Assert.Null(Active("freeBtn#3"));
         Do("click unequipBtn");
         Assert.False(SavedProducts()[EnumProduct.FB_GIFT]);
+        Assert.Null(Active("Prop_Facebook"));
         Do("click equipBtn");
         Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
     }

@@ -260,6 +260,7 @@ public class RoomTests : GameTest
         Do("wait 5");
         Assert.NotNull(Active("backBtn"));
         Assert.False(Room.gameObject.activeSelf);
+        Assert.Null(Active("heroineCtrl"));
         Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_ROOMHUD));
 
         Do("press Room", "wait 5");
