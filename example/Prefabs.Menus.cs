@@ -4,12 +4,35 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     /// <summary>
-    /// Scene 0 prefab data of the room HUD's screens (database, shop, options, about us): the values their
-    /// code needs that blank data can't give, and the prop wall.
+    /// Scene 0 prefab data of the room HUD and its screens (database, shop, options, about us) and the
+    /// notification dialog: the values their code needs that blank data can't give, and the prop wall.
     /// </summary>
     public static void PrepareMenuPrefabs()
     {
         UIRootController root = UIRootController.Instance;
+
+        // The HUD's new count inside its hint, and the name and input dialogs' avatars, texts and buttons
+        // inside their panels, so each shows and hides with its own.
+        root.roomHUDPrefab = EngineHost.NewPrefab("roomHUDPrefab");
+        UIRoomHUDController hud = root.roomHUDPrefab.AddComponent<UIRoomHUDController>();
+        hud.databaseNewHint = MenuObject(root.roomHUDPrefab, "databaseNewHint");
+        hud.databaseNewCnt = Child<Text>(hud.databaseNewHint, "databaseNewCnt");
+        root.notificationPrefab = EngineHost.NewPrefab("notificationPrefab");
+        UINotificationController notification = root.notificationPrefab.AddComponent<UINotificationController>();
+        notification.confirmNameObj = MenuObject(root.notificationPrefab, "confirmNameObj");
+        notification.confirmNameAvatarImg = Child<Image>(notification.confirmNameObj, "confirmNameAvatarImg");
+        notification.confirmNameAvatarName = Child<Text>(notification.confirmNameObj, "confirmNameAvatarName");
+        notification.confirmNameMsgText = Child<Text>(notification.confirmNameObj, "confirmNameMsgText");
+        notification.confirmName = Child<Text>(notification.confirmNameObj, "confirmName");
+        notification.confirmNameBtnNo = MenuObject(notification.confirmNameObj, "confirmNameBtnNo");
+        notification.confirmNameBtnYes = MenuObject(notification.confirmNameObj, "confirmNameBtnYes");
+        notification.confirmInputObj = MenuObject(root.notificationPrefab, "confirmInputObj");
+        notification.confirmInputAvatarImg = Child<Image>(notification.confirmInputObj, "confirmInputAvatarImg");
+        notification.confirmInputAvatarName = Child<Text>(notification.confirmInputObj, "confirmInputAvatarName");
+        notification.confirmInputText = Child<Text>(notification.confirmInputObj, "confirmInputText");
+        notification.confirmInputValue = Child<InputField>(notification.confirmInputObj, "confirmInputValue");
+        notification.confirmInputBtnNo = MenuObject(notification.confirmInputObj, "confirmInputBtnNo");
+        notification.confirmInputBtnYes = MenuObject(notification.confirmInputObj, "confirmInputBtnYes");
 
         // Database: the tabs in the inspector's order (the code skips Iap), and a zone with its two columns.
         GameObject zonePrefab = EngineHost.NewPrefab("DatabaseZone");
@@ -34,10 +57,14 @@ public static partial class Scenes
         root.shopPrefab = EngineHost.NewPrefab("UIShop");
         root.shopPrefab.AddComponent<UIShopController>().shopItemPrefab = itemPrefab;
 
-        // Options: one language button per language of the string table.
+        // Options: one language button per language of the string table, the cloud buttons inside the
+        // group it hides.
         root.optionPrefab = EngineHost.NewPrefab("UIOption");
         UIOptionController option = root.optionPrefab.AddComponent<UIOptionController>();
         option.languageBtns = new[] { OptionLanguage(root.optionPrefab, EnumLanguage.EN), OptionLanguage(root.optionPrefab, EnumLanguage.CHT) };
+        option.cloudGroupObj = MenuObject(root.optionPrefab, "cloudGroupObj");
+        option.cloudSaveBtn = MenuObject(option.cloudGroupObj, "cloudSaveBtn");
+        option.cloudLoadBtn = MenuObject(option.cloudGroupObj, "cloudLoadBtn");
 
         // About us: the link buttons inside the links group, with the carousel of the studio's three games.
         root.aboutUsPrefab = EngineHost.NewPrefab("UIAboutUs");

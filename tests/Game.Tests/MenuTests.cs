@@ -81,6 +81,7 @@ public class MenuTests : GameTest
 
         Do("press LastTab", "click closeBtn");
         Assert.Null(Active("UIDatabase"));
+        Assert.Null(Active("databaseNewCnt"));
         Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
     }
 
@@ -94,6 +95,7 @@ public class MenuTests : GameTest
 
         Do("press Setting");
         Assert.NotNull(Active("UIOption"));
+        Assert.Null(Active("cloudSaveBtn"));
         Do("click gameModeBtn", "click gameModeBtn", "click closeBtn");
         Assert.True(hint.isProcess);
 

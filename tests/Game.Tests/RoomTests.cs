@@ -136,6 +136,7 @@ public class RoomTests : GameTest
         ContinueInRoom();
         Do("press Quit");
         Assert.NotNull(Active("confirmBtnNo"));
+        Assert.Null(Active("confirmNameBtnYes"));
         Do("click confirmBtnNo", "wait 1");
         Assert.NotNull(Active("goToSpaceBtn"));
         Assert.True(Room.canMoveCamera);
