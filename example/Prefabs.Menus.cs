@@ -4,8 +4,9 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     /// <summary>
-    /// Scene 0 prefab data of the room HUD and its screens (database, shop, options, about us) and the
-    /// notification dialog: the values their code needs that blank data can't give, and the prop wall.
+    /// Scene 0 prefab data of the room HUD and its screens (database, shop, options, about us), the
+    /// notification dialog and the main menu's talk screen: the values their code needs that blank data
+    /// can't give, and the prop wall.
     /// </summary>
     public static void PrepareMenuPrefabs()
     {
@@ -85,6 +86,14 @@ public static partial class Scenes
 
         // The prop wall opens from blank data; named so it shows as a screen.
         root.uiUnlockPrefab = EngineHost.NewPrefab("UIUnlockItem");
+
+        // Talk: a button per track, each with a blank clip named after it (the recordings are not here).
+        UITalkController talk = SRResources.Prefabs.UITalk.Load().GetComponent<UITalkController>();
+        if (talk.tracks.Count == 0)
+        {
+            foreach (string trackID in new[] { "Talk_1", "Talk_2" })
+                talk.tracks.Add(new UITalkController.TalkTrack { trackID = trackID, btn = MenuObject(talk.gameObject, trackID), clip = new AudioClip { name = trackID } });
+        }
     }
 
     private static GameObject OptionLanguage(GameObject option, EnumLanguage language)

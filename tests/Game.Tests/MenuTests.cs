@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop.</summary>
+/// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop; the main menu's talk screen.</summary>
 public class MenuTests : GameTest
 {
     /// <summary>A new game from the start, on the free path, through the first story until the room HUD shows.</summary>
@@ -188,6 +188,21 @@ public class MenuTests : GameTest
         Assert.Null(Active("Prop_Facebook"));
         Do("click equipBtn");
         Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+    }
+
+    [Fact]
+    public void TheTalkScreenPlaysATrackUntilAnotherAndSendsHowLongItWasHeard()
+    {
+        Launch();
+        SaveInfoManager.Instance.playerInfo.isFoundEarth = true;
+        SaveInfoManager.Instance.SaveGame();
+        Restart();
+        Launch();
+        Do("click talkBtn", "click Talk_1", "wait 2", "click Talk_2");
+        Assert.True(Printed("[analytics] GameAnalytics design:Talk:Talk_1"));
+        Assert.True(Printed("[audio] stop Talk_1"));
+        Assert.True(Printed("[analytics] GameAnalytics design:Talk:Talk_1:2."));
+        Assert.True(Printed("[audio] play Talk_2"));
     }
 
     /// <summary>The products of the save on disk, each with its equipped flag.</summary>
