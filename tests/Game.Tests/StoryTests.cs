@@ -139,6 +139,14 @@ public class StoryTests : GameTest
     }
 
     [Fact]
+    public void TheSideStoryOfTheFirstStarLeavesTheHeroesInARoomTheSaveHolds()
+    {
+        ContinueInRoom(save => { OpenGroup("M1_1", 1); OpenGroup("Sub_1", 0); });
+        Assert.Equal("Side_1", Save.playerInfo.lastStoryId);
+        Assert.True(Save.CheckRoom(Save.playerInfo.currentRoom));
+    }
+
+    [Fact]
     public void SlideUnlocksItsMemoryAndCallsBack()
     {
         // A new game without the full game: version select, then the intro slide.
