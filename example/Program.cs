@@ -78,6 +78,8 @@ public static partial class Scenes
         main.solarCtrlPrefab = Prefab<SolarInfoController>("SolarInfo");
         main.notificationCtrl = notificationCtrl;
         main.fontCacheDefaultCtrl = fontCache;
+        // The fonts LocalizationManager picks by language, filled while loading.
+        fontCache.preLoadFonts = SRResources.Fonts.GetContents<Font>().Select(f => new CacheFont { theFont = f.Load() }).ToArray();
         // Where the room parks the avatars it doesn't show.
         main.hideRoomObj = MenuObject(main.gameObject, "hideRoomObj");
         main.hideRoomObj.SetActive(false);

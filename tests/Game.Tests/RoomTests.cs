@@ -25,6 +25,8 @@ public class RoomTests : GameTest
         Assert.NotNull(Active("unlockBtn"));
         Do("click freeBtn", "wait 35");
         PlayUntilRoomHUD();
+        // Loading filled the font of the chosen language.
+        Assert.Contains(MainController.Instance.fontCacheDefaultCtrl.preLoadFonts, f => f.isPreLoadDone && f.theFont == LocalizationManager.Instance.GetFontReference());
 
         Assert.Equal(VoltageState.WEAK, Save.playerInfo.roomVoltageState);
         Assert.Contains("One_1", Save.playerInfo.storyReportIds);

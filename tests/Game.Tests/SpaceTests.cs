@@ -290,7 +290,8 @@ public class SpaceTests : GameTest
         Assert.Equal(EnumHintV2State.STATE_2, Hint.nowState);
 
         Do("click guideBtn", "wait 1");
-        Assert.Contains("The target is in this section.", TextOf("msgText"));
+        // Either line of the state, picked at random; the longer one wraps before "section".
+        Assert.Contains("The target is in this", TextOf("msgText"));
         Do("wait 5", "click guideBtn", "wait 1");
         Assert.Null(Active("msgText"));
         Do("wait 60", "click guideBtn", "wait 1");
