@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop.</summary>
+/// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop; the main menu's talk screen.</summary>
 public class MenuTests : GameTest
 {
     /// <summary>A new game from the start, on the free path, through the first story until the room HUD shows.</summary>
@@ -81,6 +81,7 @@ public class MenuTests : GameTest
 
         Do("press LastTab", "click closeBtn");
         Assert.Null(Active("UIDatabase"));
+        Assert.Null(Active("databaseNewCnt"));
         Assert.True(GameController.Instance.roomCtrl.canMoveCamera);
     }
 
@@ -94,6 +95,7 @@ public class MenuTests : GameTest
 
         Do("press Setting");
         Assert.NotNull(Active("UIOption"));
+        Assert.Null(Active("cloudSaveBtn"));
         Do("click gameModeBtn", "click gameModeBtn", "click closeBtn");
         Assert.True(hint.isProcess);
 
@@ -140,6 +142,8 @@ public class MenuTests : GameTest
         Do("click closeBtn");
         Assert.Null(Active("UIAboutUs"));
         Assert.NotNull(Active("databaseBtn"));
+        Do("click Prop_AboutUs", "wait 1");
+        Assert.NotNull(Active("UIAboutUs/closeBtn"));
     }
 
     /// <summary>A locked prop: its story, then its wall.</summary>
@@ -180,11 +184,28 @@ public class MenuTests : GameTest
         Do("click freeBtn#1", "click nextBtn", "click nextBtn");
         Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=Social_Facebook"));
         Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+        Assert.NotNull(Active("Prop_Facebook"));
         Assert.Null(Active("freeBtn#3"));
         Do("click unequipBtn");
         Assert.False(SavedProducts()[EnumProduct.FB_GIFT]);
+        Assert.Null(Active("Prop_Facebook"));
         Do("click equipBtn");
         Assert.True(SavedProducts()[EnumProduct.FB_GIFT]);
+    }
+
+    [Fact]
+    public void TheTalkScreenPlaysATrackUntilAnotherAndSendsHowLongItWasHeard()
+    {
+        Launch();
+        SaveInfoManager.Instance.playerInfo.isFoundEarth = true;
+        SaveInfoManager.Instance.SaveGame();
+        Restart();
+        Launch();
+        Do("click talkBtn", "click Talk_1", "wait 2", "click Talk_2");
+        Assert.True(Printed("[analytics] GameAnalytics design:Talk:Talk_1"));
+        Assert.True(Printed("[audio] stop Talk_1"));
+        Assert.True(Printed("[analytics] GameAnalytics design:Talk:Talk_1:2."));
+        Assert.True(Printed("[audio] play Talk_2"));
     }
 
     /// <summary>The products of the save on disk, each with its equipped flag.</summary>

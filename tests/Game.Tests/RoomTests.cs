@@ -25,6 +25,8 @@ public class RoomTests : GameTest
         Assert.NotNull(Active("unlockBtn"));
         Do("click freeBtn", "wait 35");
         PlayUntilRoomHUD();
+        // Loading filled the font of the chosen language.
+        Assert.Contains(MainController.Instance.fontCacheDefaultCtrl.preLoadFonts, f => f.isPreLoadDone && f.theFont == LocalizationManager.Instance.GetFontReference());
 
         Assert.Equal(VoltageState.WEAK, Save.playerInfo.roomVoltageState);
         Assert.Contains("One_1", Save.playerInfo.storyReportIds);
@@ -115,6 +117,7 @@ public class RoomTests : GameTest
         ContinueInRoom();
         Do("press Quit");
         Assert.NotNull(Active("confirmBtnNo"));
+        Assert.Null(Active("confirmNameBtnYes"));
         Do("click confirmBtnNo", "wait 1");
         Assert.NotNull(Active("goToSpaceBtn"));
         Assert.True(Room.canMoveCamera);
@@ -239,6 +242,7 @@ public class RoomTests : GameTest
         Do("wait 5");
         Assert.NotNull(Active("backBtn"));
         Assert.False(Room.gameObject.activeSelf);
+        Assert.Null(Active("heroineCtrl"));
         Assert.False(Save.CheckProgress(EnumGameProgress.TUTORIAL_ROOMHUD));
 
         Do("press Room", "wait 5");
