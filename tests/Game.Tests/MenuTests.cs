@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -120,6 +121,21 @@ public class MenuTests : GameTest
         Assert.Equal(EnumLanguage.CHT, saved.language);
         Assert.Equal(EnumDifficultyMode.PC_2, saved.difficultyMode);
         Assert.Equal(string.Empty, HintV2Manager.Instance.hintV2Info.nowStarId);
+    }
+
+    [Fact]
+    public void AJoystickMovesToAConfirmsYesAndSubmitsItAndCancelClosesAScreenThatRegistersABack()
+    {
+        ContinueInRoom();
+        Do("press Setting", "click controllerBtn", "wait 1", "axis Vertical 1", "axis Vertical 0");
+        Assert.Equal("soundBtn", EventSystem.current.currentSelectedGameObject.name);
+        Do("click closeBtn", "press AboutUs", "wait 1", "press Cancel", "wait 1");
+        Assert.Null(Active("UIAboutUs"));
+
+        Do("press Quit", "wait 1");
+        Assert.Equal("confirmBtnNo", EventSystem.current.currentSelectedGameObject.name);
+        Do("axis Horizontal 1", "axis Horizontal 0", "press Submit", "wait 3");
+        Assert.NotNull(Active("UIMainMenu"));
     }
 
     [Fact]
