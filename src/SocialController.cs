@@ -31,7 +31,7 @@ public class SocialController : Singleton<SocialController>
     /// <summary>
     /// Loads lazily, so a missing save gives an empty record.
     /// </summary>
-    public SocialInfo socialInfo
+    private SocialInfo socialInfo
     {
         get
         {
@@ -82,7 +82,7 @@ public class SocialController : Singleton<SocialController>
         SaveSocialInfo();
     }
 
-    public void SaveSocialInfo()
+    private void SaveSocialInfo()
     {
         TSSaveUtil.Instance.SaveFile(socialInfo, socialKey);
     }

@@ -2,7 +2,7 @@
 // StateMachineBehaviour (engine animation). Nothing is animated. The animator keeps the
 // parameters set on it and a current state. The animator controllers (state graphs) are engine
 // assets that are missing here, so the transitions the game waits on are read from one data file,
-// DataFolder/Resources/AnimatorTransitions.json:
+// AnimatorTransitions.json beside this one, copied beside the program:
 //   {
 //     "parameters": { "<parameter>": "<state>", "<parameter>=<value>": "<state>" },
 //     "states":     { "<state>": { "next": "<state>", "after": <seconds> } }
@@ -236,7 +236,7 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    /// <summary>The transitions file (see the top of this file), read again when its path changes.</summary>
+    /// <summary>The transitions file (see the top of this file), read once.</summary>
     internal static class AnimatorTransitions
     {
         internal class Timed
@@ -265,7 +265,7 @@ namespace UnityEngine
 
         private static void Load()
         {
-            string path = Path.Combine(EngineHost.DataFolder, "Resources", "AnimatorTransitions.json");
+            string path = Path.Combine(AppContext.BaseDirectory, "AnimatorTransitions.json");
             if (path == s_Path) return;
             s_Path = path;
             s_Parameters = new Dictionary<string, string>();

@@ -42,9 +42,8 @@ public class DataTests : GameTest
         GoogleDataManager data = Singleton<GoogleDataManager>.Instance;
         IGoogleDataBase[] views = { data.starGoogleDataView, data.missionDataView, data.collectionDataView,
             data.storyReportDataView, data.progressionEditorView, data.IAPDataView, data.stringDataBaseView };
-        string[] notSheets = { "AnimatorTransitions", "GameSetting" };
         Assert.Equal(Directory.GetFiles(Path.Combine(Src, "Resources"), "*.json")
-                .Select(Path.GetFileNameWithoutExtension).Except(notSheets).OrderBy(s => s),
+                .Select(Path.GetFileNameWithoutExtension).OrderBy(s => s),
             views.Select(v => v.sheetName).OrderBy(s => s));
         foreach (IGoogleDataBase view in views)
             Assert.True(((ICollection)view.GetType().GetField("datas").GetValue(view)).Count > 0, view.sheetName);

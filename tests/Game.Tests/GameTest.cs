@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static world: tests run one at a time.
@@ -54,22 +55,30 @@ public abstract class GameTest : IDisposable
         Assert.NotNull(Active("goToSpaceBtn"));
     }
 
+    /// <summary>A save on disk in the given mode, changed by edit after a launch; then a restart.</summary>
+    protected void PrepareSave(EnumDifficultyMode mode, Action<SaveInfoManager> edit)
+    {
+        Launch();
+        edit(SaveInfoManager.Instance);
+        SaveInfoManager.Instance.SaveGame();
+        SaveInfoManager.Instance.optionInfo.difficultyMode = mode;
+        SaveInfoManager.Instance.SaveOptionInfo();
+        Restart();
+    }
+
     /// <summary>A continued game (Explorer mode) whose intro and first room story are behind, in the
     /// room; prepare changes the save first.</summary>
     protected void ContinueInRoom(Action<SaveInfoManager> prepare = null)
     {
-        Launch();
-        SaveInfoManager save = SaveInfoManager.Instance;
-        save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
-        save.playerInfo.storyReportIds.Add("One_1");
-        save.playerInfo.lastStoryId = "One_1";
-        save.playerInfo.roomVoltageState = VoltageState.WEAK;
-        if (null != prepare)
-            prepare(save);
-        save.SaveGame();
-        save.optionInfo.difficultyMode = EnumDifficultyMode.PC_3;
-        save.SaveOptionInfo();
-        Restart();
+        PrepareSave(EnumDifficultyMode.PC_3, save =>
+        {
+            save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
+            save.playerInfo.storyReportIds.Add("One_1");
+            save.playerInfo.lastStoryId = "One_1";
+            save.playerInfo.roomVoltageState = VoltageState.WEAK;
+            if (null != prepare)
+                prepare(save);
+        });
         Launch();
         Do("click playBtn", "wait 10");
         PlayUntilRoomHUD();
@@ -85,6 +94,11 @@ public abstract class GameTest : IDisposable
     protected static GameObject Active(string path)
     {
         return Terminal.Pick(path);
+    }
+
+    protected static string TextOf(string path)
+    {
+        return Active(path).GetComponent<Text>().text;
     }
 
     protected bool Printed(string text)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The room HUD's screens: database, shop, options, about us, and the prop wall of a locked prop; the main menu's talk screen.</summary>
@@ -25,11 +24,6 @@ public class MenuTests : GameTest
         SaveInfoManager.Instance.GetCollectionInfo(starId).isNew = isNew;
     }
 
-    private static string Text(string path)
-    {
-        return Active(path).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void DatabaseShowsUnknownFoundAndNewEntriesAndSavesTheNewFlagCleared()
     {
@@ -50,7 +44,7 @@ public class MenuTests : GameTest
         Assert.Equal(14, items.Count(i => i.unknownText.gameObject.activeSelf));
         // One unknown entry has no lock text and keeps its blank one.
         Assert.Equal(13, items.Count(i => i.unknownText.text == "Not found yet"));
-        Assert.Equal("2/16", Text("titleScoreText"));
+        Assert.Equal("2/16", TextOf("titleScoreText"));
 
         Restart();
         Launch();
@@ -66,12 +60,12 @@ public class MenuTests : GameTest
         AddStar("M1_ArielPotato_Bright", "Ariel", false);
         Do("click databaseBtn", "click clickBtn#1");
         Assert.Null(Active("UIDatabase"));
-        Assert.Equal("Ariel System", Text("systemNameText"));
+        Assert.Equal("Ariel System", TextOf("systemNameText"));
         Do("wait 1", "click closeBtn", "wait 1");
         Assert.NotNull(Active("UIDatabase"));
 
         Do("press NextTab", "press NextTab", "press NextTab");
-        Assert.Equal("Memories", Text("UIDatabase/titleText"));
+        Assert.Equal("Memories", TextOf("UIDatabase/titleText"));
         Log.Clear();
         Do("click clickBtn#1");
         Assert.Null(Active("UIDatabase"));
@@ -150,7 +144,7 @@ public class MenuTests : GameTest
         Do("click creditBtn");
         Assert.Null(Active("twitterBtn"));
         Assert.Null(Active("UIAboutUs/closeBtn"));
-        Assert.Equal("Back", Text("creditBtnText"));
+        Assert.Equal("Back", TextOf("creditBtnText"));
         Do("click creditBtn", "click twitterBtn", "click ourgameBtn0");
         Assert.True(Printed("[url] " + ConstValue.TWITTER_LINK));
         Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=OurGame1"));
@@ -166,7 +160,7 @@ public class MenuTests : GameTest
     private void OpenPropWall()
     {
         Do("click Prop_DogHouse", "click nextBtn", "click nextBtn");
-        Assert.Equal("Adopt the dog to bring it aboard.", Text("UIUnlockItem/contentText"));
+        Assert.Equal("Adopt the dog to bring it aboard.", TextOf("UIUnlockItem/contentText"));
         Assert.False(GameController.Instance.roomCtrl.canMoveCamera);
     }
 
@@ -194,7 +188,7 @@ public class MenuTests : GameTest
         EnterRoom();
         OpenPropWall();
         Do("click shopBtn", "click tabPrefab#2", "click linkBtn#1");
-        Assert.Equal("More", Text("UIShop/titleText"));
+        Assert.Equal("More", TextOf("UIShop/titleText"));
         Assert.True(Printed("[url] http://redirect.studio.example/OurGamesRedirect.html?game=Soundtrack"));
 
         Do("click freeBtn#1", "click nextBtn", "click nextBtn");

@@ -24,6 +24,9 @@ public class RoomTests : GameTest
         Do("click playBtn", "click EN", "click btnPrefab#2", "wait 10");
         Assert.NotNull(Active("unlockBtn"));
         Do("click freeBtn", "wait 35");
+        // The intro slide unlocked its memory, and its callback ended the intro.
+        Assert.NotNull(Save.GetMemoryInfo("Slide_Intro"));
+        Assert.False(Save.CheckProgress(EnumGameProgress.INTRO_CUTSCENE));
         PlayUntilRoomHUD();
         // Loading filled the font of the chosen language.
         Assert.Contains(MainController.Instance.fontCacheDefaultCtrl.preLoadFonts, f => f.isPreLoadDone && f.theFont == LocalizationManager.Instance.GetFontReference());

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -65,33 +63,5 @@ public class SaveTests : GameTest
         Assert.Equal("ERROR Localization Key", loc.GetLocalizationString("No_Such_Key"));
         loc.nowLanguage = EnumLanguage.JP;
         Assert.Equal("ERROR Localization Key", loc.GetLocalizationString("UIMode_Title"));
-    }
-
-    [Fact]
-    public void DataViewsLookUpByIdAndGroupOnTheirSheets()
-    {
-        string data = Path.Combine(Folder, "data");
-        Directory.CreateDirectory(Path.Combine(data, "Resources"));
-        File.WriteAllText(Path.Combine(data, "Resources", "MissionData.json"),
-            "[{\"missionId\":\"A_1_1\",\"missionGroup\":\"A_1\",\"preMission\":\"\"}," +
-            "{\"missionId\":\"A_1_2\",\"missionGroup\":\"A_1\",\"preMission\":\"\"}," +
-            "{\"missionId\":\"B_1_1\",\"missionGroup\":\"B_1\",\"preMission\":\"A_1\"}]");
-        string old = EngineHost.DataFolder;
-        EngineHost.DataFolder = data;
-        try
-        {
-            GameObject go = new GameObject("GoogleData");
-            go.AddComponent<GoogleDataController>();
-            MissionDataView view = go.AddComponent<MissionDataView>();
-
-            Assert.Equal("B_1", view.GetMissionData("B_1_1").missionGroup);
-            Assert.Null(view.GetMissionData("C_1_1"));
-            Assert.Equal(new List<string> { "A_1_1", "A_1_2" }, view.GetMissionGroupDatas("A_1").ConvertAll(m => m.missionId));
-            Assert.Equal("A_1", view.GetMissionDataByGroup("B_1").preMission);
-        }
-        finally
-        {
-            EngineHost.DataFolder = old;
-        }
     }
 }

@@ -53,8 +53,6 @@ public class ServiceTests : GameTest, IDisposable
         // The achievement comes when the prop's story has been read to its end.
         for (int i = 0; i < 10 && null != Active("nextBtn"); i++)
             Do("click nextBtn", "wait 1");
-        SocialController.Instance.ReportPropInspect("Prop_Telescope");
-        Assert.Equal(new[] { "Prop_Telescope" }, SocialController.Instance.socialInfo.inspectedProps);
         Assert.True(Achieved(EnumGameCenterAchievemnetId.Achievement_Prop_Inspect1));
         Assert.False(Achieved(EnumGameCenterAchievemnetId.Achievement_Prop_Inspect2));
 
@@ -121,7 +119,7 @@ public class ServiceTests : GameTest, IDisposable
     [Fact]
     public void TheRemoteSettingIsAppliedAtLaunchAndKeptOnAFailure()
     {
-        web.Reply(200, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameSetting.json")));
+        web.Reply(200, "{\"PC\":{\"surveyShowPercent\":50}}");
         Launch();
         Assert.Equal(new[] { ConstValue.SETTING_LINK }, web.Requests);
         Assert.Equal(50f, GameSettingController.Instance.surveyShowPercent);

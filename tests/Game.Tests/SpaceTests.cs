@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Space: moving, lock and scan, the star report and naming, missions, hints, reposition, filter, detector.</summary>
@@ -91,11 +90,6 @@ public class SpaceTests : GameTest
     {
         UIStarScanController starScan = UIRootController.Instance.GetComponentInChildren<UIStarScanController>(true);
         return starScan.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
-    }
-
-    private static string TextOf(string path)
-    {
-        return Active(path).GetComponent<Text>().text;
     }
 
     private static string[] TextsOf(params string[] paths)

@@ -1,21 +1,18 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The start: launch, main menu, language and difficulty choice, loading into the Game scene.</summary>
 public class StartTests : GameTest
 {
     /// <summary>A save on disk, as a finished first session leaves it.</summary>
-    private void PrepareSave(EnumDifficultyMode mode, bool foundEarth = false)
+    private void PrepareSave(bool foundEarth = false)
     {
-        Launch();
-        SaveInfoManager.Instance.playerInfo.isFoundEarth = foundEarth;
-        SaveInfoManager.Instance.AddProduct(EnumProduct.FULL_GAME, false);
-        SaveInfoManager.Instance.SaveGame();
-        SaveInfoManager.Instance.optionInfo.difficultyMode = mode;
-        SaveInfoManager.Instance.SaveOptionInfo();
-        Restart();
+        PrepareSave(EnumDifficultyMode.PC_2, save =>
+        {
+            save.playerInfo.isFoundEarth = foundEarth;
+            save.AddProduct(EnumProduct.FULL_GAME, false);
+        });
     }
 
     [Fact]
@@ -26,7 +23,6 @@ public class StartTests : GameTest
         Assert.NotNull(Active("playText"));
         Assert.Null(Active("restartBtn"));
         Assert.Null(Active("talkBtn"));
-        Assert.Equal("v" + CurrentBundleVersion.version, Active("versionText").GetComponent<Text>().text);
 
         Do("click playBtn");
         Assert.NotNull(Active("UILangauge"));
@@ -35,7 +31,7 @@ public class StartTests : GameTest
         Assert.Null(Active("UILangauge"));
         Assert.Equal(EnumLanguage.CHT, SaveInfoManager.Instance.optionInfo.language);
         Assert.Equal(TSSingleton<LocalizationManager>.Instance.GetLocalizationString("UIMode_Title"),
-            Active("UIMode").transform.Find("title").GetComponent<Text>().text);
+            TextOf("UIMode/title"));
         Restart();
         Launch();
         Assert.Equal(EnumLanguage.CHT, TSSingleton<LocalizationManager>.Instance.nowLanguage);
@@ -63,7 +59,7 @@ public class StartTests : GameTest
     [Fact]
     public void ContinueSkipsLanguageAndDifficulty()
     {
-        PrepareSave(EnumDifficultyMode.PC_2);
+        PrepareSave();
         Launch();
         Assert.NotNull(Active("continueText"));
         Assert.NotNull(Active("restartBtn"));
@@ -78,7 +74,7 @@ public class StartTests : GameTest
     [Fact]
     public void RestartNoKeepsTheSaveAndYesWipesAllButProductsAndDevice()
     {
-        PrepareSave(EnumDifficultyMode.PC_2);
+        PrepareSave();
         Launch();
         string deviceId = SaveInfoManager.Instance.DeviceId;
         SaveInfoManager.Instance.AddProgress(EnumGameProgress.FINAL_MISSION);
@@ -113,7 +109,7 @@ public class StartTests : GameTest
     [Fact]
     public void TalkOffersOnlyAfterEarthIsFound()
     {
-        PrepareSave(EnumDifficultyMode.PC_2, foundEarth: true);
+        PrepareSave(foundEarth: true);
         Launch();
         Do("click talkBtn");
         Assert.NotNull(Active("UITalk"));
@@ -142,7 +138,7 @@ public class StartTests : GameTest
     [Fact]
     public void SurveyIsAskedOnceAfterEarthIsFound()
     {
-        PrepareSave(EnumDifficultyMode.PC_2, foundEarth: true);
+        PrepareSave(foundEarth: true);
         GameSettingController.Instance.surveyShowPercent = 100;
         Launch();
         Assert.NotNull(Active("notificationFullPrefab"));

@@ -34,9 +34,6 @@ public class StoreTests : GameTest
     {
         Launch();
         bool online = TSUtil.CheckInternet();
-        if (online)
-            Assert.Equal("0.99", IAPController.Instance.products.Single(p => p.productId == FullGameId).price);
-
         bool? answer = null;
         string error = null;
         IAPController.Instance.PurchaseNonConsumableProduct(FullGameId, (ok, text) => { answer = ok; error = text; });

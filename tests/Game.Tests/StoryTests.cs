@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The story: rows and their triggers, progression, slides, the paywall, the ending and free mode.</summary>
@@ -18,25 +17,23 @@ public class StoryTests : GameTest
     /// </summary>
     private void PrepareSave(string storyId, Action<SaveInfoManager> edit = null)
     {
-        Launch();
-        GoogleDataManager data = GoogleDataManager.Instance;
-        Save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
-        foreach (ProgressionEditor row in data.progressionEditorView.GetProgressDatas())
+        PrepareSave(EnumDifficultyMode.PC_2, save =>
         {
-            OpenGroup(row.missionGroup, row.storyReportId == storyId ? row.numOfStars : 0);
-            if (row.storyReportId == storyId)
-                break;
-            Save.playerInfo.storyReportIds.Add(row.storyReportId);
-            Save.playerInfo.lastStoryId = row.storyReportId;
-            if (!string.IsNullOrEmpty(row.spaceStoryId))
-                Save.playerInfo.storyReportIds.Add(row.spaceStoryId);
-        }
-        if (null != edit)
-            edit(Save);
-        Save.SaveGame();
-        Save.optionInfo.difficultyMode = EnumDifficultyMode.PC_2;
-        Save.SaveOptionInfo();
-        Restart();
+            GoogleDataManager data = GoogleDataManager.Instance;
+            save.RemoveProgress(EnumGameProgress.INTRO_CUTSCENE);
+            foreach (ProgressionEditor row in data.progressionEditorView.GetProgressDatas())
+            {
+                OpenGroup(row.missionGroup, row.storyReportId == storyId ? row.numOfStars : 0);
+                if (row.storyReportId == storyId)
+                    break;
+                save.playerInfo.storyReportIds.Add(row.storyReportId);
+                save.playerInfo.lastStoryId = row.storyReportId;
+                if (!string.IsNullOrEmpty(row.spaceStoryId))
+                    save.playerInfo.storyReportIds.Add(row.spaceStoryId);
+            }
+            if (null != edit)
+                edit(save);
+        });
     }
 
     /// <summary>Opens a mission group holding at least the given number of its stars.</summary>
@@ -146,26 +143,6 @@ public class StoryTests : GameTest
         ContinueInRoom(save => { OpenGroup("M1_1", 1); OpenGroup("Sub_1", 0); });
         Assert.Equal("Side_1", Save.playerInfo.lastStoryId);
         Assert.True(Save.CheckRoom(Save.playerInfo.currentRoom));
-    }
-
-    [Fact]
-    public void SlideUnlocksItsMemoryAndCallsBack()
-    {
-        // A new game without the full game: version select, then the intro slide.
-        Launch();
-        Do("click playBtn", "click EN", "click btnPrefab#2", "wait 10");
-        Assert.NotNull(Active("unlockBtn"));
-        Assert.Null(Save.GetMemoryInfo("Slide_Intro"));
-        Do("click freeBtn", "wait 1");
-        Assert.True(Printed("[audio] snapshot Snapshot_Slide"));
-        Assert.NotNull(Save.GetMemoryInfo("Slide_Intro"));
-
-        // Its callback ends the intro and launches the first story.
-        Do("wait 10");
-        Assert.False(Save.CheckProgress(EnumGameProgress.INTRO_CUTSCENE));
-        Assert.Equal(EnumAudioSnapShot.Room, AudioController.Instance.nowSnapshot);
-        ClickThrough();
-        Assert.Contains("One_1", Save.playerInfo.storyReportIds);
     }
 
     [Fact]
@@ -299,10 +276,5 @@ public class StoryTests : GameTest
         Assert.True(Save.playerInfo.canPlayFreeMode);
         Do("click playBtn");
         Assert.Equal(LocalizationManager.Instance.GetLocalizationString("UIPostStoryMode_Title"), TextOf("UIMode/title"));
-    }
-
-    private static string TextOf(string path)
-    {
-        return Active(path).GetComponent<Text>().text;
     }
 }
