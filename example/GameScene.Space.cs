@@ -115,7 +115,7 @@ public static partial class Scenes
     /// </summary>
     private static SpaceTileBase SpaceLayer(SpaceController space, string name, EnumSpaceLayerFilter filterType, EnumSpaceLayerMissionState missionState, object[][] stars, ref int key)
     {
-        SpaceLayerBase layer = SpaceObject<SpaceLayerBase>(space.gameObject, name);
+        SpaceLayerBase layer = Child<SpaceLayerBase>(space.gameObject, name);
         layer.filterType = filterType;
         layer.missionState = missionState;
         layer.layerStarsType = EnumSpaceLayerStarsType.STARS;
@@ -123,7 +123,7 @@ public static partial class Scenes
         layer.heightOfTile = 7 * SpaceCell;
         space.spaceLayerBases.Add(layer);
 
-        SpaceTileBase tile = SpaceObject<SpaceTileBase>(layer.gameObject, "SpaceTile");
+        SpaceTileBase tile = Child<SpaceTileBase>(layer.gameObject, "SpaceTile");
         layer.tiles = new[] { new SpaceTileBaseGroup { verticals = new[] { tile } } };
         tile.starBaseDataGroups = new StarBaseDataGroup[stars.Length];
         for (int i = 0; i < stars.Length; i++)
@@ -138,15 +138,15 @@ public static partial class Scenes
     /// <summary>A coordinate area across the width of a section, between two heights given in cells from its centre.</summary>
     private static CoordinateBase SpaceArea(SpaceTileBase tile, string areaLocKey, EnumCoordinateType type, Vector3 centre, float bottom, float top)
     {
-        CoordinateBase area = SpaceObject<CoordinateBase>(tile.gameObject, areaLocKey);
+        CoordinateBase area = Child<CoordinateBase>(tile.gameObject, areaLocKey);
         area.type = type;
         area.icon = areaLocKey.Substring(areaLocKey.Length - 2);
         area.areaLocKey = areaLocKey;
         area.tileXCnt = 9;
         area.tileYCnt = (int)(top - bottom);
-        area.minPoint = SpaceObject<Transform>(area.gameObject, "minPoint");
+        area.minPoint = Child<Transform>(area.gameObject, "minPoint");
         area.minPoint.localPosition = centre + new Vector3(-4.5f * SpaceCell, bottom * SpaceCell, 0f);
-        area.maxPoint = SpaceObject<Transform>(area.gameObject, "maxPoint");
+        area.maxPoint = Child<Transform>(area.gameObject, "maxPoint");
         area.maxPoint.localPosition = centre + new Vector3(4.5f * SpaceCell, top * SpaceCell, 0f);
         return area;
     }
@@ -161,7 +161,7 @@ public static partial class Scenes
         if (0 == star.GetComponents<StarBase>().Length)
         {
             star.name = "Star";
-            SpriteRenderer starPic = SpaceObject<SpriteRenderer>(star, "starPic");
+            SpriteRenderer starPic = Child<SpriteRenderer>(star, "starPic");
             star.AddComponent<StarNameController>();
             star.AddComponent<StarLockController>();
             star.AddComponent<StarBase>().starPic = starPic;
@@ -203,7 +203,7 @@ public static partial class Scenes
         UIStarScanController starScan = root.starScanPrefab.AddComponent<UIStarScanController>();
         starScan.exos = new List<ExoBase>();
         for (int i = 1; i <= ScanPlanetSlots; i++)
-            starScan.exos.Add(SpaceObject<ExoBase>(root.starScanPrefab, "planet" + i));
+            starScan.exos.Add(Child<ExoBase>(root.starScanPrefab, "planet" + i));
 
         // Missions: a tab per group (the code skips Iap), the new missions added in the same order.
         root.missionDialogPrefab = EngineHost.NewPrefab("missionDialogPrefab");
@@ -219,23 +219,23 @@ public static partial class Scenes
         item.AddComponent<UIMissionItemBase>();
         missions.itemPool = SpacePool(root.missionDialogPrefab, "itemPool", item);
         // The tutorial's description and map steps stay hidden until the tutorial shows them.
-        missions.missionDescriptionTutorial = SpaceObject<Transform>(root.missionDialogPrefab, "missionDescriptionTutorial").gameObject;
+        missions.missionDescriptionTutorial = Child<Transform>(root.missionDialogPrefab, "missionDescriptionTutorial").gameObject;
         missions.missionDescriptionTutorial.SetActive(false);
-        missions.missionMapTutorial = SpaceObject<Transform>(root.missionDialogPrefab, "missionMapTutorial").gameObject;
+        missions.missionMapTutorial = Child<Transform>(root.missionDialogPrefab, "missionMapTutorial").gameObject;
         missions.missionMapTutorial.SetActive(false);
 
         // The space HUD: its entry brings in the detector and the filter toggle once unlocked, its guide
         // button is the hint's, and its mission button shows and hides with the mission info.
         root.spaceHUDPrefab = EngineHost.NewPrefab("spaceHUDPrefab");
         UIHUDController hud = root.spaceHUDPrefab.AddComponent<UIHUDController>();
-        hud.detectorCtrl = SpaceObject<Animator>(root.spaceHUDPrefab, "detectorCtrl").gameObject.AddComponent<UIDetectorCtrl>();
-        hud.filterCtrl = SpaceObject<UIFilterController>(root.spaceHUDPrefab, "filterCtrl");
+        hud.detectorCtrl = Child<Animator>(root.spaceHUDPrefab, "detectorCtrl").gameObject.AddComponent<UIDetectorCtrl>();
+        hud.filterCtrl = Child<UIFilterController>(root.spaceHUDPrefab, "filterCtrl");
         UISpaceHUDEntry entry = root.spaceHUDPrefab.AddComponent<UISpaceHUDEntry>();
         entry.detectorPart = hud.detectorCtrl.gameObject;
         entry.filterPart = hud.filterCtrl.gameObject;
-        hud.guideBtn = SpaceObject<Transform>(root.spaceHUDPrefab, "guideBtn").gameObject;
-        hud.missionInfoObj = SpaceObject<Transform>(root.spaceHUDPrefab, "missionInfoObj").gameObject;
-        hud.missionInfoCollider = SpaceObject<Transform>(hud.missionInfoObj, "missionInfoCollider").gameObject;
+        hud.guideBtn = Child<Transform>(root.spaceHUDPrefab, "guideBtn").gameObject;
+        hud.missionInfoObj = Child<Transform>(root.spaceHUDPrefab, "missionInfoObj").gameObject;
+        hud.missionInfoCollider = Child<Transform>(hud.missionInfoObj, "missionInfoCollider").gameObject;
         root.spaceHUDPrefab.AddComponent<UIHintV2Controller>().guideBtn = hud.guideBtn;
     }
 
@@ -260,15 +260,8 @@ public static partial class Scenes
 
     private static ObjectPool SpacePool(GameObject parent, string name, GameObject prefab)
     {
-        ObjectPool pool = SpaceObject<ObjectPool>(parent, name);
+        ObjectPool pool = Child<ObjectPool>(parent, name);
         pool.prefab = prefab;
         return pool;
-    }
-
-    private static T SpaceObject<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject obj = new GameObject(name);
-        obj.transform.SetParent(parent.transform, false);
-        return typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
     }
 }

@@ -52,11 +52,7 @@ public static partial class Scenes
 
         // Shop: an item's buttons, one per slot of UIShopItemBaseCtrl.btns (buy, equip, unequip, link, free).
         GameObject itemPrefab = EngineHost.NewPrefab("ShopItem");
-        UIShopItemBaseCtrl item = itemPrefab.AddComponent<UIShopItemBaseCtrl>();
-        string[] btnNames = { "buyBtn", "equipBtn", "unequipBtn", "linkBtn", "freeBtn" };
-        item.btns = new Button[btnNames.Length];
-        for (int i = 0; i < btnNames.Length; i++)
-            item.btns[i] = MenuObject(itemPrefab, btnNames[i]).AddComponent<Button>();
+        UIShopItemBaseCtrl item = ShopItem(itemPrefab);
         item.btnBuyPrice = MenuObject(item.btns[0].gameObject, "btnBuyPrice").AddComponent<Text>();
 
         root.shopPrefab = EngineHost.NewPrefab("UIShop");
@@ -138,10 +134,19 @@ public static partial class Scenes
         return btn;
     }
 
+    /// <summary>A shop entry with a button in every slot of UIShopItemBaseCtrl.btns.</summary>
+    private static UIShopItemBaseCtrl ShopItem(GameObject prefab)
+    {
+        UIShopItemBaseCtrl item = prefab.AddComponent<UIShopItemBaseCtrl>();
+        string[] btnNames = { "buyBtn", "equipBtn", "unequipBtn", "linkBtn", "freeBtn" };
+        item.btns = new Button[btnNames.Length];
+        for (int i = 0; i < btnNames.Length; i++)
+            item.btns[i] = Child<Button>(prefab, btnNames[i]);
+        return item;
+    }
+
     private static GameObject MenuObject(GameObject parent, string name)
     {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
+        return Child<Transform>(parent, name).gameObject;
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -26,14 +25,6 @@ public static partial class Scenes
         root.paywallPrefab = EngineHost.NewPrefab("UIPaywall");
         UIPaywallController paywall = root.paywallPrefab.AddComponent<UIPaywallController>();
         paywall.shopItemPrefab = EngineHost.NewPrefab("PaywallItem");
-        UIShopItemBaseCtrl item = paywall.shopItemPrefab.AddComponent<UIShopItemBaseCtrl>();
-        string[] btnNames = { "buyBtn", "equipBtn", "unequipBtn", "linkBtn", "freeBtn" };
-        item.btns = new Button[btnNames.Length];
-        for (int i = 0; i < btnNames.Length; i++)
-        {
-            GameObject btn = new GameObject(btnNames[i]);
-            btn.transform.SetParent(paywall.shopItemPrefab.transform, false);
-            item.btns[i] = btn.AddComponent<Button>();
-        }
+        ShopItem(paywall.shopItemPrefab);
     }
 }

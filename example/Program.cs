@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: registers the builders of the two scenes, loads scene 0 and runs the player loop,
@@ -100,9 +99,7 @@ public static partial class Scenes
 
     private static UILanguageItemBase LanguageItem(GameObject picker, EnumLanguage language)
     {
-        GameObject item = new GameObject(language.ToString());
-        item.transform.SetParent(picker.transform);
-        item.AddComponent<Button>();
+        GameObject item = MenuButton(picker, language.ToString());
         UILanguageItemBase itemBase = item.AddComponent<UILanguageItemBase>();
         itemBase.language = language;
         return itemBase;
