@@ -186,8 +186,8 @@ public static partial class Scenes
 
     /// <summary>
     /// Scene 0 prefab data of the space side that blank data can't give: the hint timings of the PC
-    /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones, items and tutorial
-    /// steps, and the space HUD's detector, filter toggle and guide button. Called from BuildMain once
+    /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones, items, tutorial
+    /// steps and coordinates, and the space HUD's detector, filter toggle and guide button. Called from BuildMain once
     /// MainController and UIRoot exist, before they wake.
     /// </summary>
     public static void PrepareSpacePrefabs()
@@ -223,6 +223,13 @@ public static partial class Scenes
         missions.missionDescriptionTutorial.SetActive(false);
         missions.missionMapTutorial = Child<Transform>(root.missionDialogPrefab, "missionMapTutorial").gameObject;
         missions.missionMapTutorial.SetActive(false);
+        // A mission's section and coordinates inside the group that its image hides.
+        UIMissionContentCtrl content = Child<UIMissionContentCtrl>(root.missionDialogPrefab, "missionContentCtrl");
+        content.coordinateGroup = Child<Transform>(content.gameObject, "coordinateGroup").gameObject;
+        content.section = Child<Text>(content.coordinateGroup, "section");
+        content.coordinateX = Child<Text>(content.coordinateGroup, "coordinateX");
+        content.coordinateY = Child<Text>(content.coordinateGroup, "coordinateY");
+        missions.missionContentCtrl = content;
 
         // The space HUD: its entry brings in the detector and the filter toggle once unlocked, its guide
         // button is the hint's, and its mission button shows and hides with the mission info.

@@ -12,8 +12,8 @@ public static partial class Scenes
     {
         UIRootController root = UIRootController.Instance;
 
-        // The HUD's new count inside its hint, and the name and input dialogs' avatars, texts and buttons
-        // inside their panels, so each shows and hides with its own. The dialogs' buttons, as those of the
+        // The HUD's new count inside its hint, and the confirm, name and input dialogs' avatars, texts and
+        // buttons inside their panels, so each shows and hides with its own. The dialogs' buttons, as those of the
         // screens below, are Buttons, which a joystick moves between.
         root.roomHUDPrefab = EngineHost.NewPrefab("roomHUDPrefab");
         UIRoomHUDController hud = root.roomHUDPrefab.AddComponent<UIRoomHUDController>();
@@ -36,8 +36,13 @@ public static partial class Scenes
         notification.confirmInputBtnNo = MenuButton(notification.confirmInputObj, "confirmInputBtnNo");
         notification.confirmInputBtnYes = MenuButton(notification.confirmInputObj, "confirmInputBtnYes");
         notification.closeBtn = MenuButton(root.notificationPrefab, "closeBtn");
-        notification.confirmBtnNo = MenuButton(root.notificationPrefab, "confirmBtnNo");
-        notification.confirmBtnYes = MenuButton(root.notificationPrefab, "confirmBtnYes");
+        notification.confirmObj = MenuObject(root.notificationPrefab, "confirmObj");
+        notification.confirmAvatarImg = Child<Image>(notification.confirmObj, "confirmAvatarImg");
+        notification.confirmAvatarName = Child<Text>(notification.confirmObj, "confirmAvatarName");
+        notification.confirmMsgText = Child<Text>(notification.confirmObj, "confirmMsgText");
+        notification.confirmBtnNo = MenuButton(notification.confirmObj, "confirmBtnNo");
+        notification.confirmBtnYes = MenuButton(notification.confirmObj, "confirmBtnYes");
+        notification.confirmTutorial = MenuObject(notification.confirmObj, "confirmTutorial");
 
         // Database: the tabs in the inspector's order (the code skips Iap), and a zone with its two columns.
         GameObject zonePrefab = EngineHost.NewPrefab("DatabaseZone");

@@ -658,17 +658,22 @@ public class GameController : TSRootBehaviour<GameController>
             case EnumStarType.Exoplanet:
             case EnumStarType.Unknown:
                 {
+                    bool isEarth = starData.starId.Equals(ConstValue.EARTH_STARID);
                     if (isOwn)
                     {
+                        // The Ending choice of the post mode replays the ending from Earth's scan.
+                        bool isEndingAgain = isEarth && save.CheckProgress(EnumGameProgress.FINAL_MISSION) && save.playerInfo.postMode == EnumPostMode.NORMAL;
                         CollectionInfo info = save.GetCollectionInfo(starData.starId);
                         uiRoot.ShowStarReportForSpace(starData, info.planetName, info.systemName, false, (planetName, systemName) =>
                         {
-                            endScan();
+                            if (isEndingAgain)
+                                FoundEarth();
+                            else
+                                endScan();
                         });
                         break;
                     }
 
-                    bool isEarth = starData.starId.Equals(ConstValue.EARTH_STARID);
                     uiRoot.ShowStarReportForSpace(starData, starData.starName, GetNewSystemName(), !isEarth, (planetName, systemName) =>
                     {
                         save.CheckScan(starBase, planetName);
@@ -794,13 +799,13 @@ public class GameController : TSRootBehaviour<GameController>
     }
 
     /// <summary>
-    /// System names count on from DEFAULT_EARTHLIKE_CNT with every find, e.g. EMETH-103 for the
-    /// fourth.
+    /// System names count on from DEFAULT_EARTHLIKE_CNT with every find, this one included, as the
+    /// results count them: e.g. EMETH-104 for the fourth.
     /// </summary>
     private string GetNewSystemName()
     {
         return string.Format("{0}-{1}", ConstValue.SYSTEM_STAR_NAME,
-            Singleton<SaveInfoManager>.Instance.playerInfo.findStarCount + ConstValue.DEFAULT_EARTHLIKE_CNT);
+            Singleton<SaveInfoManager>.Instance.playerInfo.findStarCount + 1 + ConstValue.DEFAULT_EARTHLIKE_CNT);
     }
 
     #endregion
@@ -1155,7 +1160,8 @@ public class GameController : TSRootBehaviour<GameController>
     }
 
     /// <summary>
-    /// Space dialogues of the reached rows not played yet, in sheet order.
+    /// Space dialogues of the reached rows not played yet, in sheet order; each waits for its row's
+    /// room story.
     /// </summary>
     private void CheckSpaceProgression(int startIdx, Action callback)
     {
@@ -1168,6 +1174,8 @@ public class GameController : TSRootBehaviour<GameController>
             if (string.IsNullOrEmpty(progress.spaceStoryId) || save.playerInfo.storyReportIds.Contains(progress.spaceStoryId))
                 continue;
             if (!CheckProgressReached(progress))
+                continue;
+            if (!string.IsNullOrEmpty(progress.storyReportId) && !save.playerInfo.storyReportIds.Contains(progress.storyReportId))
                 continue;
 
             int nextIdx = i + 1;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -142,7 +143,7 @@ public class SpaceTests : GameTest
         Assert.NotNull(Active("starScanPrefab"));
         ScanAndName();
         CollectionInfo info = Save.GetCollectionInfo("M1_ArielPotato_Bright");
-        Assert.Equal(new[] { "Ariel Potato", "EMETH-100" }, new[] { info.planetName, info.systemName });
+        Assert.Equal(new[] { "Ariel Potato", "EMETH-101" }, new[] { info.planetName, info.systemName });
         Assert.Equal(1, Save.playerInfo.findStarCount);
         // Its hint is complete: the guidance goes on to the next mission of the group.
         Assert.Equal("M1_FernShell_Dim", Hint.nowStarId);
@@ -197,7 +198,7 @@ public class SpaceTests : GameTest
         GoTo("M1_AshCoal_Dead");
         ScanAndName();
         Assert.Null(Save.GetCollectionInfo("M1_AshCoal_Dead"));
-        Assert.Equal("EMETH-103", Save.playerInfo.deadInfos[4].systemName);
+        Assert.Equal("EMETH-104", Save.playerInfo.deadInfos[4].systemName);
         Assert.Equal(SubStarType.BAD, Save.playerInfo.rowScanType);
     }
 
@@ -207,7 +208,7 @@ public class SpaceTests : GameTest
         ContinueInSpace();
         GoTo("M1_ArielPotato_Bright");
         Do("press Scan", "wait 6");
-        Assert.Equal("EMETH-100", TextOf("systemNameText"));
+        Assert.Equal("EMETH-101", TextOf("systemNameText"));
         Do("click starReportPrefab/closeBtn");
         Assert.Equal("Ariel Potato", TextOf("confirmName"));
         Do("click confirmNameBtnNo", "wait 0.5", "type Potato Prime", "click starReportPrefab/closeBtn");
@@ -216,7 +217,7 @@ public class SpaceTests : GameTest
         WaitForControl();
         Assert.Equal("Potato Prime", Save.GetCollectionInfo("M1_ArielPotato_Bright").planetName);
         Assert.Equal(SubStarType.GOOD, Save.playerInfo.rowScanType);
-        Assert.Equal("Potato Prime\nEMETH-100", Star("M1_ArielPotato_Bright").GetComponent<StarNameController>().showName);
+        Assert.Equal("Potato Prime\nEMETH-101", Star("M1_ArielPotato_Bright").GetComponent<StarNameController>().showName);
 
         Do("click backBtn", "wait 12");
         for (int i = 0; i < 20 && Active("databaseBtn") == null; i++)
@@ -235,11 +236,11 @@ public class SpaceTests : GameTest
         // The details name the star's place where their text asks for it (#3 is Moss Lantern's key).
         Do("click " + MissionItem("M1_MossLantern_Far"), "wait 1");
         Assert.Equal("Find a signal near Moss Lantern, in [A1] at 03-03, and scan it.", TextOf("contentText"));
-        Assert.Equal(new[] { "??", "??" }, TextsOf("missionContentCtrl/coordinateX", "missionContentCtrl/coordinateY"));
+        Assert.Equal(new[] { "??", "??" }, TextsOf("coordinateGroup/coordinateX", "coordinateGroup/coordinateY"));
         Do("click btnNo", "wait 1");
         Do("click " + MissionItem("M1_ArielPotato_Bright"), "wait 1");
         Assert.Equal(new[] { "Survey Ariel Potato", "Section A1", "07", "01" },
-            TextsOf("headerText", "section", "missionContentCtrl/coordinateX", "missionContentCtrl/coordinateY"));
+            TextsOf("headerText", "section", "coordinateGroup/coordinateX", "coordinateGroup/coordinateY"));
         Do("click btnYes", "wait 3");
         Assert.True(Hint.isProcess);
         Assert.Equal("M1_ArielPotato_Bright", Hint.nowStarId);
@@ -292,11 +293,14 @@ public class SpaceTests : GameTest
         FlyTo("M1_FernShell_Dim");
         ScanAndName();
 
-        // Back in the room M1_2 opens; its three finds bring One_4, whose paywall the unpaid store keeps.
+        // Back in the room One_3 introduces Lisa, whose space story waits for it; M1_2's three finds bring
+        // One_4, whose paywall the unpaid store keeps.
         Do("click backBtn", "wait 12");
         PlayUntilRoomHUD();
         Do("click goToSpaceBtn", "wait 6");
         WaitForControl();
+        List<string> stories = Save.playerInfo.storyReportIds;
+        Assert.InRange(stories.IndexOf("One_3"), 0, stories.IndexOf("SpaceOne_3") - 1);
         foreach (string starId in new[] { "M1_PaleReed_Cold", "M1_FogBell_Far", "M1_GlassOrchid_Warm" })
         {
             FlyTo(starId);

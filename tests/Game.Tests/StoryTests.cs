@@ -258,6 +258,7 @@ public class StoryTests : GameTest
 
         Assert.True(Save.playerInfo.isFoundEarth);
         Assert.NotNull(Save.GetMemoryInfo("Slide_Ending"));
+        Assert.Equal("EMETH-105", Save.GetCollectionInfo(ConstValue.EARTH_STARID).systemName);
         Assert.Equal("EMETH-105 = Earth", TextOf("earthText"));
         Assert.Equal("90 minutes", TextOf("totalTime"));
         Assert.Equal("5", TextOf("totalColle"));
@@ -276,5 +277,28 @@ public class StoryTests : GameTest
         Assert.True(Save.playerInfo.canPlayFreeMode);
         Do("click playBtn");
         Assert.Equal(LocalizationManager.Instance.GetLocalizationString("UIPostStoryMode_Title"), TextOf("UIMode/title"));
+    }
+
+    [Fact]
+    public void TheEndingChosenAfterTheEndingReplaysItFromEarthsScan()
+    {
+        PrepareSave(ConstValue.EARTH_STORYID, save =>
+        {
+            StarGoogleData earth = GoogleDataManager.Instance.starGoogleDataView.GetData(ConstValue.EARTH_STARID);
+            save.AddCollectionInfo(earth, earth.starName, "EMETH-101");
+            save.playerInfo.storyReportIds.Add(ConstValue.EARTH_STORYID);
+            save.playerInfo.isFoundEarth = true;
+            save.playerInfo.canPlayFreeMode = true;
+        });
+        Continue();
+        Do("click btnPrefab#1", "wait 10");
+        ClickThrough();
+        Do("click goToSpaceBtn", "wait 6");
+        Assert.Equal(ConstValue.EARTH_STARID, GameController.Instance.lockTarget.starGoogleData.starId);
+        Do("press Scan", "wait 6");
+        ClickThrough(() => null != Active("earthText"));
+
+        Do("click " + Active("earthText").GetComponentInParent<UIResultsController>().name + "/closeBtn", "wait 10");
+        Assert.NotNull(Active("playBtn"));
     }
 }
