@@ -75,11 +75,9 @@ public class MainController : TSRootBehaviour<MainController>
 
         TSGetSystemLanguage.Instance.PreGetSystemLanguage();
         
-        // Language, music and sound come from the saved options, so option info must already be
-        // loaded by the calls above.
+        // Language comes from the saved options, so option info must already be loaded by the
+        // calls above.
         TSSingleton<LocalizationManager>.Instance.nowLanguage = SaveInfoManager.Instance.optionInfo.language;
-        TSRootBehaviour<AudioController>.Instance.EnableMusic(SaveInfoManager.Instance.optionInfo.enableMusic);
-        TSRootBehaviour<AudioController>.Instance.EnableSound(SaveInfoManager.Instance.optionInfo.enableSound);
         
         SaveInfoManager.Instance.SaveOptionInfo();
 
@@ -91,6 +89,10 @@ public class MainController : TSRootBehaviour<MainController>
     }
 
     void Start(){
+
+        // The mixer takes the saved music and sound in Start, not in Awake.
+        TSRootBehaviour<AudioController>.Instance.EnableMusic(SaveInfoManager.Instance.optionInfo.enableMusic);
+        TSRootBehaviour<AudioController>.Instance.EnableSound(SaveInfoManager.Instance.optionInfo.enableSound);
 
         Init();
         AnalyticManager.Instance.SendFirstLaunch();
@@ -431,6 +433,9 @@ public class MainController : TSRootBehaviour<MainController>
     public void BackToMainMenu(){
         // Clean Doutween
         DOTween.Clear(true);
+
+        // The menu's Init loads the analytics info again, so this session's is saved first.
+        AnalyticManager.Instance.SaveAnalyticInfo();
 
         Application.LoadLevel(0);
     }
