@@ -187,8 +187,8 @@ public static partial class Scenes
     /// <summary>
     /// Scene 0 prefab data of the space side that blank data can't give: the hint timings of the PC
     /// difficulties, the star scan's planet slots, the missions dialog's tabs, zones, items, tutorial
-    /// steps and coordinates, and the space HUD's detector, filter toggle and guide button. Called from BuildMain once
-    /// MainController and UIRoot exist, before they wake.
+    /// steps and coordinates, and the space HUD's detector, filter toggle and guide button. Called from
+    /// BuildMain once MainController and UIRoot exist, before they wake.
     /// </summary>
     public static void PrepareSpacePrefabs()
     {

@@ -13,8 +13,8 @@ public static partial class Scenes
         UIRootController root = UIRootController.Instance;
 
         // The HUD's new count inside its hint, and the confirm, name and input dialogs' avatars, texts and
-        // buttons inside their panels, so each shows and hides with its own. The dialogs' buttons, as those of the
-        // screens below, are Buttons, which a joystick moves between.
+        // buttons inside their panels, so each shows and hides with its own. The dialogs' buttons, as those
+        // of the screens below, are Buttons, which a joystick moves between.
         root.roomHUDPrefab = EngineHost.NewPrefab("roomHUDPrefab");
         UIRoomHUDController hud = root.roomHUDPrefab.AddComponent<UIRoomHUDController>();
         hud.databaseNewHint = MenuObject(root.roomHUDPrefab, "databaseNewHint");

@@ -142,7 +142,6 @@ public class MainMenuController : MonoBehaviour
 
                 HintV2Manager.Instance.InitHintV2Info();
                 SocialController.Instance.InitSocialInfo();
-                AnalyticManager.Instance.SaveAnalyticInfo();
                 MainController.Instance.BackToMainMenu();
 
                 buttonClicking = false;
