@@ -138,7 +138,7 @@ public class AudioController : TSRootBehaviour<AudioController> {
 	}
 
 	public void ChangeSnapsht_MainMenuToLoading() {
-		ChangeSnapshot(EnumAudioSnapShot.Silent, snapshot_MMSilentToRoom);
+		ChangeSnapshot(EnumAudioSnapShot.Silent, snapshot_MMToSilent);
 	}
 	public void ChangeAudio_LoadingToRoom() {
 		PlayBGM(Singleton<SaveInfoManager>.Instance.playerInfo.currentRoomBGM, true, snapshot_MMSilentToRoom, 0f, 0f);

@@ -118,6 +118,8 @@ public class CinemaCutsceneController : Singleton<CinemaCutsceneController>
 			if (null == cut)
 			{
 				Debug.LogWarning("CinemaCutsceneController GetCutscene Cutscene component Null: " + cutsceneName);
+				TSRootBehaviour<AudioController>.Instance.ChangeSnapshot(oldSnapshot, 
+				                                                         TSRootBehaviour<AudioController>.Instance.snapshot_SlideToRoom);
 				if (callback != null)
 				{
 					callback();

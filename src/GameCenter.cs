@@ -103,19 +103,23 @@ public class GameCenter
         return false;
     }
 
-    public bool ReportScore(string boardID, int score)
+    /// <summary>
+    /// Returns whether the score was sent; the platform answers later, so its result is logged and
+    /// handed to callback then.
+    /// </summary>
+    public bool ReportScore(string boardID, int score, Action<bool> callback = null)
     {
         if (IsUserAuthenticated)
         {
-            bool success = false;
-
             Social.ReportScore(score, boardID, result =>
             {
-                success = result;
+                Debug.Log(string.Format("ReportScore boardID[{0}] Success[{1}] ", boardID, result));
+                if (callback != null)
+                {
+                    callback(result);
+                }
             });
-
-            Debug.Log(string.Format("ReportScore boardID[{0}] Success[{1}] ", boardID, success));
-            return success;
+            return true;
         }
         else
         {

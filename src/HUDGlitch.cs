@@ -44,10 +44,8 @@ public class HUDGlitch : MonoBehaviour {
     {
         if (isExecute)
         {
-            StartGlitch();
-
-            // The flag is read again at the start of every cycle, so a change here applies from
-            // each loop's next cycle, including loops that were already running.
+            // The flag is set before the loops start and read again at the start of every cycle,
+            // so a change here applies from each running loop's next cycle.
             if(Singleton<SaveInfoManager>.Instance.playerInfo.storyReportIds.Contains(ConstValue.GLITCH_TURBO_STORYID))
             {
                 glitchTurbo = true;
@@ -56,6 +54,8 @@ public class HUDGlitch : MonoBehaviour {
             {
                 glitchTurbo = false;
             }
+
+            StartGlitch();
         }
         else
         {

@@ -163,9 +163,12 @@ public class HintV2Manager : Singleton<HintV2Manager>
         {
             TSRootBehaviour<MainController>.Instance.notificationCtrl.CleanGuideNotification();
             // Time spent in the background counts, so if the interval ran out while paused the
-            // hint skips straight to the final state.
+            // hint skips straight to the final state, unless it is there already or very easy
+            // mode keeps it from escalating.
             TimeSpan span = new TimeSpan(DateTime.Now.Ticks - hintV2Info.startTicks);
-            if (hintV2Info.isProcess && span.TotalSeconds >= TSRootBehaviour<GameDataController>.Instance.foundStarIntervalSec)
+            if (hintV2Info.isProcess && hintV2Info.nowState != EnumHintV2State.STATE_3
+                && SaveInfoManager.Instance.optionInfo.difficultyMode != EnumDifficultyMode.VERY_EASY
+                && span.TotalSeconds >= TSRootBehaviour<GameDataController>.Instance.foundStarIntervalSec)
             {
                 AnalyticManager.Instance.SendHintV2NotificationState3(hintV2Info.nowStarId);
                 JumpToFinalState();

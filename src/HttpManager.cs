@@ -11,21 +11,18 @@ public class HttpManager : Singleton<HttpManager> {
 
 	private IEnumerator HandleWWW(WWW request, Action<int, String> callback)
     { 
-        // Each pass yields on the request itself, so the loop body runs once after completion and
+        // Yields on the request itself, which also returns at once for a request already done, so
         // the callback fires a single time.
-        while (!request.isDone)
-        {
-            yield return request;
+        yield return request;
 
-            if (request.responseHeaders.ContainsKey("STATUS"))
-            {
-                var statusCode = ParseResponseCode(request.responseHeaders["STATUS"]); callback(statusCode, request.text);
-            }
-            else
-            {
-                // A status code of 0 means the response carried no STATUS header.
-                callback(0, string.Empty);
-            }
+        if (request.responseHeaders.ContainsKey("STATUS"))
+        {
+            var statusCode = ParseResponseCode(request.responseHeaders["STATUS"]); callback(statusCode, request.text);
+        }
+        else
+        {
+            // A status code of 0 means the response carried no STATUS header.
+            callback(0, string.Empty);
         }
     } 
 

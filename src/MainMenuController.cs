@@ -127,9 +127,9 @@ public class MainMenuController : MonoBehaviour
 
                 PlayerPrefs.DeleteAll();
                 
-                // Clearing the difficulty makes the next play ask for a mode again.
-                optionInfo.difficultyMode = EnumDifficultyMode.NONE;
                 if(optionInfo != null){
+                    // Clearing the difficulty makes the next play ask for a mode again.
+                    optionInfo.difficultyMode = EnumDifficultyMode.NONE;
                     SaveInfoManager.Instance.SaveOptionInfo();
                 }
 

@@ -149,7 +149,7 @@ public class RoomController : TSBaseBehaviour {
 
     private void OnBackBtnClick(bool isDown)
     {
-        if (canMoveCamera)
+        if (canMoveCamera && enableAndroidBackBtn)
             BackToMainMenu();
     }
 
@@ -300,8 +300,7 @@ public class RoomController : TSBaseBehaviour {
         bigLisaObj.SetActive(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.ALERT);
         burningFilter.SetActive(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.ALERT);
         roomStateWeakFilter.SetActive(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.WEAK);
-        if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.ALERT)
-            middleLisaObj.SetActive(false);
+        middleLisaObj.SetActive(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState != VoltageState.ALERT);
         // MEMORY mode hides the pets, turns on the hue and saturation effect, and moves the middle
         // figure to its memory position.
         if (Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.MEMORY)

@@ -4,16 +4,18 @@ using DG.Tweening;
 public class RoomPropAboutUs : MonoBehaviour {
 
 	public float touchScaleRate = 1.1f;
+	private Vector3 originalScale;
 	private static System.Action pc;
 	void Awake() {
+		originalScale = transform.localScale;
 		EventTriggerListener.Get(gameObject).onClick = OnPropClick;
 		EventTriggerListener.Get(gameObject).onDown = OnPropDown;
 	}
 
 	private void OnPropDown(GameObject obj){
-		Vector3 originalScale = transform.localScale;
+		transform.localScale = originalScale;
 		Vector3 touchScale = originalScale * touchScaleRate;
-		// Tweening From the enlarged scale back to the current one gives a shrink-back pulse on
+		// Tweening From the enlarged scale back to the resting one gives a shrink-back pulse on
 		// press, leaving the resting scale unchanged.
 		transform.DOScale(touchScale, 0.15f).From();
 	}

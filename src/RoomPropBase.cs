@@ -9,6 +9,7 @@ public class RoomPropBase : MonoBehaviour {
 
 	public static int totialCount = 0;
 	public float touchScaleRate = 1.1f;
+	private Vector3 originalScale;
 
 	public string _StoryId = string.Empty;
 	public string storyId {
@@ -31,6 +32,7 @@ public class RoomPropBase : MonoBehaviour {
 	protected virtual void Init() {
 		// Counts every prop initialised, including subclasses; it is never decremented.
 		totialCount++;
+		originalScale = transform.localScale;
 		EventTriggerListener.Get(gameObject).onClick = OnPropClick;
 		EventTriggerListener.Get(gameObject).onDown = OnPropDown;
 	}
@@ -40,7 +42,9 @@ public class RoomPropBase : MonoBehaviour {
 	}
 
 	protected void OnPropDown(GameObject obj){
-		Vector3 originalScale = transform.localScale;
+		// Back to the resting scale first, so a press during the last pulse does not take its
+		// enlarged scale as the new resting one.
+		transform.localScale = originalScale;
 		Vector3 touchScale = originalScale * touchScaleRate;
 		transform.DOScale(touchScale, 0.15f).From();
 	}

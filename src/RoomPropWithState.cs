@@ -7,10 +7,10 @@ public class RoomPropWithState : RoomPropBase {
 	protected override void OnPropClick(GameObject obj){
 
 		List<StoryReportData> contents;
+		// A local copy, so the "_Alert" id of the ALERT state is not kept for later clicks.
+		string storyId = this.storyId;
 
 		if(Singleton<SaveInfoManager>.Instance.playerInfo.roomVoltageState == VoltageState.ALERT){
-			// In the ALERT state the id is overwritten and stays overwritten afterwards, so a
-			// later click in another state still uses the "_Alert" id.
 			storyId = this.name + "_Alert";
 			contents = Singleton<GoogleDataManager>.Instance.storyReportDataView.GetDatas(storyId);
 		}else{

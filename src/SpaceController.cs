@@ -118,7 +118,7 @@ public class SpaceController:TSBaseBehaviour {
         
     }
     private void OnBackBtnClick(bool isDown) {
-        if(canMoveCamera) {
+        if(canMoveCamera && enableAndroidBackBtn) {
             BackToMainMenu();
         }
     }

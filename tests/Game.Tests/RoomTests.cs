@@ -153,8 +153,19 @@ public class RoomTests : GameTest
     public void StatePropsPickTheirStoryByTheRoomVoltage()
     {
         ContinueInRoom(save => save.playerInfo.roomVoltageState = VoltageState.ALERT);
+        Assert.False(Room.middleLisaObj.activeSelf);
         Do("click Prop_Console");
         Assert.True(Printed("Game_Talk:Start:Prop_Console_Alert"));
+        NextUntilClosed();
+
+        // The free-mode story calms the ship: the middle figure is back, the console's story is its own.
+        GameController.Instance.CheckStoryProgress(ConstValue.FREEMODE_STORYID, () => { });
+        NextUntilClosed();
+        Assert.True(Room.middleLisaObj.activeSelf);
+        Log.Clear();
+        Do("click Prop_Console");
+        Assert.True(Printed("Game_Talk:Start:Prop_Console"));
+        Assert.False(Printed("Prop_Console_Alert"));
         NextUntilClosed();
 
         Save.playerInfo.roomVoltageState = VoltageState.WEAK;

@@ -133,6 +133,14 @@ public class ServiceTests : GameTest, IDisposable
             Assert.Equal(50f, GameSettingController.Instance.surveyShowPercent);
         }
         Assert.Equal(4, web.Requests.Count);
+
+        // A request already answered when it is handed in still calls back.
+        WWW done = new WWW(ConstValue.SETTING_LINK);
+        EngineHost.RunFor(0.2f);
+        int answer = -1;
+        HttpManager.Instance.SendRequest(done, (code, text) => answer = code);
+        EngineHost.RunFor(0.2f);
+        Assert.Equal(200, answer);
     }
 
     [Fact]
