@@ -7,9 +7,9 @@ public class UGUIBtnDownTriggerListener : MonoBehaviour, IPointerDownHandler
 
     void Awake ()
     {
-        // Always replaces whatever Animator was assigned in the Inspector with the one on this
-        // object.
-        buttonAni = GetComponent<Animator>();
+        // Takes the Animator on this object when none was assigned in the Inspector.
+        if (null == buttonAni)
+            buttonAni = GetComponent<Animator>();
     }
 
     public void OnPointerDown (PointerEventData eventData)

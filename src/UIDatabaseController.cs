@@ -253,8 +253,7 @@ public class UIDatabaseController : MonoBehaviour
             }
 
             enableClose = false;
-            // Blocks closing for 0.1 s after opening, but CloseBtnClick does not check
-            // enableClose.
+            // Blocks closing for 0.1 s after opening.
             StartCoroutine(TSUtil.WaitForSeconds(0.1f, () => { enableClose = true; }));
         }
     }
@@ -297,6 +296,7 @@ public class UIDatabaseController : MonoBehaviour
     //BtnClick: Method
     private void CloseBtnClick()
     {
+        if (!enableClose) return;
         TSRootBehaviour<AudioController>.Instance.PlayAudioDefault(AudioDefault.AudioCallType.Option_BtnClose);
         JoystickEnd();
         if (closeCallback != null) closeCallback();

@@ -17,6 +17,7 @@ public class UIHintV2Controller : MonoBehaviour
     private const string state3Trigger = "STAGE3PLAY";
 
     public GameObject hintFilter;
+    private Coroutine disableHintFilter;
 
     public GameObject guideBtn;
     public Animator guideAni;
@@ -109,12 +110,12 @@ public class UIHintV2Controller : MonoBehaviour
     {
         hintFilter.SetActive(isShow);
 
-        // StopCoroutine with a new enumerator does not stop the running one, so an earlier timer
-        // can still hide the filter sooner.
+        // An earlier timer is stopped, so the filter stays its full time.
         if (setDisableTimer)
         {
-            StopCoroutine(DisableHintFilter(TSRootBehaviour<GameDataController>.Instance.hintFilterShowTime));
-            StartCoroutine(DisableHintFilter(TSRootBehaviour<GameDataController>.Instance.hintFilterShowTime));
+            if (null != disableHintFilter)
+                StopCoroutine(disableHintFilter);
+            disableHintFilter = StartCoroutine(DisableHintFilter(TSRootBehaviour<GameDataController>.Instance.hintFilterShowTime));
         }
     }
 

@@ -314,7 +314,7 @@ public class UIMissionContentCtrl : MonoBehaviour
 
         ++alignStart;
 
-        int end = str.IndexOf('{', idx);
+        int end = str.IndexOf('{', start);
         if (end == -1)
             return -1;
 
@@ -324,7 +324,7 @@ public class UIMissionContentCtrl : MonoBehaviour
         alignStart = end;
         ++alignStart;
 
-        end = str.IndexOf('}', idx);
+        end = str.IndexOf('}', alignStart);
         if (end == -1)
             return -1;
 

@@ -290,7 +290,8 @@ public class UIMissionDialogController : TSBaseBehaviour
         if (!targetStarId.Equals(string.Empty))
         {
             missionInfo = Singleton<SaveInfoManager>.Instance.GetMissionInfo(targetStarId);
-            missionData = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(missionInfo.missionId);
+            if (missionInfo != null)
+                missionData = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(missionInfo.missionId);
             if (missionData != null && missionInfo != null)
             {
                 gotoShowContent = true;
@@ -431,15 +432,15 @@ public class UIMissionDialogController : TSBaseBehaviour
             num += this.missionZones[k].items.Count;
         }
         bool onlyZone = false;
-        for (int l = 0; l < this.missionZones.Count; l++)
+        for (int l = 0; l < this.missionZones.Count && !onlyZone; l++)
         {
             List<UIMissionItemBase> items = this.missionZones[l].items;
             int m = 0;
             while (m < items.Count)
             {
                 UIMissionItemBase missItem = items[m];
-                // Only the first done item found gets the effect. The break leaves only this
-                // zone's loop, so later zones are still scanned.
+                // Only the first done item found gets the effect: the break leaves this zone's
+                // loop and onlyZone stops the zone loop.
                 if (doneMissions.Contains(missItem.missionInfo))
                 {
                     // EffectDone 到上方的範圍
@@ -599,14 +600,14 @@ public class UIMissionDialogController : TSBaseBehaviour
                                 });
                                 if (totalRowCnt != 0)
                                 {
+                                    int rowCnt = nowRowCnt;
                                     seq.Append(missItem.EffectIn().OnUpdate(delegate
                                     {
                                         // Row position runs from 1 at the top to 0 at the bottom.
                                         // With 8 rows in all and the fourth row new, the scroll
-                                        // eases toward (8 - 4) / 8 = 0.5. The lambda reads
-                                        // nowRowCnt when the tween updates, not when it is
-                                        // appended.
-                                        float num = (float)(totalRowCnt - nowRowCnt) / totalRowCnt;
+                                        // eases toward (8 - 4) / 8 = 0.5. The lambda reads the
+                                        // row counted when it is appended.
+                                        float num = (float)(totalRowCnt - rowCnt) / totalRowCnt;
                                         this.scrollRect.verticalNormalizedPosition = Mathf.Lerp(this.scrollRect.verticalNormalizedPosition, num, 0.2f);
                                     }));
                                 }

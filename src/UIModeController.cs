@@ -46,10 +46,12 @@ public class UIModeController : MonoBehaviour {
             var buttonSetting = setting.ButtonSettings[i];
             btns.Add( CreateBtn( buttonSetting ) );
             if ( buttonSetting.IsDefaultMode ) {
-                // Called right after each Add, so only buttons already created get their colours.
-                // Buttons made later keep their prefab colours until the next selection.
-                SelectMode( buttonSetting.Mode );
+                nowSelectMode = buttonSetting.Mode;
             }
+        }
+        // Selected once every button is made, so each one gets its colours.
+        if ( nowSelectMode != -1 ) {
+            SelectMode( nowSelectMode );
         }
 
         // Saves the current controller focus so ConfirmMode can restore it with PopSelectObject.

@@ -78,7 +78,9 @@ public class UINavMoveController : TSBaseBehaviour
                 if(isMove == true)
                 {
                     isMove = false;
-                    TSRootBehaviour<AudioController>.Instance.StopSfxLoopAudio();
+                    // The loop sound is shared, so it goes on while keyboard movement does.
+                    if (!isKeyboardMove)
+                        TSRootBehaviour<AudioController>.Instance.StopSfxLoopAudio();
                 }
                 cacheGameObj.SetActive(false);
                 // The compass stays up while keyboard movement is still active.
@@ -146,7 +148,8 @@ public class UINavMoveController : TSBaseBehaviour
                 if (isKeyboardMove == true)
                 {
                     isKeyboardMove = false;
-                    TSRootBehaviour<AudioController>.Instance.StopSfxLoopAudio();
+                    if (!isMove)
+                        TSRootBehaviour<AudioController>.Instance.StopSfxLoopAudio();
                 }
                 // The compass stays up while a touch drag is still active.
                 if (!isMove)
@@ -171,7 +174,8 @@ public class UINavMoveController : TSBaseBehaviour
                 // by sfxVolumeMax.
                 TSRootBehaviour<AudioController>.Instance.SetSfxLoopAudioVolume(sqr);
 
-                compass.transform.LookAt(now, Vector3.forward);
+                // Turned in the screen plane toward the input direction, clockwise from up.
+                compass.transform.eulerAngles = new Vector3(0, 0, -GetVectorAngle(Vector3.up, now));
                 degreeText.text = string.Format("{0}°", (int)GetVectorAngle(Vector3.up, now));
                 break;
         }

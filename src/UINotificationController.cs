@@ -52,6 +52,7 @@ public class UINotificationController : TSBaseBehaviour
     private bool isTutorial;
     private bool enableAndroidBackBtn;
     private bool cursorAct;
+    private bool joystickStarted;
     /// <summary>
     /// Blocks button handling until the end of the frame after a dialog opens and again once a
     /// button is handled, so one press cannot both open and answer a dialog or answer it twice.
@@ -168,13 +169,17 @@ public class UINotificationController : TSBaseBehaviour
         }));
     }
     private void JoystickStart() {
-        // Stores the cursor state and selection so JoystickEnd can restore them; each Start should
-        // be paired with one End.
+        // Stores the cursor state and selection so JoystickEnd can restore them; a dialog shown
+        // over an open one keeps what the first stored, so one End pairs with them.
+        if (joystickStarted)
+        { return; }
+        joystickStarted = true;
         cursorAct = TSRootBehaviour<MainController>.Instance.cursorCtrl.GetAndDisableCursorActive();
         Singleton<PlatformControllerManager>.Instance.PushSelectObject();
     }
     private void JoystickEnd()
     {
+        joystickStarted = false;
         TSRootBehaviour<MainController>.Instance.cursorCtrl.SetCursorActive(cursorAct);
         Singleton<PlatformControllerManager>.Instance.PopSelectObject();
     }
@@ -290,6 +295,7 @@ public class UINotificationController : TSBaseBehaviour
         confirmInputValue.Select();
         
         inputCallback = callback;
+        confirmCallback = null;
 
 
         Image avatarImg = confirmInputAvatarImg;
@@ -331,16 +337,16 @@ public class UINotificationController : TSBaseBehaviour
         if (!enablePlayCtrl)
         { return; }
         TSRootBehaviour<AudioController>.Instance.PlayAudioNotification(AudioNotification.AudioCallType.Confirm_BtnNo);
-        JoystickEnd();
-        // In tutorial mode No only plays the sound and releases the selection; the dialog stays
-        // open and no callback runs.
+        // In tutorial mode No only plays the sound; the dialog stays open with its selection and
+        // no callback runs.
         if (isTutorial)
         { return; }
+        JoystickEnd();
         enablePlayCtrl = false;
         TSRootBehaviour<MainController>.Instance.StartWaitForEndOfFrame(() => {
             cacheGameObj.SetActive(false);
-            // confirmCallback is checked first; a text-input result reaches inputCallback only
-            // when no confirm callback is pending.
+            // confirmCallback is checked first; the text-input dialog clears it, so its result
+            // reaches inputCallback.
             if (null != confirmCallback)
             {
                 confirmCallback(false);

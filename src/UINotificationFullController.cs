@@ -54,8 +54,7 @@ public class UINotificationFullController:MonoBehaviour
     #endregion
     private void OnEnterDown(bool isDown)
     {
-        // Submit acts as OK even when the OK button is hidden; the Setting defaults are empty
-        // actions so this call is still valid.
+        // Submit acts as OK even when the OK button is hidden; a callback never taken is skipped.
         OnBtnOkClick(btnOk);
     }
     private void OnBack(bool isDown)
@@ -96,8 +95,7 @@ public class UINotificationFullController:MonoBehaviour
             // button.
             okText.transform.parent.gameObject.SetActive(true);
             okText.SetLocalText(setting.OkLocalKey);
-            // The callback is taken only when its button is shown; otherwise the field stays as it
-            // was.
+            // The callback is taken only when its button is shown; otherwise the field stays unset.
             okCallback = setting.OnOkClick;
         }
         else
@@ -148,13 +146,15 @@ public class UINotificationFullController:MonoBehaviour
     void OnBtnOkClick(GameObject obj)
     {
         TSRootBehaviour<AudioController>.Instance.PlayAudioNotification(AudioNotification.AudioCallType.Confirm_BtnYes);
-        okCallback();
+        if (null != okCallback)
+        { okCallback(); }
         End();
     }
     void OnBtnNoClick(GameObject obj)
     {
         TSRootBehaviour<AudioController>.Instance.PlayAudioNotification(AudioNotification.AudioCallType.Confirm_BtnNo);
-        noCallback();
+        if (null != noCallback)
+        { noCallback(); }
         End();
     }
     #endregion

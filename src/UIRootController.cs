@@ -704,7 +704,7 @@ public class UIRootController : TSRootBehaviour<UIRootController> {
 
 		changePanel.color = color;
 
-		// A zero or negative duration calls back at once with the start alpha applied and no
+		// A zero or negative duration calls back at once with the target alpha applied and no
 		// tween.
 		if(duration > 0)
 		{
@@ -717,6 +717,8 @@ public class UIRootController : TSRootBehaviour<UIRootController> {
 		}
 		else
 		{
+			color.a = to;
+			changePanel.color = color;
 			if(null != callback)
 			{
 				callback();

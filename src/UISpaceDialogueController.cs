@@ -26,6 +26,7 @@ public class UISpaceDialogueController : TSBaseBehaviour
     private int nowMsgIdx;
     private List<StoryReportData> msgDatas;
     private Tweener msgTween;
+    private Tweener fadeOutTween;
     private Action closeCallback;
     private CanvasGroup canvasGroup;
     private float timerAndroidBackBtn;
@@ -56,7 +57,9 @@ public class UISpaceDialogueController : TSBaseBehaviour
 
     private void OnNextDown(bool isDown)
     {
-        OnCloseBtnClick(closeBtn);
+        // A real-time message, which takes no clicks, can't be closed either.
+        if (canvasGroup.blocksRaycasts)
+            OnCloseBtnClick(closeBtn);
     }
 
     /// <summary>
@@ -67,6 +70,9 @@ public class UISpaceDialogueController : TSBaseBehaviour
     public void ShowRealTime(List<StoryReportData> datas, float showTime, Action callback)
 	{
         closeCallback = callback;
+        // A fade-out still running would end the new message.
+        if (null != fadeOutTween)
+            fadeOutTween.Kill();
 		// A single random message is picked; with an empty list ShowMsg ends at once.
 		nowMsgIdx = UnityEngine.Random.Range(0, datas.Count);
 		msgDatas = datas;
@@ -99,7 +105,7 @@ public class UISpaceDialogueController : TSBaseBehaviour
         if (cacheGameObj.activeInHierarchy)
         {
             CancelInvoke("EndRealTime");
-            canvasGroup.DOFade(0, 0.1f).SetEase(Ease.InQuad).OnComplete(() =>
+            fadeOutTween = canvasGroup.DOFade(0, 0.1f).SetEase(Ease.InQuad).OnComplete(() =>
             {
                 End();
             });
@@ -113,6 +119,8 @@ public class UISpaceDialogueController : TSBaseBehaviour
     public void Show(List<StoryReportData> datas, bool isEntry, Action callback)
 	{
         timerAndroidBackBtn = 0;
+        // A real-time message's pending end would close this dialogue.
+        CancelInvoke("EndRealTime");
         closeCallback = callback;
         nowMsgIdx = 0;
         msgDatas = datas;
@@ -180,6 +188,9 @@ public class UISpaceDialogueController : TSBaseBehaviour
 
         msgText.text = string.Empty;
 
+        // A message still typing stops, so two tweens never write the text.
+        if (null != msgTween)
+            msgTween.Kill();
         msgTween = msgText.DOText(wording, showTime).SetAutoKill(true).OnStart(() =>
             {
                 TSRootBehaviour<AudioController>.Instance.PlayAudioDefaultLoop(AudioDefault.AudioCallType.Dialogue_DefRunText);

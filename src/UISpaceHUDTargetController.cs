@@ -198,7 +198,7 @@ public class UISpaceHUDTargetController : MonoBehaviour
 	public void OnSpaceMainLayerPosUpdate(CoordinateInfo nowCoordinates)
 	{  
 		//change animation state
-		if(nowCoordinates != null && coordinateInfo != null)
+		if(nowCoordinates != null && coordinateInfo != null && missionData != null)
 		{
 			if(coordinatesAni.gameObject.activeInHierarchy)
 			{

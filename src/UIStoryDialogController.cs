@@ -112,7 +112,8 @@ public class UIStoryDialogController : TSBaseBehaviour
 			cacheGameObj.SetActive(true);
 		}
 		
-		switch(transferIcon)
+		// An empty list has no first message to transfer, so ShowMsg ends it at once.
+		switch(msgDatas.Count == 0 ? EnumDialogTransferIcon.disable : transferIcon)
 		{
 		case EnumDialogTransferIcon.disable:
 			ShowMsg(enableEntry);	

@@ -108,7 +108,11 @@ public class SpaceTests : GameTest
         Assert.Null(Star("M1_FogBell_Far"));
         Assert.Null(Star("M1_ArielPotato_Bright"));
 
-        Do("axis Vertical -1", "wait 2", "axis Vertical 0", "wait 2");
+        Do("axis Vertical -1", "wait 2");
+        // The compass turns in the screen plane toward the keys' direction: down.
+        Vector3 compass = UIRootController.Instance.spaceHUDCtrl.navMoveCtrl.compass.eulerAngles;
+        Assert.Equal(new[] { 0f, 0f, 180f }, new[] { compass.x, compass.y, compass.z }.Select(a => (float)Math.Round(a)));
+        Do("axis Vertical 0", "wait 2");
         Assert.Equal(new[] { "Old Beacon", "05", "03" }, TextsOf("subAreaName", "axisX", "axisY"));
         Assert.NotNull(Star("M1_ArielPotato_Bright"));
 
@@ -333,6 +337,24 @@ public class SpaceTests : GameTest
         Assert.Null(Active("msgText"));
         Do("wait 60", "click guideBtn", "wait 1");
         Assert.NotNull(Active("msgText"));
+        // Its line is a real-time message, which Next does not close.
+        Do("press Next", "wait 0.5");
+        Assert.NotNull(Active("msgText"));
+
+        // Time away counts on resume, except in very easy mode and once in the final state, where
+        // the guide pressed has hidden its button.
+        Do("wait 5");
+        Hint.startTicks = 0;
+        Save.optionInfo.difficultyMode = EnumDifficultyMode.VERY_EASY;
+        Do("pause", "resume", "wait 1");
+        Assert.Equal(EnumHintV2State.STATE_2, Hint.nowState);
+        Save.optionInfo.difficultyMode = EnumDifficultyMode.PC_3;
+        Do("pause", "resume", "wait 1");
+        Assert.Equal(EnumHintV2State.STATE_3, Hint.nowState);
+        Do("click guideBtn", "wait 5");
+        Assert.Null(Active("guideBtn"));
+        Do("pause", "resume", "wait 1");
+        Assert.Null(Active("guideBtn"));
     }
 
     [Fact]
