@@ -104,20 +104,16 @@ public class GameCenter
     }
 
     /// <summary>
-    /// Returns whether the score was sent; the platform answers later, so its result is logged and
-    /// handed to callback then.
+    /// Returns whether the score was sent; the platform answers later, so its result is logged
+    /// then.
     /// </summary>
-    public bool ReportScore(string boardID, int score, Action<bool> callback = null)
+    public bool ReportScore(string boardID, int score)
     {
         if (IsUserAuthenticated)
         {
             Social.ReportScore(score, boardID, result =>
             {
                 Debug.Log(string.Format("ReportScore boardID[{0}] Success[{1}] ", boardID, result));
-                if (callback != null)
-                {
-                    callback(result);
-                }
             });
             return true;
         }
