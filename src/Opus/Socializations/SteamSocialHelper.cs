@@ -130,7 +130,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
                 updatingLeaderboardId = entry.Id;
                 // KeepBest means Steam keeps the player's higher score, so reporting a lower one
                 // does not replace the stored best.
-                SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(entry.Entry, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, entry.Score, null, (int)0);
+                SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(entry.Entry, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, entry.Score, null, 0);
                 uploadLeaderboardScoreCallback.Set(handle);
                 entry.Status = LeaderboardStatus.Updating;
                 return;
