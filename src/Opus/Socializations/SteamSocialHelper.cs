@@ -292,8 +292,8 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
         List<string> keys = achievements.Keys.ToList();
         foreach(string key in keys)
         {
-            bool success = false;
-            if(!SteamUserStats.GetAchievement(key, out success))
+            bool achieved = false;
+            if(!SteamUserStats.GetAchievement(key, out achieved))
             {
                 Debug.Log(string.Format("[Steam] Achivement Failed! Id: {0}", key));
                 continue;
@@ -308,7 +308,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
             entry.Id = key;
             entry.Name = SteamUserStats.GetAchievementDisplayAttribute(key, "name");
             entry.Description = SteamUserStats.GetAchievementDisplayAttribute(key, "desc");
-            entry.Achieved = success;
+            entry.Achieved = achieved;
             Debug.Log(string.Format("[Steam] Achivement Success! Id: {0}, Name: {1}, Description: {2}", key, entry.Name, entry.Description));
         }
     }
