@@ -61,7 +61,7 @@ public class SocialController : Singleton<SocialController>
         {
             case EnumPlatform.PC:
                 SteamSocialHelper steamHelper = gameObject.AddComponent<SteamSocialHelper>();
-                steamHelper.Initialize(new StarmInitializeDescription
+                steamHelper.Initialize(new SteamInitializeDescription
                 {
                     AchievementIds = GetAchievementIds(),
                     LeaderboardIds = GetLeaderboardIds()

@@ -144,7 +144,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
     public void Initialize(object payload)
     {
         Debug.Log("[Steam] Initialize Steam!");
-        StarmInitializeDescription description = payload as StarmInitializeDescription;
+        SteamInitializeDescription description = payload as SteamInitializeDescription;
         if(description == null) return;
         if(description.LeaderboardIds != null)
         {

@@ -4,7 +4,7 @@ namespace Opus.Socializations
     /// Initialize payload of the desktop platform's social helper: the ids of the leaderboards and
     /// achievements to track.
     /// </summary>
-    public class StarmInitializeDescription
+    public class SteamInitializeDescription
     {
         public string[] LeaderboardIds { get; set; }
         public string[] AchievementIds { get; set; }
