@@ -130,7 +130,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
                 updatingLeaderboardId = entry.Id;
                 // KeepBest means Steam keeps the player's higher score, so reporting a lower one
                 // does not replace the stored best.
-                SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(entry.Entry, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, entry.Score, null, (int)0);
+                SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(entry.Entry, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, entry.Score, null, 0);
                 uploadLeaderboardScoreCallback.Set(handle);
                 entry.Status = LeaderboardStatus.Updating;
                 return;
@@ -144,7 +144,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
     public void Initialize(object payload)
     {
         Debug.Log("[Steam] Initialize Steam!");
-        StarmInitializeDescription description = payload as StarmInitializeDescription;
+        SteamInitializeDescription description = payload as SteamInitializeDescription;
         if(description == null) return;
         if(description.LeaderboardIds != null)
         {
@@ -292,8 +292,8 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
         List<string> keys = achievements.Keys.ToList();
         foreach(string key in keys)
         {
-            bool success = false;
-            if(!SteamUserStats.GetAchievement(key, out success))
+            bool achieved = false;
+            if(!SteamUserStats.GetAchievement(key, out achieved))
             {
                 Debug.Log(string.Format("[Steam] Achivement Failed! Id: {0}", key));
                 continue;
@@ -308,7 +308,7 @@ public class SteamSocialHelper : MonoBehaviour, ISocialHelper
             entry.Id = key;
             entry.Name = SteamUserStats.GetAchievementDisplayAttribute(key, "name");
             entry.Description = SteamUserStats.GetAchievementDisplayAttribute(key, "desc");
-            entry.Achieved = success;
+            entry.Achieved = achieved;
             Debug.Log(string.Format("[Steam] Achivement Success! Id: {0}, Name: {1}, Description: {2}", key, entry.Name, entry.Description));
         }
     }
