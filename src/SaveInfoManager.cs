@@ -245,7 +245,7 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
     public void AddMissionGroup(int missionLv, string missionGroup, bool isSave = false)
     {
         // 彙整主標題
-        int missTab = (int)missionLv;
+        int missTab = missionLv;
         // missTab must lie between 0 and 4, matching the five slots made in InitPlayerInfo.
         if (missTab < 0 || missTab >= playerInfo.collectionInfos.Length)
         {
