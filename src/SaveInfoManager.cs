@@ -92,9 +92,9 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
         // There are five slots, one per EnumMissionLevel; the index comes from
         // SeriesConvertToMissionLevel. Every loop over collectionInfos and missions relies on all
         // five slots being non-null.
-        playerInfo.collectionInfos = new Dictionary<string,List<CollectionInfo>>[5];
-        playerInfo.missions = new List<MissionInfo>[5];
-        for(int i = 0 ; i < 5 ; i++)
+        playerInfo.collectionInfos = new Dictionary<string,List<CollectionInfo>>[(int)EnumMissionLevel.MAX];
+        playerInfo.missions = new List<MissionInfo>[(int)EnumMissionLevel.MAX];
+        for(int i = 0 ; i < (int)EnumMissionLevel.MAX ; i++)
         {
             // This slot must exist before AddMissionGroup runs on the next lines, because that
             // call indexes into collectionInfos[i].
