@@ -506,7 +506,7 @@ public class AnalyticManager : Singleton<AnalyticManager>
                                        , SaveInfoManager.Instance.playerInfo.totalCollectionCount);
         UnityAnalyticController.Instance.SendEvent(eventId, deltaMinute);
         // The count is sent as the GA event value, which is a long.
-        LogGaEvent("UI_Results", "Enter", (long) SaveInfoManager.Instance.playerInfo.totalCollectionCount);
+        LogGaEvent("UI_Results", "Enter", SaveInfoManager.Instance.playerInfo.totalCollectionCount);
     }
 
     /// <summary>
