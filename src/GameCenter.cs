@@ -93,8 +93,7 @@ public class GameCenter
     {
         if (IsUserAuthenticated)
         {
-            bool success = false;
-            return success;
+            return false;
         }
         else
         {
