@@ -140,20 +140,20 @@ public class IAPWelsaNo : MonoBehaviour
     /// </summary>
     void OnExitGame(string result)
     {
-        bool r = false;
+        bool isExitConfirmed = false;
 
         if (result.Equals("1"))
         {
-            r = true;
+            isExitConfirmed = true;
         }
         else
         {
-            r = false;
+            isExitConfirmed = false;
         }
 
         if (onExitGame != null)
         {
-            onExitGame(r);
+            onExitGame(isExitConfirmed);
         }
     }
 
