@@ -616,11 +616,9 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
                 return playerInfo.deadInfos[starBaseData.starKey];
             case EnumStarType.FoundSolar://太陽系的星球
             case EnumStarType.FoundLisa://莉莎的星球
-                SolarInfo solar = null;
                 // This comes from the scene controller, not from the save, and it is null when no
                 // entry matches.
-                solar = TSRootBehaviour<SolarInfoController>.Instance.solarInfos.Find(t => t.starId.Equals(starGoogleData.starId));
-                return solar;                    
+                return TSRootBehaviour<SolarInfoController>.Instance.solarInfos.Find(t => t.starId.Equals(starGoogleData.starId));
         }
         return null;
     }
