@@ -92,9 +92,9 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
         // There are five slots, one per EnumMissionLevel; the index comes from
         // SeriesConvertToMissionLevel. Every loop over collectionInfos and missions relies on all
         // five slots being non-null.
-        playerInfo.collectionInfos = new Dictionary<string,List<CollectionInfo>>[5];
-        playerInfo.missions = new List<MissionInfo>[5];
-        for(int i = 0 ; i < 5 ; i++)
+        playerInfo.collectionInfos = new Dictionary<string,List<CollectionInfo>>[(int)EnumMissionLevel.MAX];
+        playerInfo.missions = new List<MissionInfo>[(int)EnumMissionLevel.MAX];
+        for(int i = 0 ; i < (int)EnumMissionLevel.MAX ; i++)
         {
             // This slot must exist before AddMissionGroup runs on the next lines, because that
             // call indexes into collectionInfos[i].
@@ -245,7 +245,7 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
     public void AddMissionGroup(int missionLv, string missionGroup, bool isSave = false)
     {
         // 彙整主標題
-        int missTab = (int)missionLv;
+        int missTab = missionLv;
         // missTab must lie between 0 and 4, matching the five slots made in InitPlayerInfo.
         if (missTab < 0 || missTab >= playerInfo.collectionInfos.Length)
         {
@@ -616,11 +616,9 @@ public class SaveInfoManager : Singleton<SaveInfoManager>
                 return playerInfo.deadInfos[starBaseData.starKey];
             case EnumStarType.FoundSolar://太陽系的星球
             case EnumStarType.FoundLisa://莉莎的星球
-                SolarInfo solar = null;
                 // This comes from the scene controller, not from the save, and it is null when no
                 // entry matches.
-                solar = TSRootBehaviour<SolarInfoController>.Instance.solarInfos.Find(t => t.starId.Equals(starGoogleData.starId));
-                return solar;                    
+                return TSRootBehaviour<SolarInfoController>.Instance.solarInfos.Find(t => t.starId.Equals(starGoogleData.starId));
         }
         return null;
     }
