@@ -31,10 +31,10 @@ public class PetController : TSBaseBehaviour
         EventTriggerListener.Get(cacheGameObj).onClick = OnPetClick;
         // SortingGroup components under the pet are switched off as soon as it wakes, so its child
         // renderers are not sorted as one group.
-        var renders = cacheGameObj.GetComponentsInChildren<SortingGroup>();
-        for (int i = 0; i < renders.Length; i++)
+        var sortingGroups = cacheGameObj.GetComponentsInChildren<SortingGroup>();
+        for (int i = 0; i < sortingGroups.Length; i++)
         {
-            renders[i].enabled = false;
+            sortingGroups[i].enabled = false;
         }
     }
 

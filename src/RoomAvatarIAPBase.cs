@@ -16,9 +16,9 @@ public class RoomAvatarIAPBase : MonoBehaviour {
     void Awake() {
         EventTriggerListener.Get(gameObject).onClick = OnObjClick;
         // Sorting groups are turned off when the object wakes, as on the pet.
-        var renders = GetComponentsInChildren<SortingGroup>();
-        for (int i = 0; i < renders.Length; i++) {
-            renders[i].enabled = false;
+        var sortingGroups = GetComponentsInChildren<SortingGroup>();
+        for (int i = 0; i < sortingGroups.Length; i++) {
+            sortingGroups[i].enabled = false;
         }
 
     }

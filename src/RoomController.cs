@@ -67,9 +67,9 @@ public class RoomController : TSBaseBehaviour {
     void Awake()
     {
         //關圖層
-        SortingGroup[] sgs = cacheGameObj.GetComponentsInChildren<SortingGroup>();
-        for (int i = 0; i < sgs.Length; i++)
-            sgs[i].enabled = false;
+        SortingGroup[] sortingGroups = cacheGameObj.GetComponentsInChildren<SortingGroup>();
+        for (int i = 0; i < sortingGroups.Length; i++)
+            sortingGroups[i].enabled = false;
 
         //先隱藏物件
         dogObj.SetActive(false);
@@ -227,9 +227,9 @@ public class RoomController : TSBaseBehaviour {
             TSRootBehaviour<CameraGroupController>.Instance.EnableRaycaster(false);
         }
 
-        float value = moveValue * speedRate;
+        float force = moveValue * speedRate;
         for (int i = 0; i < roomLayers.Count; i++)
-            roomLayers[i].AddForce(value, drag);
+            roomLayers[i].AddForce(force, drag);
 
         if (onCameraMove != null)
             onCameraMove(true, absv,  moveValue > 0 ? 0f : 3.14f);
@@ -413,13 +413,13 @@ public class RoomController : TSBaseBehaviour {
         //is need to 0  position                
         for (int i = 0; i < roomLayers.Count; i++)
         {
-            Tweener t1 = roomLayers[i].MoveToPosY(toYValue, 1.5f);
+            Tweener moveTween = roomLayers[i].MoveToPosY(toYValue, 1.5f);
             // The first layer tween starts the sequence and every other layer joins it, so all
             // layers move together and the later intervals wait for that move.
             if (i == 0)
-                sq.Append(t1);
+                sq.Append(moveTween);
             else
-                sq.Join(t1);
+                sq.Join(moveTween);
         }
 
         // Order: the layers move for 1.5s, a 0.5s pause, the first-launch animation, 3s for it to
@@ -457,11 +457,11 @@ public class RoomController : TSBaseBehaviour {
         //is need to 0  position                
         for (int i = 0; i < roomLayers.Count; i++)
         {
-            Tweener t1 = roomLayers[i].MoveToPosY(toYValue, durtion);            
+            Tweener moveTween = roomLayers[i].MoveToPosY(toYValue, durtion);            
             if (i == 0)
-                sq.Append(t1);
+                sq.Append(moveTween);
             else
-                sq.Join(t1);
+                sq.Join(moveTween);
         }
 
         sq.OnComplete(delegate
@@ -667,7 +667,7 @@ public class RoomController : TSBaseBehaviour {
 
     private void CreateIAPProduct(EnumProduct product)
     {        
-        GameObject obj = null;
+        GameObject iapPrefab = null;
         RoomAvatarController avatarCtrl = null;
 
         //get object  by product type
@@ -681,7 +681,7 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_Antenna.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_Antenna.Load();
                 avatarCtrl = heroCtrl;
                 break;
             case EnumProduct.HAT_ROCKET_EMETH:
@@ -690,7 +690,7 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_Rocket.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_Rocket.Load();
                 avatarCtrl = heroCtrl;
                 break;
             case EnumProduct.HEAD_ARMOR_EMETH:
@@ -699,7 +699,7 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_RobotHead.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_RobotHead.Load();
                 avatarCtrl = heroCtrl;
                 break;
             case EnumProduct.BODY_ARMOR_EMETH:
@@ -708,7 +708,7 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_Robot.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_Robot.Load();
                 avatarCtrl = heroCtrl;
                 break;
             case EnumProduct.HAT_LISA:
@@ -717,7 +717,7 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_Projector.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_Projector.Load();
                 avatarCtrl = heroineCtrl;
                 break;
             case EnumProduct.HAT_STARS_LISA:
@@ -726,13 +726,13 @@ public class RoomController : TSBaseBehaviour {
                     Debug.LogError("CreateIAPProduct product created: " + product);
                     return;
                 }
-                obj = SRResources.IAPAvatar.IAP_Stars.Load();
+                iapPrefab = SRResources.IAPAvatar.IAP_Stars.Load();
                 avatarCtrl = heroineCtrl;
                 break;
             default: break;
         }
 
-        if (null == obj)
+        if (null == iapPrefab)
         {
             Debug.LogError("CreateIAPProduct prefab null: " + product);
             return;
@@ -744,7 +744,7 @@ public class RoomController : TSBaseBehaviour {
         }
 
         //實體化遊戲物件 並設定為父物件(主角)的子物件
-        RoomAvatarIAPBase iapBase = obj.GetComponent<RoomAvatarIAPBase>();
+        RoomAvatarIAPBase iapBase = iapPrefab.GetComponent<RoomAvatarIAPBase>();
         // The prefab's equipAnchor selects the bone or attachment point on the owning avatar.
         Transform anchor = avatarCtrl.GetAnchor(iapBase.equipAnchor);
         if (null == anchor)
@@ -753,7 +753,7 @@ public class RoomController : TSBaseBehaviour {
             return;
         }
 
-        GameObject avatarIAPObj = TSUtil.Instantiate(obj, anchor, false);
+        GameObject avatarIAPObj = TSUtil.Instantiate(iapPrefab, anchor, false);
 
         if (null != avatarIAPObj)
         {

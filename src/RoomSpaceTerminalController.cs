@@ -26,7 +26,7 @@ public class RoomSpaceTerminalController : MonoBehaviour
     {
         // Launch sequence: HUD message for one second, camera drop to backRoomCameraY, and a fade
         // to black at 1.5s that runs the callback.
-        Camera cameraTran = TSRootBehaviour<CameraGroupController>.Instance.cacheMainCam;
+        Camera mainCam = TSRootBehaviour<CameraGroupController>.Instance.cacheMainCam;
         GameObject uiRoomHUDObj = TSRootBehaviour<UIRootController>.Instance.spaceTerminalObj;
         Text terminalText = TSRootBehaviour<UIRootController>.Instance.spaceTerminalText;
         terminalText.text = TSSingleton<LocalizationManager>.Instance.GetLocalizationString(spaceTerminalStringKeys[0]);
@@ -65,11 +65,11 @@ public class RoomSpaceTerminalController : MonoBehaviour
         {
             // Kills other tweens on the camera (the Camera is the target) so they don't fight the
             // DOMoveY below.
-            DOTween.Kill(cameraTran);
+            DOTween.Kill(mainCam);
         });
         // Starts at 1s, after the HUD interval, and lasts 1.2s, so the sequence ends at about
         // 2.2s, after the fade starts at 1.5s.
-        transitionSequence.Append(cameraTran.transform.DOMoveY(backRoomCameraY, 1.2f).SetEase(curve).OnUpdate(() =>
+        transitionSequence.Append(mainCam.transform.DOMoveY(backRoomCameraY, 1.2f).SetEase(curve).OnUpdate(() =>
         {
             SetCameraMotionBlur();
         }));
@@ -115,11 +115,11 @@ public class RoomSpaceTerminalController : MonoBehaviour
 
     public void SpaceTerminalDown(System.Action callback)
     {
-        Camera cameraTran = TSRootBehaviour<CameraGroupController>.Instance.cacheMainCam;
+        Camera mainCam = TSRootBehaviour<CameraGroupController>.Instance.cacheMainCam;
         Sequence transitionSequence = DOTween.Sequence();
 
         // From() makes the camera start at backRoomCameraY and tween back to where it is now.
-        transitionSequence.Append(cameraTran.transform.DOMoveY(backRoomCameraY, 1.2f).SetEase(curve).From().OnUpdate(() =>
+        transitionSequence.Append(mainCam.transform.DOMoveY(backRoomCameraY, 1.2f).SetEase(curve).From().OnUpdate(() =>
         {
             SetCameraMotionBlur();
         }));
@@ -226,11 +226,11 @@ public class RoomSpaceTerminalController : MonoBehaviour
         roomCtrl.SetRoomResetPosFlag(false);
 
         Sequence transitionSequence = DOTween.Sequence();
-        float spaceBackDuration = 5f;
+        float launchDuration = 5f;
 
         for (int i = 0; i < roomCtrl.roomLayers.Count; i++)
         {
-            Tweener moveTween = roomCtrl.roomLayers[i].MoveToPosY(-currTile.cacheTrans.position.y, spaceBackDuration)
+            Tweener moveTween = roomCtrl.roomLayers[i].MoveToPosY(-currTile.cacheTrans.position.y, launchDuration)
                 .OnUpdate(() =>
                 {
                     SetCameraMotionBlur();
@@ -310,10 +310,10 @@ public class RoomSpaceTerminalController : MonoBehaviour
         Sequence transitionSequence = DOTween.Sequence();
 
         // Total run is 18s rise + 2s + 0.5s punch + 3s + 5s = 28.5s before the callback.
-        float laborTime = 18;
+        float riseDuration = 18;
         for(int i = 0; i < roomCtrl.roomLayers.Count; i++)
         {
-            Tweener  nextTileTween = roomCtrl.roomLayers[i].MoveToPosY(-currTile.cacheTrans.position.y, laborTime);
+            Tweener  nextTileTween = roomCtrl.roomLayers[i].MoveToPosY(-currTile.cacheTrans.position.y, riseDuration);
             if (0 == i)
             {
                 // 第一個為 Append
