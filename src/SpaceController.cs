@@ -164,12 +164,12 @@ public class SpaceController:TSBaseBehaviour {
 
     private void FixedUpdateCameraMove() {
         if(canMoveCamera && isMove) {
-            Vector3 originPos = Input.mousePosition;
+            Vector3 pointerPos = Input.mousePosition;
             // The drag offset is measured from the press point, not the previous frame, so holding
             // still keeps pushing the layers at a constant rate.
-            Vector3 vec = cacheUICamera.ScreenToViewportPoint(originPos - originTouchPos);
+            Vector3 vec = cacheUICamera.ScreenToViewportPoint(pointerPos - originTouchPos);
             CameraMove(vec, TSRootBehaviour<GameDataController>.Instance.spaceCamMouseSpeed, TSRootBehaviour<GameDataController>.Instance.spaceCamMouseDrag);
-            CallUserTouchCallback(TouchPhase.Moved, cacheUICamera.ScreenToWorldPoint(originPos));
+            CallUserTouchCallback(TouchPhase.Moved, cacheUICamera.ScreenToWorldPoint(pointerPos));
         }
 
         // Tiles are rebuilt only after the main layer has moved a squared distance of
@@ -221,14 +221,14 @@ public class SpaceController:TSBaseBehaviour {
         if(enableHintSection) {
             if(isShowHintSection && canMoveCamera) {
                 Singleton<AnalyticManager>.Instance.SendHintSection(Singleton<SaveInfoManager>.Instance.playerInfo.lastStoryId);
-                float time = 5f;
+                float showTime = 5f;
                 TSRootBehaviour<UIRootController>.Instance.spaceHUDCtrl.repositionTutorial.SetActive(true);
                 CancelInvoke("DisableSpaceHUDRepositionTutorial");
                 // CancelInvoke first, so a second hint restarts the 5 second display instead of
                 // hiding it early.
-                Invoke("DisableSpaceHUDRepositionTutorial", time);
+                Invoke("DisableSpaceHUDRepositionTutorial", showTime);
                 TSRootBehaviour<UIRootController>.Instance.ShowSpaceDiaglogueRealTime(
-                    Singleton<GoogleDataManager>.Instance.storyReportDataView.GetDatas("HintSection_1"), time, null);
+                    Singleton<GoogleDataManager>.Instance.storyReportDataView.GetDatas("HintSection_1"), showTime, null);
                 hintSectionTime = hintSectionTimeMax;
                 isShowHintSection = false;
             }

@@ -65,8 +65,8 @@ public class SpaceTileBase : TSBaseBehaviour {
                 if (canShow) {
                     // Squared distance in the XY plane only, so z depth does not affect naming or
                     // locking.
-                    Vector3 product = cacheTrans.position + baseDatas[k].localPos;
-                    float nowSqrDis = Vector2.SqrMagnitude(new Vector2(product.x, product.y));
+                    Vector3 starWorldPos = cacheTrans.position + baseDatas[k].localPos;
+                    float nowSqrDis = Vector2.SqrMagnitude(new Vector2(starWorldPos.x, starWorldPos.y));
                     if (null != baseDatas[k].starBase) {//基本參考
                         baseDatas[k].starBase.UpdateBase(nowSqrDis);
                         continue;
