@@ -63,9 +63,9 @@ public class CameraGroupController : TSRootBehaviour<CameraGroupController>
         mainCamRadiaBlur = cacheMainCam.GetComponent<RadialBlur>();
         mainCamRadiaBlur.enabled = false;
 		mainCamDoubleVisions = cacheMainCam.GetComponents<DoubleVision>();
-		foreach (var link in mainCamDoubleVisions)
+		foreach (var doubleVision in mainCamDoubleVisions)
         {
-			link.enabled = false;	
+			doubleVision.enabled = false;	
 		}
 		mainCamHueSaturationValue = cacheMainCam.GetComponent<HueSaturationValue>();
         mainCamHueSaturationValue.enabled = false;
@@ -148,13 +148,13 @@ public class CameraGroupController : TSRootBehaviour<CameraGroupController>
 
 		for (int i = 0; i < mainCamDoubleVisions.Length; i++)
 		{
-			var link = mainCamDoubleVisions[i];
-			link.enabled = true;
-			link.Amount = 0f;
+			var doubleVision = mainCamDoubleVisions[i];
+			doubleVision.enabled = true;
+			doubleVision.Amount = 0f;
 
             Tweener tw = DOVirtual.Float(0f, 1f, filterDur, value =>
             {
-                link.Amount = value;
+                doubleVision.Amount = value;
             });
 			if (i == 0)
 			{
@@ -176,14 +176,14 @@ public class CameraGroupController : TSRootBehaviour<CameraGroupController>
 
 		for (int i = 0; i < mainCamDoubleVisions.Length; i++)
 		{
-			var link = mainCamDoubleVisions[i];
+			var doubleVision = mainCamDoubleVisions[i];
 
             Tweener tw = DOVirtual.Float(1f, 0f, filterDur, value =>
             {
-                link.Amount = value;
+                doubleVision.Amount = value;
             }).OnComplete(()=>
 			{
-                link.enabled = false;
+                doubleVision.enabled = false;
 			});
 			if (i == 0)
 			{

@@ -57,9 +57,9 @@ public class GlobalCameraShaker : MonoBehaviour
             tweener.Kill();
         }
 
-        float sh = UnityEngine.Random.Range(minStrength, maxStrength);
+        float strength = UnityEngine.Random.Range(minStrength, maxStrength);
 
-        tweener = targetCam.DOPunchPosition(new Vector3(0, sh, 0), duration, 10)
+        tweener = targetCam.DOPunchPosition(new Vector3(0, strength, 0), duration, 10)
             .SetAutoKill(true)
             .OnComplete(() =>
             {
