@@ -17,7 +17,7 @@ public class RoomAvatarBase : MonoBehaviour {
                 avatarTrans[i].SetParent(transform);
             }
 
-            if (i == 0) {
+            if (i == (int)EnumRoomAvatar.HERO) {
                 avatarTrans[i].name = "HeroPos";
                 avatarTrans[i].localPosition = new Vector3(2f, -8.64f, 0);
             } else {
