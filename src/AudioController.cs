@@ -245,7 +245,7 @@ public class AudioController : TSRootBehaviour<AudioController> {
 
 		changeBGMTweener = masterMixer.DOSetFloat(ConstValue.BGM_MAIN_VOLUME, minVolume, toMute).OnComplete(
 			() => {
-				changeBGMTweener = masterMixer.DOSetFloat(ConstValue.BGM_MAIN_VOLUME, 0f, toPlay).OnStart(
+				changeBGMTweener = masterMixer.DOSetFloat(ConstValue.BGM_MAIN_VOLUME, defVolume, toPlay).OnStart(
 					() => {
 						audioManager.bgmAudioSource.clip = audio.clip;
 						audioManager.bgmAudioSource.Play();
@@ -260,7 +260,7 @@ public class AudioController : TSRootBehaviour<AudioController> {
 		if (null != changeBGMTweener) {
 			changeBGMTweener.Kill(false);
 		}
-		changeBGMTweener = masterMixer.DOSetFloat(ConstValue.BGM_MAIN_VOLUME, 0f, bgmFadeFromMute);
+		changeBGMTweener = masterMixer.DOSetFloat(ConstValue.BGM_MAIN_VOLUME, defVolume, bgmFadeFromMute);
 	}
 
 	/// <summary>
@@ -489,7 +489,7 @@ public class AudioController : TSRootBehaviour<AudioController> {
 	public void PlayRoomSound(string roomName) {
 		string volumeName = GetRoomVolumeName(roomName);
 		if (!volumeName.Equals(string.Empty)) {
-			roomMixer.DOSetFloat(volumeName, 0f, roomTransitionFromMute);
+			roomMixer.DOSetFloat(volumeName, defVolume, roomTransitionFromMute);
 		}
 	}
 
