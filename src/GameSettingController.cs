@@ -18,7 +18,7 @@ public class GameSettingController : Singleton<GameSettingController>
         Singleton<HttpManager>.Instance.SendRequest(new WWW(ConstValue.SETTING_LINK), OnSettingLoaded);
     }
 
-    void OnSettingLoaded(int statusCode, string text)
+    void OnSettingLoaded(int statusCode, string json)
     {
         // Any non-200 response leaves the current value untouched.
         if (statusCode != 200)
@@ -29,15 +29,15 @@ public class GameSettingController : Singleton<GameSettingController>
         // Malformed JSON is only logged, so a bad payload never throws out of the callback.
         try
         {
-            Dictionary<string, GameSetting> list = JsonConvert.DeserializeObject<Dictionary<string, GameSetting>>(text);
+            Dictionary<string, GameSetting> settingsByGroup = JsonConvert.DeserializeObject<Dictionary<string, GameSetting>>(json);
 
-            if (list != null)
+            if (settingsByGroup != null)
             {
                 string key = ConstValue.GAME_GROUP.ToString();
                 // A payload without this game's group key is ignored silently.
-                if (list.ContainsKey(key))
+                if (settingsByGroup.ContainsKey(key))
                 {
-                    GameSetting setting = list[key];
+                    GameSetting setting = settingsByGroup[key];
                     this.surveyShowPercent = setting.surveyShowPercent;
                 }
             }
