@@ -22,10 +22,10 @@ public class ObjectPool : MonoBehaviour
                 return objPool[i];
             }
         }
-        GameObject obj = Instantiate(prefab, transform, false);
-        obj.SetActive(false);
-        objPool.Add(obj);
-        return obj;
+        GameObject clone = Instantiate(prefab, transform, false);
+        clone.SetActive(false);
+        objPool.Add(clone);
+        return clone;
     }
 
     public T GetPoolObject<T>() where T : Component

@@ -27,9 +27,9 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
                 _instance = FindObjectOfType<T>();
                 if (null == _instance)
                 {
-                    GameObject obj = new GameObject(typeof(T).Name);
-                    DontDestroyOnLoad(obj);
-                    _instance = obj.AddComponent<T>();
+                    GameObject holder = new GameObject(typeof(T).Name);
+                    DontDestroyOnLoad(holder);
+                    _instance = holder.AddComponent<T>();
                 }
                 isQuitting = false;
             }

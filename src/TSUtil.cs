@@ -38,9 +38,9 @@ public static class TSUtil
     /// </summary>
     public static GameObject Instantiate(GameObject prefab, Transform parent, bool instantiateInWorldSpace, bool active = true)
     {
-        GameObject obj = UnityEngine.Object.Instantiate(prefab, parent, instantiateInWorldSpace);
-        obj.SetActive(active);
-        return obj;
+        GameObject clone = UnityEngine.Object.Instantiate(prefab, parent, instantiateInWorldSpace);
+        clone.SetActive(active);
+        return clone;
     }
 
     /// <summary>
