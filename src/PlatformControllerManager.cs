@@ -177,9 +177,9 @@ public class PlatformControllerManager : Singleton<PlatformControllerManager> {
         submitCooldown -= Time.deltaTime;
         if (Input.GetButtonUp("Submit") && submitCooldown <= 0 && onSubmitList.Count > 0) {
             submitCooldown = 0.1f;
-            int size = onSubmitList.Count - 1;
-            if (onSubmitList[size] != null)
-                onSubmitList[size](true);
+            int lastIndex = onSubmitList.Count - 1;
+            if (onSubmitList[lastIndex] != null)
+                onSubmitList[lastIndex](true);
         }
         #endregion
 
@@ -187,9 +187,9 @@ public class PlatformControllerManager : Singleton<PlatformControllerManager> {
         backDownCooldown -= Time.deltaTime;
         if (Input.GetButtonUp("Cancel") && backDownCooldown <= 0 && onBackDownList.Count > 0) {
             backDownCooldown = 0.1f;
-            int size = onBackDownList.Count - 1;
-            if (onBackDownList[size] != null)
-                onBackDownList[size](true);
+            int lastIndex = onBackDownList.Count - 1;
+            if (onBackDownList[lastIndex] != null)
+                onBackDownList[lastIndex](true);
         }
         #endregion
     }
