@@ -10,10 +10,10 @@ public class PlayParticlesHelper : MonoBehaviour {
 
     void Awake()
     {
-        var preis = GetComponentsInChildren<ParticleSystem>();
-        for (int i = 0; i < preis.Length; i++)
+        var childParticles = GetComponentsInChildren<ParticleSystem>();
+        for (int i = 0; i < childParticles.Length; i++)
         {
-            particles.Add(preis[i]);
+            particles.Add(childParticles[i]);
         }
     }
 
