@@ -464,10 +464,10 @@ public class MainController : TSRootBehaviour<MainController>
         fontCacheDefaultCtrl.StartPreLoadFonts(TSSingleton<LocalizationManager>.Instance.GetLocalizationString("Fontcache"));
 
         // At most 100 polls of 0.25 seconds, about 25 seconds, before going on without every font.
-        int preloadWaitSec = 100;
+        int preloadPollsLeft = 100;
 
         float perPercent = 0.3f;
-        while(preloadWaitSec > 0 && !fontCacheDefaultCtrl.CheckPreLoadDone()){
+        while(preloadPollsLeft > 0 && !fontCacheDefaultCtrl.CheckPreLoadDone()){
 
             // + temp pre load fonts and scenes
             loadingPercent = 0.0f;
@@ -479,7 +479,7 @@ public class MainController : TSRootBehaviour<MainController>
             UIRootController.Instance.loaderCtrl.SetProgress( loadingPercent);
             // wait load overlay panel animation
             yield return new WaitForSeconds( 0.25f);
-            --preloadWaitSec;
+            --preloadPollsLeft;
         }
 
         // The font share is set as if done even when the wait timed out.
@@ -489,9 +489,9 @@ public class MainController : TSRootBehaviour<MainController>
         float levelPercent = 0.7f;
 
         // + preload game scene
-        AsyncOperation asyn = Application.LoadLevelAdditiveAsync("Game");
-        while(!asyn.isDone){
-            UIRootController.Instance.loaderCtrl.SetProgress( loadingPercent + asyn.progress * levelPercent);
+        AsyncOperation sceneLoad = Application.LoadLevelAdditiveAsync("Game");
+        while(!sceneLoad.isDone){
+            UIRootController.Instance.loaderCtrl.SetProgress( loadingPercent + sceneLoad.progress * levelPercent);
             yield return new WaitForSeconds( 0.25f);
         }
         
