@@ -26,7 +26,7 @@ public sealed partial class SRResources
         // moved entry of a different asset type makes its accessor throw InvalidCastException. One
         // of the same type makes the accessor quietly return the wrong asset. Add new entries only
         // at the end, or renumber every accessor to match.
-        __ts_internal_resources = new System.Collections.ObjectModel.ReadOnlyCollection<TypeSafe.IResource>((System.Collections.Generic.IList<TypeSafe.IResource>)new TypeSafe.IResource[]
+        __ts_internal_resources = new System.Collections.ObjectModel.ReadOnlyCollection<TypeSafe.IResource>(new TypeSafe.IResource[]
         {
             new TypeSafe.Resource<UnityEngine.Texture2D>("Director_CompressVertical", "Director_CompressVertical"), 
             new TypeSafe.Resource<UnityEngine.Texture2D>("Director_CurveClipItem_Hover_Personal", "Director_CurveClipItem_Hover_Personal"), 
