@@ -20,8 +20,8 @@ public sealed partial class SRResources
         }
 
         /// <summary>
-        /// Builds the recursive list only on the first call and reuses it afterwards. No subfolders
-        /// are shown here, so it holds the same entries as GetContents.
+        /// Builds the recursive list only on the first call and reuses it afterwards. The folder has no
+        /// subfolders, so it holds the same entries as GetContents.
         /// </summary>
         public static IList<IResource> GetContentsRecursive()
         {

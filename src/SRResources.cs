@@ -8,7 +8,7 @@ public sealed partial class SRResources
  
     /// <summary>
     /// Holds every catalogue entry in declaration order. It is assigned once, in the static
-    /// constructor, and never replaced in the code shown, so every accessor sees the same
+    /// constructor, and never replaced, so every accessor sees the same
     /// instances.
     /// </summary>
     private static System.Collections.Generic.IList<TypeSafe.IResource> __ts_internal_resources;
