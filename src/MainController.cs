@@ -329,43 +329,43 @@ public class MainController : TSRootBehaviour<MainController>
         // This platform offers three difficulties; every other platform gets the two PC modes.
         if(PlatformManager.nowPlatform == EnumPlatform.LIBIO){
             // Mode 0
-            UIModeBtnBase.Setting btnSetting0 = new UIModeBtnBase.Setting();
-            btnSetting0.Mode = (int)EnumDifficultyMode.VERY_EASY;
-            btnSetting0.TitleLocalKey = "UIMode_VeryEasyTitle";
-            btnSetting0.DescriptionLocalKey = "UIMode_VeryEasyText";
-            btnSetting0.UiTexture = SRResources.UIModeIcons.UI_Mode_IconBook;
-            modeSetting.ButtonSettings.Add(btnSetting0);
+            UIModeBtnBase.Setting veryEasySetting = new UIModeBtnBase.Setting();
+            veryEasySetting.Mode = (int)EnumDifficultyMode.VERY_EASY;
+            veryEasySetting.TitleLocalKey = "UIMode_VeryEasyTitle";
+            veryEasySetting.DescriptionLocalKey = "UIMode_VeryEasyText";
+            veryEasySetting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconBook;
+            modeSetting.ButtonSettings.Add(veryEasySetting);
 
             // Mode 1
-            UIModeBtnBase.Setting btnSetting1 = new UIModeBtnBase.Setting();
-            btnSetting1.Mode = (int)EnumDifficultyMode.EASY;
-            btnSetting1.TitleLocalKey = "UIMode_EasyTitle";
-            btnSetting1.DescriptionLocalKey = "UIMode_EasyText";
-            btnSetting1.UiTexture = SRResources.UIModeIcons.UI_Mode_IconPc;
-            modeSetting.ButtonSettings.Add(btnSetting1);
+            UIModeBtnBase.Setting easySetting = new UIModeBtnBase.Setting();
+            easySetting.Mode = (int)EnumDifficultyMode.EASY;
+            easySetting.TitleLocalKey = "UIMode_EasyTitle";
+            easySetting.DescriptionLocalKey = "UIMode_EasyText";
+            easySetting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconPc;
+            modeSetting.ButtonSettings.Add(easySetting);
 
             // Mode 2
-            UIModeBtnBase.Setting btnSetting2 = new UIModeBtnBase.Setting();
-            btnSetting2.Mode = (int)EnumDifficultyMode.HARD;
-            btnSetting2.TitleLocalKey = "UIMode_HardTitle";
-            btnSetting2.DescriptionLocalKey = "UIMode_HardText";
-            btnSetting2.UiTexture = SRResources.UIModeIcons.UI_Mode_IconStar;
-            modeSetting.ButtonSettings.Add(btnSetting2);
+            UIModeBtnBase.Setting hardSetting = new UIModeBtnBase.Setting();
+            hardSetting.Mode = (int)EnumDifficultyMode.HARD;
+            hardSetting.TitleLocalKey = "UIMode_HardTitle";
+            hardSetting.DescriptionLocalKey = "UIMode_HardText";
+            hardSetting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconStar;
+            modeSetting.ButtonSettings.Add(hardSetting);
         }
         else{
-            UIModeBtnBase.Setting btnSetting = new UIModeBtnBase.Setting();
-            btnSetting.Mode = (int)EnumDifficultyMode.PC_2;
-            btnSetting.TitleLocalKey = "UIMode_Pc2Title";
-            btnSetting.DescriptionLocalKey = "UIMode_Pc2Text";
-            btnSetting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconBook;
-            modeSetting.ButtonSettings.Add(btnSetting);
+            UIModeBtnBase.Setting pc2Setting = new UIModeBtnBase.Setting();
+            pc2Setting.Mode = (int)EnumDifficultyMode.PC_2;
+            pc2Setting.TitleLocalKey = "UIMode_Pc2Title";
+            pc2Setting.DescriptionLocalKey = "UIMode_Pc2Text";
+            pc2Setting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconBook;
+            modeSetting.ButtonSettings.Add(pc2Setting);
             
-            UIModeBtnBase.Setting btnSetting1 = new UIModeBtnBase.Setting();
-            btnSetting1.Mode = (int)EnumDifficultyMode.PC_3;
-            btnSetting1.TitleLocalKey = "UIMode_Pc3Title";
-            btnSetting1.DescriptionLocalKey = "UIMode_Pc3Text";
-            btnSetting1.UiTexture = SRResources.UIModeIcons.UI_Mode_IconStar;
-            modeSetting.ButtonSettings.Add(btnSetting1);
+            UIModeBtnBase.Setting pc3Setting = new UIModeBtnBase.Setting();
+            pc3Setting.Mode = (int)EnumDifficultyMode.PC_3;
+            pc3Setting.TitleLocalKey = "UIMode_Pc3Title";
+            pc3Setting.DescriptionLocalKey = "UIMode_Pc3Text";
+            pc3Setting.UiTexture = SRResources.UIModeIcons.UI_Mode_IconStar;
+            modeSetting.ButtonSettings.Add(pc3Setting);
         }
 
         return modeSetting;
