@@ -87,38 +87,38 @@ public class UIDatabaseController : MonoBehaviour
 
     private void OnNextTab(bool isDown)
     {
-        // Finds the current tab's index; if nowTab is not in tabs, cnt stays -1 and becomes 0, so
+        // Finds the current tab's index; if nowTab is not in tabs, tabIndex stays -1 and becomes 0, so
         // next-tab jumps to the first tab.
-        var cnt = -1;
+        var tabIndex = -1;
         for (var i = 0; i < tabs.Count; i++)
         {
             if (nowTab != tabs[i]) continue;
-            cnt = i;
+            tabIndex = i;
             break;
         }
-        cnt++;
+        tabIndex++;
         // Stops at either end without wrapping, e.g. with 3 tabs, next from index 2 gives 3 and is
         // ignored.
-        if (cnt >= 0 && cnt < tabs.Count)
+        if (tabIndex >= 0 && tabIndex < tabs.Count)
         {
-            SetTab(tabs[cnt]);
+            SetTab(tabs[tabIndex]);
         }
     }
 
     private void OnLastTab(bool isDown)
     {
-        // If nowTab is not found, cnt goes from -1 to -2 and previous-tab does nothing.
-        var cnt = -1;
+        // If nowTab is not found, tabIndex goes from -1 to -2 and previous-tab does nothing.
+        var tabIndex = -1;
         for (var i = 0; i < tabs.Count; i++)
         {
             if (nowTab != tabs[i]) continue;
-            cnt = i;
+            tabIndex = i;
             break;
         }
-        cnt--;
-        if (cnt >= 0 && cnt < tabs.Count)
+        tabIndex--;
+        if (tabIndex >= 0 && tabIndex < tabs.Count)
         {
-            SetTab(tabs[cnt]);
+            SetTab(tabs[tabIndex]);
         }
     }
 

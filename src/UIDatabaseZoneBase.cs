@@ -40,14 +40,14 @@ public class UIDatabaseZoneBase : MonoBehaviour
 
         for (var i = 0; i < colleDatas.Count; i++)
         {
-            var cnt = i % gridColumns.Length;
+            var column = i % gridColumns.Length;
             // A missing column skips that item entirely, so it is neither counted nor listed.
-            if (null == gridColumns[cnt])
+            if (null == gridColumns[column])
             {
-                Debug.LogError("UIDatabaseZoneBase gridColumns null: " + cnt);
+                Debug.LogError("UIDatabaseZoneBase gridColumns null: " + column);
                 continue;
             }
-            var colleObj = TSUtil.InstantiateForUGUI(itemPrefab, gridColumns[cnt]);
+            var colleObj = TSUtil.InstantiateForUGUI(itemPrefab, gridColumns[column]);
             var colleBase = colleObj.GetComponent<UIDatabaseItemBase>();
             if (null == colleBase)
             {

@@ -80,9 +80,9 @@ public class UIMissionDialogController : TSBaseBehaviour
             {
                 continue;
             }
-            UIMissionTabBase component = TSUtil.InstantiateForUGUI(this.missionTabPrefab, this.tabGridTrans).GetComponent<UIMissionTabBase>();
-            this.missionTabs.Add(component);
-            component.Init(enumStarGroup, new Action<UIMissionTabBase>(this.OnMissionTabClick));
+            UIMissionTabBase missionTab = TSUtil.InstantiateForUGUI(this.missionTabPrefab, this.tabGridTrans).GetComponent<UIMissionTabBase>();
+            this.missionTabs.Add(missionTab);
+            missionTab.Init(enumStarGroup, new Action<UIMissionTabBase>(this.OnMissionTabClick));
         }
         this.scrollMouseWheel = this.windowListObj.GetComponent<UGUIScrollMouseWheel>();
         if (null == this.scrollMouseWheel)
@@ -204,22 +204,22 @@ public class UIMissionDialogController : TSBaseBehaviour
         {
             return;
         }
-        // If the selected tab isn't among missionTabs, num stays -1. Next then moves to index 0,
+        // If the selected tab isn't among missionTabs, tabIndex stays -1. Next then moves to index 0,
         // while previous (-2) does nothing. At either end the bounds check makes the move a no-op,
         // with no wrap-around.
-        int num = -1;
+        int tabIndex = -1;
         for (int i = 0; i < this.missionTabs.Count; i++)
         {
             if (this.nowSelectTab == this.missionTabs[i].tab)
             {
-                num = i;
+                tabIndex = i;
                 break;
             }
         }
-        num++;
-        if (num >= 0 && num < this.missionTabs.Count)
+        tabIndex++;
+        if (tabIndex >= 0 && tabIndex < this.missionTabs.Count)
         {
-            this.ResetTab(this.missionTabs[num].tab, true, false, false, null);
+            this.ResetTab(this.missionTabs[tabIndex].tab, true, false, false, null);
         }
     }
 
@@ -233,19 +233,19 @@ public class UIMissionDialogController : TSBaseBehaviour
         {
             return;
         }
-        int num = -1;
+        int tabIndex = -1;
         for (int i = 0; i < this.missionTabs.Count; i++)
         {
             if (this.nowSelectTab == this.missionTabs[i].tab)
             {
-                num = i;
+                tabIndex = i;
                 break;
             }
         }
-        num--;
-        if (num >= 0 && num < this.missionTabs.Count)
+        tabIndex--;
+        if (tabIndex >= 0 && tabIndex < this.missionTabs.Count)
         {
-            this.ResetTab(this.missionTabs[num].tab, true, false, false, null);
+            this.ResetTab(this.missionTabs[tabIndex].tab, true, false, false, null);
         }
     }
 
@@ -325,12 +325,12 @@ public class UIMissionDialogController : TSBaseBehaviour
             }
             else
             {
-                int num = 0;
+                int newMissionCnt = 0;
                 for (int i = 0; i < newMissions.Length; i++)
                 {
-                    num += newMissions[i].Count;
+                    newMissionCnt += newMissions[i].Count;
                 }
-                if (num != 0)
+                if (newMissionCnt != 0)
                 {
                     if (null != this.titleTextEffect.tweener)
                     {
@@ -355,15 +355,15 @@ public class UIMissionDialogController : TSBaseBehaviour
     /// </summary>
     private Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>> ConvertOldInfoToNewInfo(List<MissionInfo>[] oldInfo)
     {
-        Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>> dictionary = new Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>>();
+        Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>> groupInfos = new Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>>();
         for (int i = 0; i < this.addMissionOrder.Length; i++)
         {
             EnumStarGroup key = this.addMissionOrder[i];
-            Dictionary<string, List<MissionInfo>> dictionary2;
-            if (!dictionary.TryGetValue(key, out dictionary2))
+            Dictionary<string, List<MissionInfo>> seriesInfos;
+            if (!groupInfos.TryGetValue(key, out seriesInfos))
             {
-                dictionary2 = new Dictionary<string, List<MissionInfo>>();
-                dictionary.Add(key, dictionary2);
+                seriesInfos = new Dictionary<string, List<MissionInfo>>();
+                groupInfos.Add(key, seriesInfos);
             }
         }
         for (int j = 0; j < oldInfo.Length; j++)
@@ -374,20 +374,20 @@ public class UIMissionDialogController : TSBaseBehaviour
                 // A missing entry in the mission table only drops that mission; it does not stop
                 // the conversion.
                 MissionData missionData = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(missionInfo.missionId);
-                Dictionary<string, List<MissionInfo>> dictionary3;
-                if (missionData != null && dictionary.TryGetValue(missionData.group, out dictionary3))
+                Dictionary<string, List<MissionInfo>> seriesInfos;
+                if (missionData != null && groupInfos.TryGetValue(missionData.group, out seriesInfos))
                 {
-                    List<MissionInfo> list;
-                    if (!dictionary3.TryGetValue(missionData.series, out list))
+                    List<MissionInfo> seriesMissions;
+                    if (!seriesInfos.TryGetValue(missionData.series, out seriesMissions))
                     {
-                        list = new List<MissionInfo>();
-                        dictionary3.Add(missionData.series, list);
+                        seriesMissions = new List<MissionInfo>();
+                        seriesInfos.Add(missionData.series, seriesMissions);
                     }
-                    list.Add(missionInfo);
+                    seriesMissions.Add(missionInfo);
                 }
             }
         }
-        return dictionary;
+        return groupInfos;
     }
 
     public void ShowDone(List<MissionInfo> doneMissions, Action callback)
@@ -424,12 +424,12 @@ public class UIMissionDialogController : TSBaseBehaviour
                 }
             }
         }
-        int num = 0;
-        int num2 = 0;
+        int totalRowCnt = 0;
+        int itemsPassed = 0;
         for (int k = 0; k < this.missionZones.Count; k++)
         {
-            num++;
-            num += this.missionZones[k].items.Count;
+            totalRowCnt++;
+            totalRowCnt += this.missionZones[k].items.Count;
         }
         bool onlyZone = false;
         for (int l = 0; l < this.missionZones.Count && !onlyZone; l++)
@@ -444,13 +444,13 @@ public class UIMissionDialogController : TSBaseBehaviour
                 if (doneMissions.Contains(missItem.missionInfo))
                 {
                     // EffectDone 到上方的範圍
-                    if (num != 0)
+                    if (totalRowCnt != 0)
                     {
-                        // Rows count one per zone header plus one per item, but num2 counts only
-                        // the items passed. With two zones of three items each, num is 8; a done
-                        // item second in the first zone gives num2 = 1 and a position of (8 - 1) /
+                        // Rows count one per zone header plus one per item, but itemsPassed counts only
+                        // the items passed. With two zones of three items each, totalRowCnt is 8; a done
+                        // item second in the first zone gives itemsPassed = 1 and a position of (8 - 1) /
                         // 8 = 0.875, near the top.
-                        this.scrollRect.verticalNormalizedPosition = (float)(num - num2) / num;
+                        this.scrollRect.verticalNormalizedPosition = (float)(totalRowCnt - itemsPassed) / totalRowCnt;
                     }
                     onlyZone = true;
                     // When the done effect ends, a one-second pause and a 0.3 s fade to black lead
@@ -470,7 +470,7 @@ public class UIMissionDialogController : TSBaseBehaviour
                     });
                     break;
                 }
-                num2++;
+                itemsPassed++;
                 m++;
             }
         }
@@ -607,8 +607,8 @@ public class UIMissionDialogController : TSBaseBehaviour
                                         // With 8 rows in all and the fourth row new, the scroll
                                         // eases toward (8 - 4) / 8 = 0.5. The lambda reads the
                                         // row counted when it is appended.
-                                        float num = (float)(totalRowCnt - rowCnt) / totalRowCnt;
-                                        this.scrollRect.verticalNormalizedPosition = Mathf.Lerp(this.scrollRect.verticalNormalizedPosition, num, 0.2f);
+                                        float targetPos = (float)(totalRowCnt - rowCnt) / totalRowCnt;
+                                        this.scrollRect.verticalNormalizedPosition = Mathf.Lerp(this.scrollRect.verticalNormalizedPosition, targetPos, 0.2f);
                                     }));
                                 }
                                 seq.AppendCallback(delegate
@@ -675,12 +675,12 @@ public class UIMissionDialogController : TSBaseBehaviour
             this.missionZones[i].End();
         }
         this.missionZones.Clear();
-        int num = 0;
+        int shownMissionCnt = 0;
         Dictionary<string, List<MissionInfo>> missionInfos = Singleton<SaveInfoManager>.Instance.GetMissionInfos(this.nowSelectTab);
         GameObject lastObj = null;
         foreach (KeyValuePair<string, List<MissionInfo>> missionList in missionInfos)
         {
-            num += this.AddMissionZone(missionList.Key, missionList.Value, isShowItems, isEntry, doneMissions, ref lastObj);
+            shownMissionCnt += this.AddMissionZone(missionList.Key, missionList.Value, isShowItems, isEntry, doneMissions, ref lastObj);
         }
         for (int j = 0; j < this.missionTabs.Count; j++)
         {
@@ -694,7 +694,7 @@ public class UIMissionDialogController : TSBaseBehaviour
             }
         }
         // tabNoData appears only when every zone filtered down to zero missions.
-        if (num == 0)
+        if (shownMissionCnt == 0)
         {
             this.tabNoData.SetActive(true);
         }

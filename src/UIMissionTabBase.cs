@@ -29,10 +29,10 @@ public class UIMissionTabBase : MonoBehaviour {
     public void Init( EnumStarGroup setTab, System.Action<UIMissionTabBase> callback ) {
         tab = setTab;
 
-        var _enum = (int)tab;
+        var index = (int)tab;
 
         for ( int i = 0; i < icons.Length; i ++ ) {
-            if ( _enum == i ) {
+            if ( index == i ) {
                 icons[i].SetActive( true );
             }
             else {
