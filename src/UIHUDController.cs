@@ -372,20 +372,20 @@ public class UIHUDController : TSBaseBehaviour
     /// </summary>
     private void ResetTutorialSpaceMove()
     {
-        GameObject obj = null;
+        GameObject movePrompt = null;
         if (Singleton<PlatformControllerManager>.Instance.nowControl == EnumPlatformControl.JOYSTICK)
         {
-            obj = navMoveJoystick;
+            movePrompt = navMoveJoystick;
         }
         else
         {
-            obj = navMovementTutorialPC;
+            movePrompt = navMovementTutorialPC;
         }
 
         if (PlatformManager.nowPlatform == EnumPlatform.PC && Singleton<SaveInfoManager>.Instance.CheckProgress(EnumGameProgress.TUTORIAL_SPACEMOVE))
-            obj.SetActive(true);
+            movePrompt.SetActive(true);
         else
-            obj.SetActive(false);
+            movePrompt.SetActive(false);
     }
 
     /// <summary>

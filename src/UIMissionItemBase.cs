@@ -48,8 +48,8 @@ public class UIMissionItemBase : TSBaseBehaviour {
     private void OnEnable() {
         // The exit hook is set again on every enable because state machine behaviours can be
         // recreated when the Animator is reactivated.
-        StandardStateMachine _unityRef = animator.GetBehaviour<StandardStateMachine>();
-        _unityRef.onStateExit = OnSMExit;
+        StandardStateMachine stateMachine = animator.GetBehaviour<StandardStateMachine>();
+        stateMachine.onStateExit = OnSMExit;
     }
 
     /// <summary>

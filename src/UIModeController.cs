@@ -65,8 +65,8 @@ public class UIModeController : MonoBehaviour {
     }
 
     UIModeBtnBase CreateBtn( UIModeBtnBase.Setting buttonSetting ) {
-        var obj = TSUtil.InstantiateForUGUI( btnPrefab, btnGroup );
-        var btn = obj.GetComponent<UIModeBtnBase>();
+        var btnObj = TSUtil.InstantiateForUGUI( btnPrefab, btnGroup );
+        var btn = btnObj.GetComponent<UIModeBtnBase>();
         btn.Init( buttonSetting, description, OnBtnClick, OnBtnEnter );
         return btn;
     }

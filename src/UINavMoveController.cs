@@ -63,8 +63,8 @@ public class UINavMoveController : TSBaseBehaviour
 
                 // z is dropped so the indicator stays on the UI plane; later offsets are measured
                 // from this point.
-                Vector3 now3 = new Vector3(now.x, now.y, 0);
-                rectTrans.position = now3;
+                Vector3 startPos = new Vector3(now.x, now.y, 0);
+                rectTrans.position = startPos;
                 lineLayout.preferredHeight = 0;
                 lineAnimator1.speed = 1;
                 lineAnimator2.speed = 1;
@@ -90,8 +90,8 @@ public class UINavMoveController : TSBaseBehaviour
                 }
                 break;
             case TouchPhase.Moved:
-                Vector3 now2 = new Vector3(now.x, now.y, 0);
-                Vector3 directVec = now2 - cacheTrans.position;
+                Vector3 touchPos = new Vector3(now.x, now.y, 0);
+                Vector3 directVec = touchPos - cacheTrans.position;
                 // Squared length, so line height and speed grow with the square of the offset:
                 // with directDisRate 40, an offset of 2 gives 160 and an offset of about 3.2
                 // already reaches the 400 cap.

@@ -206,7 +206,7 @@ public class UINotificationController : TSBaseBehaviour
 
         Image avatarImg = notificationAvatarImg;
         Text name = notificationAvatarName;
-        Text text = notificationMsgText;
+        Text msgText = notificationMsgText;
 
         Sprite tempSprite = Singleton<ResourceManager>.Instance.GetAvatarImg(avatarStr);
         // If no sprite is found the previous avatar image stays.
@@ -217,7 +217,7 @@ public class UINotificationController : TSBaseBehaviour
         }
         name.text = string.Format("{0}", TSSingleton<LocalizationManager>.Instance.GetLocalizationString(avatarNameLockey));
 
-        text.text = string.Format("{0}", showText);
+        msgText.text = string.Format("{0}", showText);
     }
     /// <summary>
     /// selectYes picks which button the gamepad selection starts on; setTutorial shows the tutorial
