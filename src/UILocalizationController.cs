@@ -30,7 +30,6 @@ public class UILocalizationController : MonoBehaviour {
     public void UpdateLocalization()
     {
         string localizaStr = TSSingleton<LocalizationManager>.Instance.GetLocalizationString(stringKey);
-        Text tt = GetComponent<Text>();
-        tt.text = localizaStr;
+        GetComponent<Text>().text = localizaStr;
     }
 }

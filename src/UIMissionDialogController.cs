@@ -417,8 +417,7 @@ public class UIMissionDialogController : TSBaseBehaviour
                 MissionData missionData = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(doneMissions[j].missionId);
                 if (missionData != null && this.setMissionTabs[i].Equals(missionData.group))
                 {
-                    List<MissionInfo> doneMissions2 = doneMissions;
-                    this.ResetTab(this.setMissionTabs[i], true, false, false, doneMissions2);
+                    this.ResetTab(this.setMissionTabs[i], true, false, false, doneMissions);
                     PlatformControllerManager.Instance.CleanSelectObj();
                     break;
                 }
@@ -512,8 +511,7 @@ public class UIMissionDialogController : TSBaseBehaviour
             int newCnt = 0;
             foreach (KeyValuePair<string, List<MissionInfo>> newSeries in starGroup.Value)
             {
-                List<MissionInfo> missionList = newSeries.Value;
-                newCnt += missionList.Count;
+                newCnt += newSeries.Value.Count;
             }
             // Groups with nothing new are skipped and never switch the visible tab. The shown tab
             // ends as the last group here that had new missions.

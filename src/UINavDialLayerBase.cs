@@ -21,8 +21,7 @@ public class UINavDialLayerBase : TSBaseBehaviour {
 
         DOTween.Kill( cacheTrans );
 
-        var _tween = cacheTrans.DOLocalRotate( new Vector3( 0f, 0f, Random.Range( minRotateValue, maxRotateValue ) ), duration, RotateMode.LocalAxisAdd )
+        return cacheTrans.DOLocalRotate( new Vector3( 0f, 0f, Random.Range( minRotateValue, maxRotateValue ) ), duration, RotateMode.LocalAxisAdd )
                 .SetEase( DialCurve );   
-        return _tween;     
     }
 }
