@@ -230,10 +230,10 @@ public class UIAboutUsController : MonoBehaviour
 		gridTrans.DOLocalMoveX (space, 0.25f);
 	}
 
-	private void linkBtnClick (GameObject obj, string website)
+	private void linkBtnClick (GameObject btn, string website)
 	{
 		// Gives a small press bounce by scaling from 0.95 back to the current scale.
-		obj.transform.DOScale (0.95f, 0.2f).From();
+		btn.transform.DOScale (0.95f, 0.2f).From();
 		Application.OpenURL(website);
 	}
 
@@ -298,38 +298,38 @@ public class UIAboutUsController : MonoBehaviour
 	}
 
 	//點擊wtter按鈕
-	private void OnTwitterBtnClick(GameObject obj)
+	private void OnTwitterBtnClick(GameObject btn)
 	{
 		TSRootBehaviour<AudioController>.Instance.PlayAudioDefault (AudioDefault.AudioCallType.AboutUs_BtnTwitter);
 		Singleton<AnalyticManager>.Instance.SendAboutUs(EnumAboutUs.Twitter);
-		linkBtnClick(obj, ConstValue.TWITTER_LINK);
+		linkBtnClick(btn, ConstValue.TWITTER_LINK);
 	}
 
 	//點擊Fackbook按鈕
-	private void OnFBBtnClick(GameObject obj)
+	private void OnFBBtnClick(GameObject btn)
 	{
 		TSRootBehaviour<AudioController>.Instance.PlayAudioDefault (AudioDefault.AudioCallType.AboutUs_BtnFB);
 		Singleton<AnalyticManager>.Instance.SendAboutUs(EnumAboutUs.Facebook);
-		linkBtnClick(obj, ConstValue.FACEBOOK_LINK);
+		linkBtnClick(btn, ConstValue.FACEBOOK_LINK);
 	}
 
 	//點擊微博按鈕
-	private void OnWeiboBtnClick(GameObject obj)
+	private void OnWeiboBtnClick(GameObject btn)
 	{
 		TSRootBehaviour<AudioController>.Instance.PlayAudioDefault (AudioDefault.AudioCallType.AboutUs_BtnFB);
 		Singleton<AnalyticManager>.Instance.SendAboutUs(EnumAboutUs.Weibo);
-		linkBtnClick(obj, ConstValue.WEIBO_LINK);
+		linkBtnClick(btn, ConstValue.WEIBO_LINK);
 	}
 
 	//點擊Website按鈕
-	private void OnSiteBtnClick(GameObject obj)
+	private void OnSiteBtnClick(GameObject btn)
 	{
 		TSRootBehaviour<AudioController>.Instance.PlayAudioDefault (AudioDefault.AudioCallType.AboutUs_BtnSite);
 		Singleton<AnalyticManager>.Instance.SendAboutUs(EnumAboutUs.Website);
-		linkBtnClick(obj, ConstValue.WEB_LINK);
+		linkBtnClick(btn, ConstValue.WEB_LINK);
 	}
 
-	private void OnLinkBtnClick (GameObject obj)
+	private void OnLinkBtnClick (GameObject btn)
 	{
 		TSRootBehaviour<AudioController>.Instance.PlayAudioDefault (AudioDefault.AudioCallType.AboutUs_Slide_Zip);
 
@@ -347,7 +347,7 @@ public class UIAboutUsController : MonoBehaviour
 				Singleton<AnalyticManager>.Instance.SendAboutUs(EnumAboutUs.Earthworm);
 				break;
 			}
-			linkBtnClick(obj, ourgameLinks[nowIdx]);
+			linkBtnClick(btn, ourgameLinks[nowIdx]);
 		}
 	}
 

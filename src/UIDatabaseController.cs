@@ -384,12 +384,12 @@ public class UIDatabaseController : MonoBehaviour
         SetTab(tabBase.tab);
     }
 
-    private void OnItemSelect(GameObject obj)
+    private void OnItemSelect(GameObject item)
     {
         // Only centres on an item under joystick control; mouse and touch keep their own scroll
         // position.
         if (Singleton<PlatformControllerManager>.Instance.nowControl != EnumPlatformControl.JOYSTICK)
             return;
-        scrollRectEnsureVisible.CenterOnItem(obj.transform as RectTransform);
+        scrollRectEnsureVisible.CenterOnItem(item.transform as RectTransform);
     }
 }

@@ -936,13 +936,13 @@ public class UIMissionDialogController : TSBaseBehaviour
     /// <summary>
     /// Centering on selection is for gamepad only, where focus moves without the mouse.
     /// </summary>
-    private void OnMissionItemSelect(GameObject obj)
+    private void OnMissionItemSelect(GameObject item)
     {
         if (PlatformControllerManager.Instance.nowControl != EnumPlatformControl.JOYSTICK)
         {
             return;
         }
-        this.scrollRectEnsureVisible.CenterOnItem(obj.transform as RectTransform);
+        this.scrollRectEnsureVisible.CenterOnItem(item.transform as RectTransform);
     }
 
     private void OnMissionTabClick(UIMissionTabBase tab)
