@@ -75,14 +75,14 @@ public class UIMissionDialogController : TSBaseBehaviour
         // Code that walks missionTabs never reaches Iap.
         for (int i = 0; i < this.setMissionTabs.Length; i++)
         {
-            EnumStarGroup enumStarGroup = this.setMissionTabs[i];
-            if (enumStarGroup.Equals(EnumStarGroup.Iap))
+            EnumStarGroup tabGroup = this.setMissionTabs[i];
+            if (tabGroup.Equals(EnumStarGroup.Iap))
             {
                 continue;
             }
             UIMissionTabBase missionTab = TSUtil.InstantiateForUGUI(this.missionTabPrefab, this.tabGridTrans).GetComponent<UIMissionTabBase>();
             this.missionTabs.Add(missionTab);
-            missionTab.Init(enumStarGroup, new Action<UIMissionTabBase>(this.OnMissionTabClick));
+            missionTab.Init(tabGroup, new Action<UIMissionTabBase>(this.OnMissionTabClick));
         }
         this.scrollMouseWheel = this.windowListObj.GetComponent<UGUIScrollMouseWheel>();
         if (null == this.scrollMouseWheel)
@@ -99,8 +99,8 @@ public class UIMissionDialogController : TSBaseBehaviour
 
     private void OnEnable()
     {
-        StandardStateMachine behaviour = this.animator.GetBehaviour<StandardStateMachine>();
-        behaviour.onStateExit = new Action<AnimatorStateInfo>(this.OnSMExit);
+        StandardStateMachine stateMachine = this.animator.GetBehaviour<StandardStateMachine>();
+        stateMachine.onStateExit = new Action<AnimatorStateInfo>(this.OnSMExit);
         PlatformControllerManager.Instance.RegisterOnBackDown(new Action<bool>(this.OnBack));
         PlatformControllerManager.Instance.onMissionDown += new Action<bool>(this.OnBack);
         PlatformControllerManager.Instance.onNextTab += new Action<bool>(this.OnNextTab);
@@ -358,12 +358,12 @@ public class UIMissionDialogController : TSBaseBehaviour
         Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>> groupInfos = new Dictionary<EnumStarGroup, Dictionary<string, List<MissionInfo>>>();
         for (int i = 0; i < this.addMissionOrder.Length; i++)
         {
-            EnumStarGroup key = this.addMissionOrder[i];
+            EnumStarGroup group = this.addMissionOrder[i];
             Dictionary<string, List<MissionInfo>> seriesInfos;
-            if (!groupInfos.TryGetValue(key, out seriesInfos))
+            if (!groupInfos.TryGetValue(group, out seriesInfos))
             {
                 seriesInfos = new Dictionary<string, List<MissionInfo>>();
-                groupInfos.Add(key, seriesInfos);
+                groupInfos.Add(group, seriesInfos);
             }
         }
         for (int j = 0; j < oldInfo.Length; j++)
@@ -730,37 +730,37 @@ public class UIMissionDialogController : TSBaseBehaviour
             Debug.LogWarning("AddMissionZone Infos count = 0 " + zoneText);
             return 0;
         }
-        UIMissionZoneBase poolObject = this.zonePool.GetPoolObject<UIMissionZoneBase>();
-        poolObject.transform.SetParent(this.zoneGridTrans);
-        poolObject.gameObject.SetActive(true);
+        UIMissionZoneBase zone = this.zonePool.GetPoolObject<UIMissionZoneBase>();
+        zone.transform.SetParent(this.zoneGridTrans);
+        zone.gameObject.SetActive(true);
         
-        int filteredMissionCnt = poolObject.Init(this.itemPool, zoneText, infos, isShowItems, isEntry, this.isShowIncomplete, new Action<MissionData, MissionInfo>(this.OnMissionItemClick), doneMissions, new Action<GameObject>(this.OnMissionItemSelect));
-        if (poolObject.items.Count > 0)
+        int filteredMissionCnt = zone.Init(this.itemPool, zoneText, infos, isShowItems, isEntry, this.isShowIncomplete, new Action<MissionData, MissionInfo>(this.OnMissionItemClick), doneMissions, new Action<GameObject>(this.OnMissionItemSelect));
+        if (zone.items.Count > 0)
         {
             // lastObj is overwritten by each zone in turn, so after the loop in ResetTab it is the
             // last item of the last zone that has items.
-            lastObj = poolObject.items[poolObject.items.Count - 1].gameObject;
+            lastObj = zone.items[zone.items.Count - 1].gameObject;
         }
         if (filteredMissionCnt == 0)
         {
-            poolObject.gameObject.SetActive(false);
+            zone.gameObject.SetActive(false);
             return filteredMissionCnt;
         }
         // Entry shows zones fully at once, a normal refresh fades them in, and a hidden build
         // waits for EffectNewMission to reveal them.
         if (isEntry)
         {
-            poolObject.SetAlpha(1f);
+            zone.SetAlpha(1f);
         }
         else if (isShowItems)
         {
-            poolObject.EffectIn();
+            zone.EffectIn();
         }
         else
         {
-            poolObject.SetAlpha(0f);
+            zone.SetAlpha(0f);
         }
-        this.missionZones.Add(poolObject);
+        this.missionZones.Add(zone);
         return filteredMissionCnt;
     }
 
