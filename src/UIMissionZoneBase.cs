@@ -13,7 +13,7 @@ public class UIMissionZoneBase : MonoBehaviour {
 	public List<UIMissionItemBase> items = new List<UIMissionItemBase>();
 	public CanvasGroup canvasGroup;
 
-    public int Init(ObjectPool itemPool, string setSeries, IList<MissionInfo> missionInfo, bool isShowItems, bool isEntry, bool isShowIncomplete, Action<MissionData, MissionInfo> onItemClick, List<MissionInfo> doneMissions, Action<GameObject> onItemSelect ) {
+    public int Init(ObjectPool itemPool, string setSeries, IList<MissionInfo> missionInfos, bool isShowItems, bool isEntry, bool isShowIncomplete, Action<MissionData, MissionInfo> onItemClick, List<MissionInfo> doneMissions, Action<GameObject> onItemSelect ) {
         items.Clear();
 
 		series = setSeries;
@@ -22,8 +22,8 @@ public class UIMissionZoneBase : MonoBehaviour {
 		// Skips missions without data, the Earth mission in FREE post mode, and, when
 		// isShowIncomplete is set, done missions. The exception is missions in doneMissions, which
 		// stay so their completion effect can play.
-		for ( int i = 0; i < missionInfo.Count; i ++ ) {
-			var info = missionInfo[i];
+		for ( int i = 0; i < missionInfos.Count; i ++ ) {
+			var info = missionInfos[i];
             var data = Singleton<GoogleDataManager>.Instance.missionDataView.GetMissionData(info.missionId);
 			if ( data != null ) {
 
