@@ -87,8 +87,8 @@ public class UIDatabaseController : MonoBehaviour
 
     private void OnNextTab(bool isDown)
     {
-        // Finds the current tab's index; if nowTab is not in tabs, tabIndex stays -1 and becomes 0, so
-        // next-tab jumps to the first tab.
+        // Finds the current tab's index; if nowTab is not in tabs, tabIndex stays -1 and becomes 0,
+        // so next-tab jumps to the first tab.
         var tabIndex = -1;
         for (var i = 0; i < tabs.Count; i++)
         {

@@ -204,9 +204,9 @@ public class UIMissionDialogController : TSBaseBehaviour
         {
             return;
         }
-        // If the selected tab isn't among missionTabs, tabIndex stays -1. Next then moves to index 0,
-        // while previous (-2) does nothing. At either end the bounds check makes the move a no-op,
-        // with no wrap-around.
+        // If the selected tab isn't among missionTabs, tabIndex stays -1. Next then moves to index
+        // 0, while previous (-2) does nothing. At either end the bounds check makes the move a
+        // no-op, with no wrap-around.
         int tabIndex = -1;
         for (int i = 0; i < this.missionTabs.Count; i++)
         {
@@ -445,10 +445,10 @@ public class UIMissionDialogController : TSBaseBehaviour
                     // EffectDone 到上方的範圍
                     if (totalRowCnt != 0)
                     {
-                        // Rows count one per zone header plus one per item, but itemsPassed counts only
-                        // the items passed. With two zones of three items each, totalRowCnt is 8; a done
-                        // item second in the first zone gives itemsPassed = 1 and a position of (8 - 1) /
-                        // 8 = 0.875, near the top.
+                        // Rows count one per zone header plus one per item, but itemsPassed counts
+                        // only the items passed. With two zones of three items each, totalRowCnt is
+                        // 8; a done item second in the first zone gives itemsPassed = 1 and a
+                        // position of (8 - 1) / 8 = 0.875, near the top.
                         this.scrollRect.verticalNormalizedPosition = (float)(totalRowCnt - itemsPassed) / totalRowCnt;
                     }
                     onlyZone = true;
