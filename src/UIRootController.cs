@@ -742,16 +742,16 @@ public class UIRootController : TSRootBehaviour<UIRootController> {
 
     public void GotoWhite()
     {
-        Color black = Color.white;
-        black.a = 1;
-        changePanel.color = black;
+        Color white = Color.white;
+        white.a = 1;
+        changePanel.color = white;
     }
 
     public void GotoColor(Color col)
     {
-        Color t = col;
-        t.a = 1;
-        changePanel.color = t;
+        Color opaque = col;
+        opaque.a = 1;
+        changePanel.color = opaque;
     }
 
 	public void ShowRoomHUD(bool isShow, bool haveNewColle = false, bool btnSpaceShowNew = false)

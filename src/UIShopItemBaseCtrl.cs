@@ -371,12 +371,12 @@ public class UIShopItemBaseCtrl : MonoBehaviour
                     Singleton<PlatformControllerManager>.Instance.CleanSelectObj();
 
                     List<StoryReportData> msgData = new List<StoryReportData>();
-                    StoryReportData storyMsg1 = new StoryReportData();
-                    storyMsg1.type = EnumStoryReportType.NOTE;
-                    storyMsg1.avatar = ConstValue.SYSTEM_AVATAR_IMG;
-                    storyMsg1.dialoguer = "Ship";
-                    storyMsg1.locKey = ConstValue.IAP_THANKFORBUY;
-                    msgData.Add(storyMsg1);
+                    StoryReportData thanksMsg = new StoryReportData();
+                    thanksMsg.type = EnumStoryReportType.NOTE;
+                    thanksMsg.avatar = ConstValue.SYSTEM_AVATAR_IMG;
+                    thanksMsg.dialoguer = "Ship";
+                    thanksMsg.locKey = ConstValue.IAP_THANKFORBUY;
+                    msgData.Add(thanksMsg);
                     TSRootBehaviour<UIRootController>.Instance.ShowStoryReportDialog(msgData, true, () =>
                     {
                         if (!isPaywall)
@@ -508,12 +508,12 @@ public class UIShopItemBaseCtrl : MonoBehaviour
         Application.OpenURL(googleData.url);
 
         List<StoryReportData> msgData = new List<StoryReportData>();
-        StoryReportData storyMsg1 = new StoryReportData();
-        storyMsg1.type = EnumStoryReportType.NOTE;
-        storyMsg1.avatar = ConstValue.SYSTEM_AVATAR_IMG;
-        storyMsg1.dialoguer = "Ship";
-        storyMsg1.locKey = ConstValue.IAP_THANKFORFOLLOW;
-        msgData.Add(storyMsg1);
+        StoryReportData thanksMsg = new StoryReportData();
+        thanksMsg.type = EnumStoryReportType.NOTE;
+        thanksMsg.avatar = ConstValue.SYSTEM_AVATAR_IMG;
+        thanksMsg.dialoguer = "Ship";
+        thanksMsg.locKey = ConstValue.IAP_THANKFORFOLLOW;
+        msgData.Add(thanksMsg);
         TSRootBehaviour<UIRootController>.Instance.ShowStoryReportDialog(msgData, true, () =>
         {
             if (null != buyCallback)

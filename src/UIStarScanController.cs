@@ -136,7 +136,7 @@ public class UIStarScanController : TSBaseBehaviour {
                 var missionData = starData.missionData;
                 if(missionData != null)
                 {
-                    string[] array = new string[26]
+                    string[] letters = new string[26]
                     { 
                         "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", 
                         "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z"
@@ -145,8 +145,8 @@ public class UIStarScanController : TSBaseBehaviour {
                     CoordinateInfo coordinateInfo = TSRootBehaviour<GameController>.Instance.spaceCtrl.GetCoordinateInfoForMissionHint(starBase.starBaseData.worldPos);
                     // Shows the zero-padded area X and Y followed by three random letters, e.g.
                     // "0312QWE".
-                    graphCText.text = string.Format("{0:00}{1:00}{2}{3}{4}", coordinateInfo.areaX, coordinateInfo.areaY, array[UnityEngine.Random.Range(0, array.Length)],  
-                        array[UnityEngine.Random.Range(0, array.Length)], array[UnityEngine.Random.Range(0, array.Length)]);
+                    graphCText.text = string.Format("{0:00}{1:00}{2}{3}{4}", coordinateInfo.areaX, coordinateInfo.areaY, letters[UnityEngine.Random.Range(0, letters.Length)],  
+                        letters[UnityEngine.Random.Range(0, letters.Length)], letters[UnityEngine.Random.Range(0, letters.Length)]);
                 }
                 break;
         }

@@ -302,8 +302,8 @@ public class UIStoryDialogController : TSBaseBehaviour
 			noteAvatarImg.gameObject.SetActive(true);
 			noteAvatarImg.SetNativeSize();
 		}
-		var	avatar = ConstValue.LOCKEY_AVATAR + info.dialoguer;
-		noteAvatarName.text = string.Format("{0}", TSSingleton<LocalizationManager>.Instance.GetLocalizationString(avatar));
+		var	dialoguerLocKey = ConstValue.LOCKEY_AVATAR + info.dialoguer;
+		noteAvatarName.text = string.Format("{0}", TSSingleton<LocalizationManager>.Instance.GetLocalizationString(dialoguerLocKey));
 		noteAvatarName.gameObject.SetActive(true);
 		//close msg gameObj
 		noteMsgText.gameObject.SetActive(false);
