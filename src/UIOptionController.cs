@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -592,7 +591,7 @@ public class UIOptionController : MonoBehaviour
         TSRootBehaviour<AudioController>.Instance.PlayAudioDefault(
                 AudioDefault.AudioCallType.Option_MusicOn);
 
-        var arr = ((EnumPlatformControl[])System.Enum.GetValues(typeof(EnumPlatformControl))).Cast<EnumPlatformControl>().ToArray();
+        var arr = (EnumPlatformControl[])System.Enum.GetValues(typeof(EnumPlatformControl));
 
         var now = 0;
 

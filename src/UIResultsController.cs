@@ -63,7 +63,7 @@ public class UIResultsController : MonoBehaviour
         var nowCnt = SaveInfoManager.Instance.GetCompletionCollectionCount();
 
         // Capped at 100%. Example: 7 of 10 shows "70%".
-        float tmpPercent = (float)nowCnt / (float)missionMaxCnt;
+        float tmpPercent = (float)nowCnt / missionMaxCnt;
 
         if (tmpPercent > 1f)
         {
