@@ -227,7 +227,7 @@ public class UIShopController : TSBaseBehaviour
         tabs.Clear();
         // Tabs come from enum values 0, 1 and 2, so tab order follows the numeric enum order.
         // Parsing a numeric string gives a value even if that number is not defined.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)EnumShopTab.MAX; i++)
         {
             try
             {
