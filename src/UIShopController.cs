@@ -209,13 +209,12 @@ public class UIShopController : TSBaseBehaviour
             {
                 var itemGo = TSUtil.InstantiateForUGUI(shopItemPrefab, tempCategory);
 
-                int itemIndex = i;
                 var uishopItemBase = itemGo.GetComponent<UIShopItemBaseCtrl>();
                 if (null != uishopItemBase)
                 {
                     itemCtrls.Add(uishopItemBase);
                     uishopItemBase.Init(
-                        shopDatas[itemIndex],
+                        shopDatas[i],
                         OnProductBuyDone,
                         false,
                         OnItemSelect
